@@ -1,0 +1,10 @@
+/// <summary>
+/// A story location that reports itself as the Boss type.
+/// </summary>
+public class BossMapLocation : StoryMapLocation
+{
+    public override LocationType GetLocationType()
+    {
+        return LocationType.Boss;
+    }
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class EnemyPoisonDartSettings : EnemySpecialSetting
+{
+	public int _Turns = 3;
+	public float _DamagePerTurnAsPercentOfAttack = 0.6f;
+	
+	
+	public override void LoadMechanic()
+	{
+		base.LoadMechanic();
+		
+		if(!Mechanic.DoesMechanicExist("EnemyPoison"))
+		{
+			GameObject go = Instantiate(Resources.Load("Mechanics/EnemySpecials/EnemyPoison")) as GameObject;
+			go.name = "EnemyPoison";
+		}		
+	}
+	
+	public override void SetupMechanicWithSettings(float specialLevel)
+	{	
+		EnemyPoisonDart e = Mechanic as EnemyPoisonDart;
+		e._Turns = _Turns;
+		e._DamagePerTurnAsPercentOfAttack = _DamagePerTurnAsPercentOfAttack;
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class EnemySleepSettings : EnemySpecialSetting {
+	
+	public override void SetupMechanicWithSettings(float specialLevel)
+	{		
+
+	}
+}

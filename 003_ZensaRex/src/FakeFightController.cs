@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class FakeFightController : MonoBehaviour
+{
+	public UILabel _FightInfoLabel;
+	
+	// Use this for initialization
+	void Awake ()
+	{
+		
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+using com.adjust.sdk;
+
+public class InitialiseAdX : MonoBehaviour 
+{
+}

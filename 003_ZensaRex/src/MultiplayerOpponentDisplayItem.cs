@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public abstract class MultiplayerOpponentDisplayItem : MonoBehaviour
+{
+    public abstract void InitialiseForOpponent( MultiplayerLadderOpponent opponent );
+}

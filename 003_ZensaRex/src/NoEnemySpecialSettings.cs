@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class NoEnemySpecialSettings : EnemySpecialSetting {
+	public override void SetupMechanicWithSettings (float specialLevel)
+	{
+		
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class NoneTactic : TacticType
+{
+	public override Tactic GetEnum()
+	{
+		return Tactic.None;
+	}
+}
