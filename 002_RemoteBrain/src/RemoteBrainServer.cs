@@ -283,7 +283,7 @@ namespace RemoteBrain
 				foreach(GameObjectHolder holder in newGO)
 				{
 					NetMessage				newObject;
-					if(holder.Renderer == GameObjectHolder.ERenderer.NONE)
+					if(holder.Renderer == GameObjectHolder.ERenderer.None)
 					{
 						if(holder.camera == GameObjectHolder.ECamera.None)
 						{

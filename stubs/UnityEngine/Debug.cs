@@ -1,0 +1,78 @@
+// Stand-in for the Unity engine (not Unity's code): the log, the log callback, frame time and the
+// player loop that the host runs each frame.
+using System;
+using System.Diagnostics;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+
+    public static class Debug
+    {
+        public static void Log(object message) { Write(message, LogType.Log); }
+        public static void LogWarning(object message) { Write(message, LogType.Warning); }
+        public static void LogError(object message) { Write(message, LogType.Error); }
+
+        static void Write(object message, LogType type)
+        {
+            string text = message == null ? "Null" : message.ToString();
+            (type == LogType.Log ? Console.Out : Console.Error).WriteLine(text);
+            Application.LogCallback callback = Application.sLogCallback;
+            if (callback != null)
+                callback(text, new StackTrace(2, false).ToString(), type);
+        }
+    }
+
+    public static class Application
+    {
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+        internal static LogCallback sLogCallback;
+
+        public static void RegisterLogCallbackThreaded(LogCallback handler) { sLogCallback = handler; }
+    }
+
+    public static class Time
+    {
+        static readonly Stopwatch sClock = Stopwatch.StartNew();
+
+        public static float deltaTime { get; internal set; }
+        public static float time { get; internal set; }
+        public static float realtimeSinceStartup { get { return (float)sClock.Elapsed.TotalSeconds; } }
+    }
+
+    /// <summary>
+    /// The host's frame, as the engine runs it: Start for behaviours not yet started, Update for
+    /// every active and enabled behaviour, then the objects destroyed during the frame go.
+    /// Not a Unity API: the host program (here the example) calls it once a frame.
+    /// </summary>
+    public static class PlayerLoop
+    {
+        static float sLastFrame = -1;
+
+        public static void RunFrame()
+        {
+            float now = Time.realtimeSinceStartup;
+            Time.deltaTime = sLastFrame < 0 ? 0 : now - sLastFrame;
+            Time.time += Time.deltaTime;
+            sLastFrame = now;
+
+            MonoBehaviour[] behaviours = Object.sLive.OfType<MonoBehaviour>().ToArray();
+            foreach (MonoBehaviour behaviour in behaviours)
+            {
+                if (behaviour && behaviour.isActiveAndEnabled && !behaviour.mStarted)
+                {
+                    behaviour.mStarted = true;
+                    behaviour.SendEngineMessage("Start");
+                }
+            }
+            foreach (MonoBehaviour behaviour in behaviours)
+            {
+                if (behaviour && behaviour.isActiveAndEnabled && behaviour.mStarted)
+                    behaviour.SendEngineMessage("Update");
+            }
+            Object.ProcessPendingDestroys();
+        }
+    }
+}

@@ -1,0 +1,237 @@
+// Stand-in for the Unity engine (not Unity's code): game objects, their components and the
+// transform hierarchy. A component added to an active object is awoken at once; reparenting
+// keeps the local values.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class GameObject : Object
+    {
+        readonly List<Component> mComponents = new List<Component>();
+        bool mActiveSelf = true;
+
+        public GameObject() : this("New Game Object") { }
+
+        public GameObject(string name)
+        {
+            this.name = name;
+            AddComponent<Transform>();
+        }
+
+        public Transform transform { get { return (Transform)mComponents[0]; } }
+        public GameObject gameObject { get { return this; } }
+        public bool activeSelf { get { return mActiveSelf; } }
+        public bool activeInHierarchy
+        {
+            get { return mActiveSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
+        }
+
+        public Renderer renderer { get { return GetComponent<Renderer>(); } }
+        public Camera camera { get { return GetComponent<Camera>(); } }
+
+        internal override bool IsActiveInScene() { return activeInHierarchy; }
+
+        public void SetActive(bool value)
+        {
+            if (mActiveSelf == value)
+                return;
+            List<MonoBehaviour> before = BehavioursInChildren().Where(b => b.isActiveAndEnabled).ToList();
+            mActiveSelf = value;
+            foreach (MonoBehaviour behaviour in BehavioursInChildren())
+            {
+                if (value && behaviour.isActiveAndEnabled && !before.Contains(behaviour))
+                    behaviour.Activated();
+                else if (!value && before.Contains(behaviour))
+                    behaviour.Deactivated();
+            }
+        }
+
+        IEnumerable<MonoBehaviour> BehavioursInChildren()
+        {
+            return GetComponentsInChildren<MonoBehaviour>(true);
+        }
+
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+
+        public Component AddComponent(Type type)
+        {
+            Component component = (Component)Activator.CreateInstance(type, true);
+            component.mGameObject = this;
+            component.name = name;
+            mComponents.Add(component);
+            if (component is MonoBehaviour behaviour && activeInHierarchy)
+                behaviour.Activated();
+            return component;
+        }
+
+        public T GetComponent<T>() { return mComponents.OfType<T>().FirstOrDefault(); }
+
+        public Component GetComponent(Type type) { return mComponents.FirstOrDefault(type.IsInstanceOfType); }
+
+        public T[] GetComponents<T>() { return mComponents.OfType<T>().ToArray(); }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        {
+            List<T> found = new List<T>();
+            if (includeInactive || activeInHierarchy)
+            {
+                found.AddRange(mComponents.OfType<T>());
+                foreach (Transform child in transform.Children)
+                    found.AddRange(child.gameObject.GetComponentsInChildren<T>(includeInactive));
+            }
+            return found.ToArray();
+        }
+
+        internal void RemoveComponent(Component component) { mComponents.Remove(component); }
+
+        internal override void DestroyNow()
+        {
+            foreach (Transform child in transform.Children.ToArray())
+                child.gameObject.DestroyNow();
+            foreach (Component component in mComponents.ToArray())
+                component.DestroyNow();
+            transform.parent = null;
+            base.DestroyNow();
+        }
+    }
+
+    public class Component : Object
+    {
+        internal GameObject mGameObject;
+
+        public GameObject gameObject { get { return mGameObject; } }
+        public Transform transform { get { return mGameObject.transform; } }
+        public Renderer renderer { get { return mGameObject.renderer; } }
+        public Camera camera { get { return mGameObject.camera; } }
+
+        public override string name { get { return mGameObject != null ? mGameObject.name : base.name; } set { if (mGameObject != null) mGameObject.name = value; else base.name = value; } }
+
+        internal override bool IsActiveInScene() { return mGameObject.activeInHierarchy; }
+
+        public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
+        public Component GetComponent(Type type) { return mGameObject.GetComponent(type); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return mGameObject.GetComponentsInChildren<T>(includeInactive); }
+
+        internal override void DestroyNow()
+        {
+            if (mDestroyed)
+                return;
+            if (this is Transform && !mGameObject.mDestroyed)
+            {
+                Debug.LogError("Can't destroy Transform component of '" + name + "'.");
+                return;
+            }
+            if (this is MonoBehaviour behaviour)
+                behaviour.Destroyed();
+            mGameObject.RemoveComponent(this);
+            base.DestroyNow();
+        }
+    }
+
+    public class Behaviour : Component
+    {
+        bool mEnabled = true;
+
+        public virtual bool enabled
+        {
+            get { return mEnabled; }
+            set
+            {
+                if (mEnabled == value)
+                    return;
+                mEnabled = value;
+                if (this is MonoBehaviour behaviour && gameObject.activeInHierarchy)
+                {
+                    if (value) behaviour.Activated(); else behaviour.Deactivated();
+                }
+            }
+        }
+
+        public bool isActiveAndEnabled { get { return mEnabled && gameObject.activeInHierarchy; } }
+    }
+
+    public class Transform : Component
+    {
+        Transform mParent;
+        readonly List<Transform> mChildren = new List<Transform>();
+
+        public Vector3 localPosition = Vector3.zero;
+        public Quaternion localRotation = Quaternion.identity;
+        public Vector3 localScale = Vector3.one;
+
+        internal IReadOnlyList<Transform> Children { get { return mChildren; } }
+
+        public Transform parent
+        {
+            get { return mParent; }
+            set
+            {
+                if (mParent != null)
+                    mParent.mChildren.Remove(this);
+                mParent = value;
+                if (value != null)
+                    value.mChildren.Add(this);
+            }
+        }
+
+        public int childCount { get { return mChildren.Count; } }
+
+        public Transform GetChild(int index) { return mChildren[index]; }
+
+        public Quaternion rotation { get { return mParent == null ? localRotation : mParent.rotation * localRotation; } }
+
+        public Vector3 position { get { return mParent == null ? localPosition : mParent.TransformPoint(localPosition); } }
+
+        public Vector3 TransformPoint(Vector3 point)
+        {
+            return position + rotation * Vector3.Scale(lossyScale, point);
+        }
+
+        public Vector3 lossyScale { get { return mParent == null ? localScale : Vector3.Scale(mParent.lossyScale, localScale); } }
+    }
+
+    /// <summary>The engine's messages (Awake, OnEnable, Start, Update, OnDisable, OnDestroy) are found by name.</summary>
+    public class MonoBehaviour : Behaviour
+    {
+        bool mAwoken;
+        internal bool mStarted;
+
+        internal void Activated()
+        {
+            if (!mAwoken)
+            {
+                mAwoken = true;
+                SendEngineMessage("Awake");
+            }
+            if (enabled && gameObject.activeInHierarchy)
+                SendEngineMessage("OnEnable");
+        }
+
+        internal void Deactivated() { SendEngineMessage("OnDisable"); }
+
+        internal void Destroyed()
+        {
+            if (isActiveAndEnabled)
+                Deactivated();
+            if (mAwoken)
+                SendEngineMessage("OnDestroy");
+        }
+
+        internal void SendEngineMessage(string message)
+        {
+            for (Type type = GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
+            {
+                var method = type.GetMethod(message, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
+                    | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                if (method != null)
+                {
+                    try { method.Invoke(this, null); }
+                    catch (System.Reflection.TargetInvocationException e) { Debug.LogError(e.InnerException.ToString()); }
+                    return;
+                }
+            }
+        }
+    }
+}

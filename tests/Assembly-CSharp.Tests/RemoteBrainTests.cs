@@ -1,0 +1,123 @@
+using System.Linq;
+using RemoteBrain;
+using RemoteBrain.Network.NetMessages;
+using UnityEngine;
+using Xunit;
+using Update = RemoteBrain.Network.NetMessages.NetMessage.ENetGameObjectUpdateType;
+using Action = RemoteBrain.Network.NetMessages.NetMessage.ENetAction;
+
+namespace Tests
+{
+    public class RemoteBrainTests
+    {
+        [Fact]
+        public void TheClientReceivesTheWholeSceneAfterTheHandshake()
+        {
+            using RemoteClient client = RemoteClient.Synced();
+
+            Assert.Equal(Action.Handshake, client.Messages[0].Action);
+            Received world = client.Added("World"), ground = client.Added("Ground"), player = client.Added("Player");
+            Received sword = client.Added("Sword"), camera = client.Added("Main Camera");
+            Assert.Equal(0, world.Parent);
+            Assert.Equal(world.Id, ground.Parent);
+            Assert.Equal((int)GameObjectHolder.ERenderer.Mesh, ground.Renderer);
+            Assert.Equal(new Vector3(5, 0.05f, 5), ground.BoundsMax);
+            Assert.Equal(new Vector3(1, 0, 2), player.Vector(0));
+            Assert.Equal(new Vector3(0, 90, 0), player.Vector(1));
+            Assert.Equal(player.Id, sword.Parent);
+            Assert.False(sword.Active);
+            Assert.Equal((int)GameObjectHolder.ECamera.Perspective, camera.Camera);
+            Assert.Equal(60f, camera.FieldOfView);
+            Assert.Equal(0, world.Renderer + world.Camera);
+        }
+
+        [Fact]
+        public void ChangesInTheSceneAreSentAsTheyHappen()
+        {
+            using RemoteClient client = RemoteClient.Synced();
+            GameObject crate = new GameObject("Crate");
+            Received added = client.WaitFor(m => m.Action == Action.AddGameObject && m.Name == "Crate");
+            Assert.NotNull(added);
+
+            crate.transform.localPosition = new Vector3(3, 4, 5);
+            crate.name = "Box";
+            crate.SetActive(false);
+            Assert.Equal(new Vector3(3, 4, 5), (Vector3)client.WaitFor(m => m.Update?.UpdateType == Update.Position).Update.NewValue);
+            Assert.Equal("Box", client.Messages.Last(m => m.Update?.UpdateType == Update.Name).Update.NewValue);
+            Assert.False((bool)client.Messages.Last(m => m.Update?.UpdateType == Update.Active).Update.NewValue);
+            Assert.All(client.Messages.Where(m => m.Update != null), m => Assert.Equal(added.Id, m.Update.InstanceID));
+
+            Object.Destroy(crate);
+            Received removed = client.WaitFor(m => m.Action == Action.Remove);
+            Assert.Equal(added.Id, removed.Int(0));
+        }
+
+        [Fact]
+        public void EditsFromTheClientChangeTheScene()
+        {
+            GameObject lens = new GameObject("Lens");
+            lens.AddComponent<Camera>();
+            GameObject holder = new GameObject("Holder");
+            using RemoteClient client = RemoteClient.Synced();
+            int id = client.Added("Lens").Id;
+
+            client.Send(new NetUpdateGameObjectMessage(id, Update.Position, new Vector3(7, 8, 9)));
+            client.Send(new NetUpdateGameObjectMessage(id, Update.Name, "Telescope"));
+            client.Send(new NetUpdateGameObjectMessage(id, Update.Parent, client.Added("Holder").Id));
+            client.Send(new NetUpdateGameObjectMessage(id, Update.FieldOfView, 35f));
+            client.Send(new NetUpdateGameObjectMessage(id, Update.Active, false));
+            for (int frame = 0; frame < 40 && lens.activeSelf; frame++)
+                client.Pump();
+
+            Assert.Equal(new Vector3(7, 8, 9), lens.transform.localPosition);
+            Assert.Equal("Telescope", lens.name);
+            Assert.Same(holder.transform, lens.transform.parent);
+            Assert.Equal(35f, lens.camera.fieldOfView);
+            Assert.False(lens.activeSelf);
+            Object.Destroy(holder);
+        }
+
+        [Fact]
+        public void TriggersRunAndTheSyncTriggerTogglesMirroring()
+        {
+            int runs = 0;
+            RemoteBrainServer.instance.AddRemoteTrigger("Count", () => runs++);
+            RemoteBrainServer.instance.AddRemoteTrigger("Count", () => runs += 100);
+            Assert.Contains(Scene.Logs.ToArray(), l => l.StartsWith("Error") && l.Contains("Trigger with name \"Count\" already exists"));
+
+            using RemoteClient client = RemoteClient.Synced();
+            Received count = client.Messages.Last(m => m.Action == Action.AddTrigger && m.Name == "Count");
+            client.SendTrigger(count.TriggerId);
+            for (int frame = 0; frame < 40 && runs == 0; frame++)
+                client.Pump();
+            Assert.Equal(1, runs);
+
+            int sync = client.Messages.Last(m => m.Name == "Disable Scene Synchronization").TriggerId;
+            client.SendTrigger(sync);
+            Received renamed = client.WaitFor(m => m.Action == Action.UpdateTrigger);
+            Assert.Equal(("Enable Scene Synchronization", sync), (renamed.Name, renamed.TriggerId));
+            GameObject player = Scene.Find("Player");
+            player.transform.localScale = new Vector3(2, 2, 2);
+            Assert.Null(client.WaitFor(m => m.Update?.UpdateType == Update.Scale, 1));
+
+            int enabledAt = client.Messages.Count;
+            client.SendTrigger(sync);
+            Assert.Equal("Disable Scene Synchronization", client.WaitFor(m => m.Action == Action.UpdateTrigger).Name);
+            Assert.NotNull(client.WaitFor(m => m.Update?.UpdateType == Update.Scale, seen: enabledAt));
+            player.transform.localScale = Vector3.one;
+        }
+
+        [Fact]
+        public void ASilentClientGetsKeepAlivesThenIsDroppedAndTheNextGetsTheSceneAgain()
+        {
+            using (RemoteClient silent = RemoteClient.Synced())
+            {
+                Assert.NotNull(silent.WaitFor(m => m.Action == Action.KeepAlive, 15));
+                Assert.Null(silent.WaitFor(m => false, 15));
+                Assert.True(silent.Closed);
+            }
+            using RemoteClient next = RemoteClient.Synced();
+            Assert.NotNull(next.Added("Ground"));
+        }
+    }
+}
