@@ -1,14 +1,38 @@
-// Plays the host's part (Unity is not rebuilt): builds a small scene of real game objects, sets
-// the game's behaviours going and runs frames until stopped with Ctrl+C.
+// Plays the host's part (Unity is not rebuilt): starts the game server stand-in, builds a small
+// scene of real game objects as the game's scenes hold them, sets the game's behaviours going and
+// runs frames until stopped with Ctrl+C.
 using System;
 using System.Threading;
 using UnityEngine;
 
 public static class HostExample
 {
-    /// <summary>The scene: a camera, a world with a mesh and a player holding an inactive sword, and RemoteBrain.</summary>
+    /// <summary>
+    /// The scene: the game's start, its camera, labels, intro and attribution, and a small world
+    /// (a camera, a mesh, a player holding an inactive sword) mirrored by RemoteBrain.
+    /// </summary>
     public static void BuildScene()
     {
+        new GameObject("Game").AddComponent<StartupFlow>();
+        new GameObject("Player Activity").AddComponent<UpdatePlayerActivity>();
+
+        GameObject uiCamera = new GameObject("UI Camera");
+        uiCamera.AddComponent<Camera>().orthographic = true;
+        uiCamera.AddComponent<UICameraHandle>();
+        Label<SetLabelToBuildNumber>("Build Label", "Build ###");
+        Label<SetLabelToVersionNumber>("Version Label", "v###");
+
+        GameObject intro = new GameObject("Intro");
+        intro.AddComponent<IntroSequence>();
+        intro.SetActive(false);
+        intro.AddComponent<PlayMovie>()._Timeline = intro.AddComponent<Timeline>();
+        intro.SetActive(true);
+
+        GameObject attribution = new GameObject("Attribution");
+        attribution.AddComponent<InitialiseAdjust>();
+        attribution.AddComponent<InitialiseAdX>();
+        attribution.AddComponent<InitialiseChartBoost>();
+
         GameObject camera = new GameObject("Main Camera");
         camera.AddComponent<Camera>();
         camera.transform.localPosition = new Vector3(0, 1, -10);
@@ -30,8 +54,19 @@ public static class HostExample
         new GameObject("RemoteBrain").AddComponent<RemoteBrainBehaviour>();
     }
 
+    /// <summary>A label whose text is set before its behaviour wakes, as a scene's saved text is.</summary>
+    static void Label<T>(string name, string text) where T : MonoBehaviour
+    {
+        GameObject label = new GameObject(name);
+        label.SetActive(false);
+        label.AddComponent<UILabel>().text = text;
+        label.AddComponent<T>();
+        label.SetActive(true);
+    }
+
     public static void Main()
     {
+        using GameServerStandIn server = new GameServerStandIn(GameConfig.GameServerURL);
         BuildScene();
         bool stopped = false;
         Console.CancelKeyPress += (sender, e) => { e.Cancel = true; stopped = true; };

@@ -35,6 +35,14 @@ public class SingletonAsset<T> : ScriptableObject where T : SingletonAsset<T>
 		return _instance;
 	}
 	
+	/// <summary>
+	/// The asset named after the class, found or loaded once.
+	/// </summary>
+	public static T Instance
+	{
+		get { return FindOrLoad(string.Empty, typeof(T).Name); }
+	}
+
 	#region member variables
 	private static T _instance;
 	#endregion

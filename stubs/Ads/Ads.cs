@@ -65,6 +65,11 @@ public static class AdXTracking
     {
         Debug.Log("AdX: receipt " + price + " " + currencyCode);
     }
+
+    public static void SendAdXEvent(string eventName, string data, string currencyCode)
+    {
+        Debug.Log("AdX: event " + eventName + " " + data + " " + currencyCode);
+    }
 }
 
 public class FyberManager : MonoBehaviour

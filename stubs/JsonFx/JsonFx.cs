@@ -1,7 +1,8 @@
 // Stand-in for JsonFx.Json, a JSON package not served here (not JsonFx's code): the game's readers
 // and writers hand on to Newtonsoft.Json. Public fields and properties are written under their
 // JsonName, JsonIgnore leaves a member out, enums are written by name, and a value read into
-// object becomes Dictionary<string, object>, object[], string, bool, int, long or double.
+// object becomes Dictionary<string, object>, an array (typed where all its items share a type),
+// string, bool, int, long or double.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -107,7 +108,18 @@ namespace JsonFx.Json
             return settings;
         }
 
-        /// <summary>JSON as plain values: objects as dictionaries, arrays as object arrays.</summary>
+        /// <summary>An array whose items all have one type becomes an array of that type.</summary>
+        static Array TypedArray(object[] items)
+        {
+            Type[] types = items.Select(item => item == null ? null : item.GetType()).Distinct().ToArray();
+            if (types.Length != 1 || types[0] == null)
+                return items;
+            Array typed = Array.CreateInstance(types[0], items.Length);
+            Array.Copy(items, typed, items.Length);
+            return typed;
+        }
+
+        /// <summary>JSON as plain values: objects as dictionaries, arrays as arrays.</summary>
         public static object Plain(JToken token)
         {
             switch (token.Type)
@@ -115,7 +127,7 @@ namespace JsonFx.Json
                 case JTokenType.Object:
                     return ((JObject)token).Properties().ToDictionary(p => p.Name, p => Plain(p.Value));
                 case JTokenType.Array:
-                    return token.Select(Plain).ToArray();
+                    return TypedArray(token.Select(Plain).ToArray());
                 case JTokenType.Integer:
                     long number = token.Value<long>();
                     return number >= int.MinValue && number <= int.MaxValue ? (object)(int)number : number;

@@ -24,6 +24,8 @@ namespace UnityEngine
         }
     }
 
+    public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer }
+
     public static class Application
     {
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
@@ -31,6 +33,21 @@ namespace UnityEngine
         internal static LogCallback sLogCallback;
 
         public static void RegisterLogCallbackThreaded(LogCallback handler) { sLogCallback = handler; }
+
+        /// <summary>This host runs as a Linux player, outside the editor.</summary>
+        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+        public static bool isEditor { get { return false; } }
+
+        /// <summary>The player's own folder, beside the program.</summary>
+        public static string persistentDataPath { get { return Folder("PersistentData"); } }
+        public static string temporaryCachePath { get { return Folder("Cache"); } }
+
+        static string Folder(string name)
+        {
+            string path = System.IO.Path.Combine(AppContext.BaseDirectory, name);
+            System.IO.Directory.CreateDirectory(path);
+            return path;
+        }
     }
 
     public static class Time
@@ -39,6 +56,7 @@ namespace UnityEngine
 
         public static float deltaTime { get; internal set; }
         public static float time { get; internal set; }
+        public static float timeScale { get; set; } = 1f;
         public static float realtimeSinceStartup { get { return (float)sClock.Elapsed.TotalSeconds; } }
     }
 
@@ -54,7 +72,7 @@ namespace UnityEngine
         public static void RunFrame()
         {
             float now = Time.realtimeSinceStartup;
-            Time.deltaTime = sLastFrame < 0 ? 0 : now - sLastFrame;
+            Time.deltaTime = (sLastFrame < 0 ? 0 : now - sLastFrame) * Time.timeScale;
             Time.time += Time.deltaTime;
             sLastFrame = now;
 

@@ -57,6 +57,9 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
+            foreach (RequireComponent required in type.GetCustomAttributes(typeof(RequireComponent), true))
+                if (GetComponent(required.m_Type0) == null)
+                    AddComponent(required.m_Type0);
             Component component = (Component)Activator.CreateInstance(type, true);
             component.mGameObject = this;
             component.name = name;
@@ -113,6 +116,7 @@ namespace UnityEngine
         public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return mGameObject.GetComponent(type); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return mGameObject.GetComponentsInChildren<T>(includeInactive); }
+        public T GetComponentInChildren<T>() { return mGameObject.GetComponentsInChildren<T>().FirstOrDefault(); }
 
         internal override void DestroyNow()
         {
@@ -219,19 +223,5 @@ namespace UnityEngine
                 SendEngineMessage("OnDestroy");
         }
 
-        internal void SendEngineMessage(string message)
-        {
-            for (Type type = GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
-            {
-                var method = type.GetMethod(message, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
-                    | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-                if (method != null)
-                {
-                    try { method.Invoke(this, null); }
-                    catch (System.Reflection.TargetInvocationException e) { Debug.LogError(e.InnerException.ToString()); }
-                    return;
-                }
-            }
-        }
     }
 }

@@ -27,3 +27,22 @@ namespace UnityEngine
         }
     }
 }
+
+namespace UnityEngine
+{
+    public static class Random
+    {
+        static System.Random sRandom = new System.Random();
+        static int sSeed;
+
+        public static int seed { get { return sSeed; } set { sSeed = value; sRandom = new System.Random(value); } }
+
+        /// <summary>From 0 to 1, both included.</summary>
+        public static float value { get { return (float)sRandom.NextDouble(); } }
+
+        /// <summary>From min included to max excluded; max when the range is empty.</summary>
+        public static int Range(int min, int max) { return min < max ? sRandom.Next(min, max) : min; }
+
+        public static float Range(float min, float max) { return min + (max - min) * value; }
+    }
+}

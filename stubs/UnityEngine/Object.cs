@@ -27,9 +27,18 @@ namespace UnityEngine
 
         public int GetInstanceID() { return mInstanceID; }
 
+        /// <summary>The live objects of the type in active game objects, in an array of that type as Unity gives.</summary>
         public static Object[] FindObjectsOfType(Type type)
         {
-            return sLive.Where(o => !o.mDestroyed && type.IsInstanceOfType(o) && o.IsActiveInScene()).ToArray();
+            return TypedArray(type, sLive.Where(o => !o.mDestroyed && type.IsInstanceOfType(o) && o.IsActiveInScene()));
+        }
+
+        internal static Object[] TypedArray(Type type, IEnumerable<Object> objects)
+        {
+            Object[] found = objects.ToArray();
+            Object[] typed = (Object[])Array.CreateInstance(type, found.Length);
+            Array.Copy(found, typed, found.Length);
+            return typed;
         }
 
         internal virtual bool IsActiveInScene() { return true; }
@@ -60,6 +69,30 @@ namespace UnityEngine
             mDestroyed = true;
             sLive.Remove(this);
         }
+
+        /// <summary>Calls the engine message (Awake, Start, Update...) that the object's class declares, at any access level.</summary>
+        internal void SendEngineMessage(string message)
+        {
+            for (Type type = GetType(); type != typeof(MonoBehaviour) && type != typeof(ScriptableObject); type = type.BaseType)
+            {
+                var method = type.GetMethod(message, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
+                    | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                if (method != null)
+                {
+                    try { method.Invoke(this, null); }
+                    catch (System.Reflection.TargetInvocationException e) { Debug.LogError(e.InnerException.ToString()); }
+                    return;
+                }
+            }
+        }
+
+        public static Object FindObjectOfType(Type type)
+        {
+            Object[] found = FindObjectsOfType(type);
+            return found.Length > 0 ? found[0] : null;
+        }
+
+        public static void DontDestroyOnLoad(Object target) { }
 
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.mDestroyed; }
 

@@ -46,7 +46,7 @@ namespace UnityEngine
         public int height;
     }
 
-    public class Texture2D : Texture
+    public partial class Texture2D : Texture
     {
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
     }

@@ -1,0 +1,7 @@
+public enum HttpMethod
+{
+	GET,
+	POST,
+	PUT,
+	DELETE
+}

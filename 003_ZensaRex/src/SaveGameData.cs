@@ -1,0 +1,6 @@
+/// <summary>
+/// The data that the saveable parts of the game write into the save game and read back.
+/// </summary>
+public class SaveGameData
+{
+}

@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The game's analytics events. Each is queued with its fields and sent to the eventing server
+/// when the queue is pumped.
+/// </summary>
+public static class WA
+{
+	public static IAnalyticsQueue Queue = new AnalyticsQueue();
+
+	public static void affiliate_source(string zTrackerToken, string zTrackerName, string zNetwork, bool zFirstInstall, string zCampaign, string zAdgroup, string zCreative, string zClickLabel)
+	{
+		Queue.Enqueue("affiliate_source", new Dictionary<string, object>
+		{
+			{ "tracker_token", zTrackerToken },
+			{ "tracker_name", zTrackerName },
+			{ "network", zNetwork },
+			{ "first_install", zFirstInstall },
+			{ "campaign", zCampaign },
+			{ "adgroup", zAdgroup },
+			{ "creative", zCreative },
+			{ "click_label", zClickLabel }
+		});
+	}
+}

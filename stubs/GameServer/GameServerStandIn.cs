@@ -1,0 +1,132 @@
+// Stand-in for the game's servers (not rebuilt): one small HTTP server on this machine that answers
+// the routes the game calls. It serves each game version's config diff from abconfig.json, keeps
+// the fight logs and analytics events it is sent, and records what each player did, which the
+// user-activity route reports. Players are told apart by their session token; a guest has none.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.Json;
+using System.Text.RegularExpressions;
+using System.Threading;
+
+public sealed class GameServerStandIn : IDisposable
+{
+    static readonly Regex ConfigRoute = new Regex("^/abquery/games/warriors/versions/([^/]+)/$");
+
+    readonly TcpListener mListener;
+    readonly object mLock = new object();
+
+    /// <summary>Each game version's config diff, as JSON.</summary>
+    public readonly Dictionary<string, string> ConfigDiffs = new Dictionary<string, string>();
+    public readonly List<string> FightLogs = new List<string>();
+    public readonly List<string> Events = new List<string>();
+    readonly Dictionary<string, List<string>> mActivity = new Dictionary<string, List<string>>();
+
+    /// <summary>Listens at url (such as http://127.0.0.1:8765/) until disposed.</summary>
+    public GameServerStandIn(string url)
+    {
+        string file = Path.Combine(AppContext.BaseDirectory, "abconfig.json");
+        if (File.Exists(file))
+        {
+            foreach (var version in JsonDocument.Parse(File.ReadAllText(file)).RootElement.EnumerateObject())
+                ConfigDiffs[version.Name] = version.Value.GetRawText();
+        }
+        Uri uri = new Uri(url.Trim());
+        mListener = new TcpListener(IPAddress.Parse(uri.Host), uri.Port);
+        mListener.Start();
+        new Thread(Serve) { IsBackground = true, Name = "GameServerStandIn" }.Start();
+    }
+
+    void Serve()
+    {
+        while (true)
+        {
+            TcpClient client;
+            try { client = mListener.AcceptTcpClient(); }
+            catch (Exception e) when (e is SocketException || e is ObjectDisposedException || e is InvalidOperationException) { return; }
+            using (client)
+            {
+                try { Answer(client.GetStream()); }
+                catch (IOException) { }
+            }
+        }
+    }
+
+    /// <summary>Reads one HTTP/1.1 request and writes its answer, closing the connection after it.</summary>
+    void Answer(NetworkStream stream)
+    {
+        StreamReader reader = new StreamReader(stream, Encoding.UTF8);
+        string[] requestLine = (reader.ReadLine() ?? "").Split(' ');
+        Dictionary<string, string> headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        for (string line = reader.ReadLine(); !string.IsNullOrEmpty(line); line = reader.ReadLine())
+        {
+            int colon = line.IndexOf(':');
+            if (colon > 0)
+                headers[line.Substring(0, colon).Trim()] = line.Substring(colon + 1).Trim();
+        }
+        char[] content = new char[headers.TryGetValue("Content-Length", out string length) ? int.Parse(length) : 0];
+        for (int read = 0; read < content.Length;)
+            read += Math.Max(1, reader.Read(content, read, content.Length - read));
+        if (requestLine.Length < 2)
+            return;
+
+        headers.TryGetValue("X-Identity-Session-Token", out string player);
+        int status = Route(requestLine[0], requestLine[1].Split('?')[0], new string(content), player ?? "guest", out string answer);
+        byte[] body = Encoding.UTF8.GetBytes(answer);
+        byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + (status == 200 ? " OK" : " Not Found")
+            + "\r\nContent-Type: application/json\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
+        stream.Write(head, 0, head.Length);
+        stream.Write(body, 0, body.Length);
+    }
+
+    int Route(string method, string path, string body, string player, out string answer)
+    {
+        answer = "{}";
+        lock (mLock)
+        {
+            Match config = ConfigRoute.Match(path);
+            if (method == "GET" && config.Success)
+            {
+                if (ConfigDiffs.TryGetValue(config.Groups[1].Value, out string diff))
+                {
+                    answer = diff;
+                    return 200;
+                }
+            }
+            else if (method == "GET" && path == "/warriors/user-activity")
+            {
+                mActivity.TryGetValue(player, out List<string> activity);
+                answer = JsonSerializer.Serialize(new Dictionary<string, object> { { "activity", activity ?? new List<string>() } });
+                return 200;
+            }
+            else if (method == "POST" && path == "/battle-braves/admin/fightlogs/")
+            {
+                FightLogs.Add(body);
+                Record(player, "fight log");
+                return 200;
+            }
+            else if (method == "POST" && path == "/events/")
+            {
+                foreach (var analyticsEvent in JsonDocument.Parse(body).RootElement.EnumerateArray())
+                    Events.Add(analyticsEvent.GetRawText());
+                return 200;
+            }
+        }
+        return 404;
+    }
+
+    void Record(string player, string activity)
+    {
+        if (!mActivity.ContainsKey(player))
+            mActivity[player] = new List<string>();
+        mActivity[player].Add(activity);
+    }
+
+    public void Dispose()
+    {
+        mListener.Stop();
+    }
+}

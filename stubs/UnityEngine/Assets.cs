@@ -1,0 +1,178 @@
+// Stand-in for the Unity engine (not Unity's code): assets and the Resources folder. The game's
+// Resources folder is copied beside the program: Resources.Load(name) reads name.txt (or .json)
+// as a TextAsset, and name.asset, a JSON object of the asset's serialised fields, as any other
+// asset type. A field that refers to another asset holds that asset's Resources name. An asset is
+// loaded once and shared until it is destroyed; it is awoken and enabled once its fields are read.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
+
+namespace UnityEngine
+{
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
+
+        public static ScriptableObject CreateInstance(Type type)
+        {
+            ScriptableObject created = (ScriptableObject)Activator.CreateInstance(type, true);
+            created.Enable();
+            return created;
+        }
+
+        internal void Enable()
+        {
+            SendEngineMessage("Awake");
+            SendEngineMessage("OnEnable");
+        }
+
+        internal override void DestroyNow()
+        {
+            if (mDestroyed)
+                return;
+            SendEngineMessage("OnDisable");
+            SendEngineMessage("OnDestroy");
+            base.DestroyNow();
+        }
+    }
+
+    public class TextAsset : Object
+    {
+        readonly string mText;
+
+        public TextAsset(string text) { mText = text; }
+
+        public string text { get { return mText; } }
+    }
+
+    public static class Resources
+    {
+        static readonly Dictionary<string, Object> sLoaded = new Dictionary<string, Object>();
+        static readonly string[] sTextExtensions = { ".txt", ".json", ".xml", ".bytes" };
+
+        public static string Folder { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
+
+        public static Object Load(string path, Type type)
+        {
+            string key = type.FullName + ":" + path;
+            if (sLoaded.TryGetValue(key, out Object cached) && cached != null)
+                return cached;
+            Object loaded = type == typeof(TextAsset) ? LoadText(path) : LoadAsset(path, type);
+            if (loaded != null)
+            {
+                loaded.name = Path.GetFileName(path);
+                sLoaded[key] = loaded;
+            }
+            return loaded;
+        }
+
+        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+
+        /// <summary>Every live object of the type, active or not, assets included, in an array of that type.</summary>
+        public static Object[] FindObjectsOfTypeAll(Type type)
+        {
+            return Object.TypedArray(type, Object.sLive.Where(o => !o.mDestroyed && type.IsInstanceOfType(o)));
+        }
+
+        static TextAsset LoadText(string path)
+        {
+            string file = sTextExtensions.Select(ext => Path.Combine(Folder, path + ext)).FirstOrDefault(File.Exists);
+            return file == null ? null : new TextAsset(File.ReadAllText(file));
+        }
+
+        static Object LoadAsset(string path, Type type)
+        {
+            string file = Path.Combine(Folder, path + ".asset");
+            if (!File.Exists(file) || !typeof(ScriptableObject).IsAssignableFrom(type) || type.IsAbstract)
+                return null;
+            ScriptableObject asset = (ScriptableObject)Activator.CreateInstance(type, true);
+            JsonConvert.PopulateObject(File.ReadAllText(file), asset, Serialised.Settings);
+            asset.name = Path.GetFileName(path);
+            asset.Enable();
+            return asset;
+        }
+    }
+
+    /// <summary>What Unity serialises: public fields and fields marked SerializeField; assets by name.</summary>
+    static class Serialised
+    {
+        public static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
+        {
+            ContractResolver = new FieldsResolver(),
+            Converters = { new AssetReferenceConverter() },
+            ObjectCreationHandling = ObjectCreationHandling.Replace,
+        };
+
+        class FieldsResolver : DefaultContractResolver
+        {
+            protected override List<MemberInfo> GetSerializableMembers(Type objectType)
+            {
+                return objectType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                    .Where(f => f.IsPublic || f.IsDefined(typeof(SerializeField), true)).Cast<MemberInfo>().ToList();
+            }
+
+            protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
+            {
+                JsonProperty property = base.CreateProperty(member, memberSerialization);
+                property.Readable = property.Writable = true;
+                return property;
+            }
+        }
+
+        class AssetReferenceConverter : JsonConverter
+        {
+            public override bool CanConvert(Type objectType) { return typeof(Object).IsAssignableFrom(objectType) && objectType != typeof(ScriptableObject); }
+            public override bool CanWrite { get { return false; } }
+            public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+            {
+                return reader.Value is string name ? Resources.Load(name, objectType) : null;
+            }
+            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer) { throw new NotSupportedException(); }
+        }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public class SerializeField : Attribute { }
+
+    /// <summary>The base of the attributes that change how the editor shows a field.</summary>
+    public abstract class PropertyAttribute : Attribute { }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public class RequireComponent : Attribute
+    {
+        public Type m_Type0;
+
+        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+    }
+
+    /// <summary>The player's preferences, kept in memory and written to PlayerPrefs.json in the player's folder on Save.</summary>
+    public static class PlayerPrefs
+    {
+        static Dictionary<string, int> sInts;
+
+        static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
+
+        static Dictionary<string, int> Ints
+        {
+            get
+            {
+                if (sInts == null)
+                    sInts = File.Exists(FilePath) ? JsonConvert.DeserializeObject<Dictionary<string, int>>(File.ReadAllText(FilePath)) : new Dictionary<string, int>();
+                return sInts;
+            }
+        }
+
+        public static int GetInt(string key, int defaultValue = 0) { return Ints.TryGetValue(key, out int value) ? value : defaultValue; }
+        public static void SetInt(string key, int value) { Ints[key] = value; }
+        public static void Save() { File.WriteAllText(FilePath, JsonConvert.SerializeObject(Ints)); }
+    }
+
+    public static class SystemInfo
+    {
+        public static string deviceName { get { return Environment.MachineName; } }
+    }
+}
