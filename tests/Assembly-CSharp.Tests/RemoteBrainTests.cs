@@ -1,3 +1,5 @@
+using System;
+using Object = UnityEngine.Object;
 using System.Linq;
 using RemoteBrain;
 using RemoteBrain.Network.NetMessages;
@@ -42,10 +44,11 @@ namespace Tests
             crate.transform.localPosition = new Vector3(3, 4, 5);
             crate.name = "Box";
             crate.SetActive(false);
-            Assert.Equal(new Vector3(3, 4, 5), (Vector3)client.WaitFor(m => m.Update?.UpdateType == Update.Position).Update.NewValue);
-            Assert.Equal("Box", client.Messages.Last(m => m.Update?.UpdateType == Update.Name).Update.NewValue);
-            Assert.False((bool)client.Messages.Last(m => m.Update?.UpdateType == Update.Active).Update.NewValue);
-            Assert.All(client.Messages.Where(m => m.Update != null), m => Assert.Equal(added.Id, m.Update.InstanceID));
+            Func<Update, Received> update = type => client.Messages.LastOrDefault(m => m.Update?.InstanceID == added.Id && m.Update.UpdateType == type);
+            Assert.NotNull(client.WaitFor(m => m.Update?.InstanceID == added.Id && m.Update.UpdateType == Update.Position));
+            Assert.Equal(new Vector3(3, 4, 5), (Vector3)update(Update.Position).Update.NewValue);
+            Assert.Equal("Box", update(Update.Name).Update.NewValue);
+            Assert.False((bool)update(Update.Active).Update.NewValue);
 
             Object.Destroy(crate);
             Received removed = client.WaitFor(m => m.Action == Action.Remove);

@@ -14,19 +14,41 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The example's scene, started once: the server listens from RemoteBrainBehaviour's first frame.</summary>
+    /// <summary>
+    /// The example's scene with the game server stand-in, started once, as the example starts them:
+    /// RemoteBrain listens from its first frame.
+    /// </summary>
     public static class Scene
     {
         public static readonly List<string> Logs = new List<string>();
         public static readonly string Address;
+        public static readonly GameServerStandIn Server;
 
         static Scene()
         {
             Application.RegisterLogCallbackThreaded((text, stack, type) => { lock (Logs) Logs.Add(type + ": " + text); });
+            Server = new GameServerStandIn(GameConfig.GameServerURL);
             HostExample.BuildScene();
             PlayerLoop.RunFrame();
             lock (Logs)
                 Address = Logs.Select(l => l.Split("Listening on: ")).First(p => p.Length == 2)[1];
+        }
+
+        /// <summary>Runs frames until the condition holds or the frames run out.</summary>
+        public static bool RunUntil(Func<bool> condition, int frames = 200)
+        {
+            for (int frame = 0; frame < frames && !condition(); frame++)
+            {
+                PlayerLoop.RunFrame();
+                Thread.Sleep(2);
+            }
+            return condition();
+        }
+
+        public static bool Logged(string text)
+        {
+            lock (Logs)
+                return Logs.Any(l => l.Contains(text));
         }
 
         public static GameObject Find(string name)
@@ -58,7 +80,14 @@ namespace Tests
         // AddGameObject: id, parent, name, active, position, rotation, scale, renderer [...], camera [...]
         public int Id { get { return Int(0); } }
         public int Parent { get { return Int(4); } }
-        public string Name { get { return Action == NetMessage.ENetAction.AddGameObject ? Text(8) : Text(0); } }
+        public string Name
+        {
+            get
+            {
+                return Action == NetMessage.ENetAction.AddGameObject ? Text(8)
+                    : Action == NetMessage.ENetAction.AddTrigger || Action == NetMessage.ENetAction.UpdateTrigger ? Text(0) : null;
+            }
+        }
         public bool Active { get { return mBody[TextEnd(8)] != 0; } }
         public Vector3 Vector(int index) { int at = TextEnd(8) + 1 + index * 12; return new Vector3(Float(at), Float(at + 4), Float(at + 8)); }
         public int Renderer { get { return Int(TextEnd(8) + 37); } }
