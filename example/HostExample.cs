@@ -9,7 +9,8 @@ public static class HostExample
 {
     /// <summary>
     /// The scene: the game's start, its camera, labels, intro and attribution, and a small world
-    /// (a camera, a mesh, a player holding an inactive sword) mirrored by RemoteBrain.
+    /// (a camera, a mesh, a player holding an inactive sword) mirrored by RemoteBrain, and the debug
+    /// console.
     /// </summary>
     public static void BuildScene()
     {
@@ -52,6 +53,7 @@ public static class HostExample
         sword.SetActive(false);
 
         new GameObject("RemoteBrain").AddComponent<RemoteBrainBehaviour>();
+        new GameObject("Debug Console").AddComponent<DebugConsole>();
     }
 
     /// <summary>A label whose text is set before its behaviour wakes, as a scene's saved text is.</summary>

@@ -174,5 +174,11 @@ namespace UnityEngine
     public static class SystemInfo
     {
         public static string deviceName { get { return Environment.MachineName; } }
+
+        /// <summary>The same for every run on this machine.</summary>
+        public static string deviceUniqueIdentifier
+        {
+            get { return Convert.ToHexString(System.Security.Cryptography.SHA1.HashData(System.Text.Encoding.UTF8.GetBytes(Environment.MachineName))).ToLowerInvariant(); }
+        }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (not Unity's code): the log, the log callback, frame time and the
-// player loop that the host runs each frame.
+// player loop that the host runs each frame (Start, Update, OnGUI, then destruction).
 using System;
 using System.Diagnostics;
 using System.Linq;
@@ -38,6 +38,9 @@ namespace UnityEngine
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
         public static bool isEditor { get { return false; } }
 
+        /// <summary>This host has no browser or mail app: the address is only logged.</summary>
+        public static void OpenURL(string url) { Debug.Log("Application: open " + url); }
+
         /// <summary>The player's own folder, beside the program.</summary>
         public static string persistentDataPath { get { return Folder("PersistentData"); } }
         public static string temporaryCachePath { get { return Folder("Cache"); } }
@@ -68,6 +71,10 @@ namespace UnityEngine
     public static class PlayerLoop
     {
         static float sLastFrame = -1;
+        static readonly System.Collections.Generic.Queue<Event> sEvents = new System.Collections.Generic.Queue<Event>();
+
+        /// <summary>Input for the next frame's OnGUI (a click, a key).</summary>
+        public static void QueueEvent(Event input) { sEvents.Enqueue(input); }
 
         public static void RunFrame()
         {
@@ -90,7 +97,23 @@ namespace UnityEngine
                 if (behaviour && behaviour.isActiveAndEnabled && behaviour.mStarted)
                     behaviour.SendEngineMessage("Update");
             }
+            while (sEvents.Count > 0)
+                SendGUI(behaviours, sEvents.Dequeue());
+            SendGUI(behaviours, new Event { type = EventType.Repaint });
             Object.ProcessPendingDestroys();
+        }
+
+        static void SendGUI(MonoBehaviour[] behaviours, Event input)
+        {
+            foreach (Event pass in new[] { new Event { type = EventType.Layout, mousePosition = input.mousePosition }, input })
+            {
+                Event.current = pass;
+                foreach (MonoBehaviour behaviour in behaviours)
+                {
+                    if (behaviour && behaviour.isActiveAndEnabled && behaviour.mStarted)
+                        behaviour.SendEngineMessage("OnGUI");
+                }
+            }
         }
     }
 }

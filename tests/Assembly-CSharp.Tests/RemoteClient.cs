@@ -26,7 +26,7 @@ namespace Tests
 
         static Scene()
         {
-            Application.RegisterLogCallbackThreaded((text, stack, type) => { lock (Logs) Logs.Add(type + ": " + text); });
+            LogHandler.RegisterLogCallback((text, stack, type) => { lock (Logs) Logs.Add(type + ": " + text); });
             Server = new GameServerStandIn(GameConfig.GameServerURL);
             HostExample.BuildScene();
             PlayerLoop.RunFrame();
