@@ -54,6 +54,10 @@ public static class HostExample
 
         new GameObject("RemoteBrain").AddComponent<RemoteBrainBehaviour>();
         new GameObject("Debug Console").AddComponent<DebugConsole>();
+
+        GameObject facebook = new GameObject("Facebook Login Button");
+        facebook.AddComponent<FacebookLogin>();
+        facebook.AddComponent<FacebookLoginReward>();
     }
 
     /// <summary>A label whose text is set before its behaviour wakes, as a scene's saved text is.</summary>

@@ -8,4 +8,9 @@ public static class Identity
 	{
 		get { return null; }
 	}
+
+	public static bool IsLoggedInWithFacebook
+	{
+		get { return false; }
+	}
 }

@@ -3,10 +3,60 @@ using UnityEngine;
 using ZensaRex.Warriors;
 
 /// <summary>
-/// The player's standing with the game server.
+/// The player's currencies, saved with the save game, and their standing with the game server.
 /// </summary>
-public class PlayerStats
+public class PlayerStats : ISaveable
 {
+	[System.Serializable]
+	public class Data
+	{
+		public int _Gems;
+	}
+
+	Data _data = new Data();
+
+	public bool GameDataChanged { get; set; }
+
+	public int Gems
+	{
+		get { return _data._Gems; }
+	}
+
+	/// <summary>
+	/// zSource and zItem say where the gems came from; zPurchased is true when they were paid for.
+	/// </summary>
+	public void AddGems(int zAmount, string zSource, string zItem, bool zPurchased)
+	{
+		_data._Gems += zAmount;
+		GameDataChanged = true;
+		Debug.Log("PlayerStats: " + zAmount + " gems from " + zSource + (zPurchased ? " (purchased)" : string.Empty));
+	}
+
+	public bool LoadGameData(SaveGameData zLoadedData)
+	{
+		_data = zLoadedData.playerStats;
+		return _data != null;
+	}
+
+	public void SaveGameData(SaveGameData zDataToSave)
+	{
+		zDataToSave.playerStats = _data;
+	}
+
+	public void ResetGameData()
+	{
+		_data = new Data();
+		GameDataChanged = true;
+	}
+
+	public void MigrateSaveGame()
+	{
+	}
+
+	public void InitialiseSaveable()
+	{
+	}
+
 	static PlayerStats _instance;
 	public static PlayerStats Instance
 	{

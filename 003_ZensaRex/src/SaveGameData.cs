@@ -3,4 +3,6 @@
 /// </summary>
 public class SaveGameData
 {
+	public PlayerStats.Data playerStats;
+	public TutorialSaveGame.Data tutorial;
 }

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class SceneSingleton<T> : MonoBehaviour where T : MonoBehaviour
 {
-	static T _instance;
+	protected static T _instance;
 
 	public static T Instance
 	{

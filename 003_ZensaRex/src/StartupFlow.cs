@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The game's start: runs the startup steps in order (the config diff), then stays to send the
-/// queued analytics each frame.
+/// The game's start: runs the startup steps in order (the config diff), loads the save game, then
+/// stays to send the queued analytics each frame.
 /// </summary>
 public class StartupFlow : MonoBehaviour
 {
@@ -29,6 +29,7 @@ public class StartupFlow : MonoBehaviour
 
 	void Finish()
 	{
+		SaveGame.Instance.LoadAllGameData();
 		Complete = true;
 		Debug.Log("Startup: complete");
 	}

@@ -22,4 +22,9 @@ public static class WA
 			{ "click_label", zClickLabel }
 		});
 	}
+
+	public static void linear_tutorial_part_seen(string zSequence, string zPart)
+	{
+		Queue.Enqueue("linear_tutorial_part_seen", "sequence", zSequence, "part", zPart);
+	}
 }

@@ -55,6 +55,12 @@ public class FBResult
 
 public static class FB
 {
+    public static void Login(string scope, Facebook.FacebookDelegate callback)
+    {
+        if (callback != null)
+            callback(new FBResult("Login failed: no Facebook sign-in on this host", null));
+    }
+
     public static void API(string query, Facebook.HttpMethod method, Facebook.FacebookDelegate callback)
     {
         if (callback != null)

@@ -1,7 +1,7 @@
 // Stand-in for the game's servers (not rebuilt): one small HTTP server on this machine that answers
 // the routes the game calls. It serves each game version's config diff from abconfig.json, keeps
-// the fight logs and analytics events it is sent, and records what each player did, which the
-// user-activity route reports. Players are told apart by their session token; a guest has none.
+// the fight logs, analytics events and save games it is sent, and records what each player did,
+// which the user-activity route reports. Players are told apart by their session token; a guest has none.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -23,6 +23,8 @@ public sealed class GameServerStandIn : IDisposable
     public readonly Dictionary<string, string> ConfigDiffs = new Dictionary<string, string>();
     public readonly List<string> FightLogs = new List<string>();
     public readonly List<string> Events = new List<string>();
+    /// <summary>Each player's last save game, as JSON.</summary>
+    public readonly Dictionary<string, string> Saves = new Dictionary<string, string>();
     readonly Dictionary<string, List<string>> mActivity = new Dictionary<string, List<string>>();
 
     /// <summary>Listens at url (such as http://127.0.0.1:8765/) until disposed.</summary>
@@ -106,6 +108,11 @@ public sealed class GameServerStandIn : IDisposable
             {
                 FightLogs.Add(body);
                 Record(player, "fight log");
+                return 200;
+            }
+            else if (method == "POST" && path == "/battle-braves/save/")
+            {
+                Saves[player] = body;
                 return 200;
             }
             else if (method == "POST" && path == "/events/")

@@ -25,12 +25,12 @@ namespace JsonFx.Json
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
     public class JsonIgnoreAttribute : Attribute { }
 
-    /// <summary>Writes and reads a type as a JSON object of its own making.</summary>
+    /// <summary>Writes a type as a plain JSON value of its own making (a dictionary, an array, a number...) and reads it back.</summary>
     public abstract class JsonConverter
     {
         public abstract bool CanConvert(Type type);
-        public abstract Dictionary<string, object> WriteJson(Type type, object value);
-        public abstract object ReadJson(Type type, Dictionary<string, object> value);
+        public abstract object WriteJson(Type type, object value);
+        public abstract object ReadJson(Type type, object value);
     }
 
     public class JsonReaderSettings
@@ -175,7 +175,7 @@ namespace JsonFx.Json
 
         public override object ReadJson(Newtonsoft.Json.JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
-            return mConverter.ReadJson(objectType, Bridge.Plain(JToken.ReadFrom(reader)) as Dictionary<string, object>);
+            return mConverter.ReadJson(objectType, Bridge.Plain(JToken.ReadFrom(reader)));
         }
 
         public override void WriteJson(Newtonsoft.Json.JsonWriter writer, object value, JsonSerializer serializer)

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (not Unity's code): assets and the Resources folder. The game's
 // Resources folder is copied beside the program: Resources.Load(name) reads name.txt (or .json)
-// as a TextAsset, and name.asset, a JSON object of the asset's serialised fields, as any other
-// asset type. A field that refers to another asset holds that asset's Resources name. An asset is
+// as a TextAsset, name.prefab as a GameObject prefab (JSON: its name, its components by class
+// name with their serialised fields, its children), and name.asset, a JSON object of the asset's
+// serialised fields, as any other asset type. A prefab stays out of the scene until instantiated. A field that refers to another asset holds that asset's Resources name. An asset is
 // loaded once and shared until it is destroyed; it is awoken and enabled once its fields are read.
 using System;
 using System.Collections.Generic;
@@ -61,7 +62,9 @@ namespace UnityEngine
             string key = type.FullName + ":" + path;
             if (sLoaded.TryGetValue(key, out Object cached) && cached != null)
                 return cached;
-            Object loaded = type == typeof(TextAsset) ? LoadText(path) : LoadAsset(path, type);
+            Object loaded = type == typeof(TextAsset) ? LoadText(path)
+                : type == typeof(GameObject) || type == typeof(Object) ? LoadPrefab(path)
+                : LoadAsset(path, type);
             if (loaded != null)
             {
                 loaded.name = Path.GetFileName(path);
@@ -71,6 +74,37 @@ namespace UnityEngine
         }
 
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+
+        static GameObject LoadPrefab(string path)
+        {
+            string file = Path.Combine(Folder, path + ".prefab");
+            return File.Exists(file) ? Build(Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(file)), Path.GetFileName(path), null) : null;
+        }
+
+        /// <summary>The prefab's objects: out of the scene from the start, so none of their behaviours wake.</summary>
+        static GameObject Build(Newtonsoft.Json.Linq.JObject json, string defaultName, Transform parent)
+        {
+            GameObject go = new GameObject((string)json["name"] ?? defaultName);
+            if (parent == null)
+                go.MarkAsAsset();
+            else
+                go.transform.parent = parent;
+            foreach (Newtonsoft.Json.Linq.JObject component in json["components"] ?? new Newtonsoft.Json.Linq.JArray())
+            {
+                string typeName = (string)component["type"];
+                Type type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).FirstOrDefault(t => t != null)
+                    ?? throw new InvalidOperationException("Prefab " + defaultName + ": no component class " + typeName);
+                Component added = go.GetComponent(type) ?? go.AddComponent(type);
+                if (component["fields"] is Newtonsoft.Json.Linq.JObject fields)
+                    JsonConvert.PopulateObject(fields.ToString(), added, Serialised.Settings);
+            }
+            foreach (Newtonsoft.Json.Linq.JObject child in json["children"] ?? new Newtonsoft.Json.Linq.JArray())
+                Build(child, "child", go.transform);
+            go.SetActive((bool?)json["active"] ?? true);
+            return go;
+        }
 
         /// <summary>Every live object of the type, active or not, assets included, in an array of that type.</summary>
         public static Object[] FindObjectsOfTypeAll(Type type)
@@ -107,12 +141,19 @@ namespace UnityEngine
             ObjectCreationHandling = ObjectCreationHandling.Replace,
         };
 
+        public static IEnumerable<FieldInfo> Fields(Type type)
+        {
+            for (Type t = type; t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+                foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (field.IsPublic || field.IsDefined(typeof(SerializeField), true))
+                        yield return field;
+        }
+
         class FieldsResolver : DefaultContractResolver
         {
             protected override List<MemberInfo> GetSerializableMembers(Type objectType)
             {
-                return objectType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                    .Where(f => f.IsPublic || f.IsDefined(typeof(SerializeField), true)).Cast<MemberInfo>().ToList();
+                return Fields(objectType).Cast<MemberInfo>().ToList();
             }
 
             protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)

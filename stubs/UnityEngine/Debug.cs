@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (not Unity's code): the log, the log callback, frame time and the
-// player loop that the host runs each frame (Start, Update, OnGUI, then destruction).
+// player loop that the host runs each frame (Start, Update, coroutines, OnGUI, then destruction).
 using System;
 using System.Diagnostics;
 using System.Linq;
@@ -97,6 +97,7 @@ namespace UnityEngine
                 if (behaviour && behaviour.isActiveAndEnabled && behaviour.mStarted)
                     behaviour.SendEngineMessage("Update");
             }
+            MonoBehaviour.RunCoroutines();
             while (sEvents.Count > 0)
                 SendGUI(behaviours, sEvents.Dequeue());
             SendGUI(behaviours, new Event { type = EventType.Repaint });

@@ -25,13 +25,18 @@ namespace UnityEngine
         public bool activeSelf { get { return mActiveSelf; } }
         public bool activeInHierarchy
         {
-            get { return mActiveSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
+            get { return mActiveSelf && !mIsAsset && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
 
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
 
+        bool mIsAsset;
+
         internal override bool IsActiveInScene() { return activeInHierarchy; }
+
+        /// <summary>A prefab: its behaviours don't run and scene searches pass it by.</summary>
+        internal void MarkAsAsset() { mIsAsset = true; }
 
         public void SetActive(bool value)
         {
@@ -88,6 +93,27 @@ namespace UnityEngine
         }
 
         internal void RemoveComponent(Component component) { mComponents.Remove(component); }
+
+        /// <summary>A copy of this object and its children: each component's serialised fields are copied as they are. Its behaviours wake once all of it is copied.</summary>
+        internal GameObject Clone(Transform parent = null)
+        {
+            GameObject copy = new GameObject(name);
+            copy.SetActive(false);
+            copy.transform.parent = parent;
+            foreach (Component component in mComponents.Skip(1))
+            {
+                Component added = copy.GetComponent(component.GetType()) ?? copy.AddComponent(component.GetType());
+                foreach (var field in Serialised.Fields(component.GetType()))
+                    field.SetValue(added, field.GetValue(component));
+            }
+            copy.transform.localPosition = transform.localPosition;
+            copy.transform.localRotation = transform.localRotation;
+            copy.transform.localScale = transform.localScale;
+            foreach (Transform child in transform.Children)
+                child.gameObject.Clone(copy.transform);
+            copy.SetActive(mActiveSelf);
+            return copy;
+        }
 
         internal override void DestroyNow()
         {
@@ -197,7 +223,7 @@ namespace UnityEngine
     }
 
     /// <summary>The engine's messages (Awake, OnEnable, Start, Update, OnDisable, OnDestroy) are found by name.</summary>
-    public class MonoBehaviour : Behaviour
+    public partial class MonoBehaviour : Behaviour
     {
         bool mAwoken;
         internal bool mStarted;

@@ -94,6 +94,27 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target) { }
 
+        /// <summary>A copy of a game object (a prefab's copy goes into the scene), or of a component's object, giving the copied component.</summary>
+        public static Object Instantiate(Object original)
+        {
+            if (original is GameObject go)
+                return go.Clone();
+            if (original is Component component)
+                return component.gameObject.Clone().GetComponent(component.GetType());
+            if (original is ScriptableObject asset)
+            {
+                ScriptableObject copy = (ScriptableObject)Activator.CreateInstance(asset.GetType(), true);
+                foreach (var field in Serialised.Fields(asset.GetType()))
+                    field.SetValue(copy, field.GetValue(asset));
+                copy.name = asset.name + "(Clone)";
+                copy.Enable();
+                return copy;
+            }
+            throw new ArgumentException("Can't instantiate " + original);
+        }
+
+        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
+
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.mDestroyed; }
 
         public static bool operator ==(Object a, Object b)

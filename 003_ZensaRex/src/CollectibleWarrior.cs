@@ -1,0 +1,40 @@
+using System;
+
+/// <summary>
+/// A warrior the player owns: its experience level and its training.
+/// </summary>
+[Serializable]
+public class CollectibleWarrior
+{
+	public int _XpLevel = 1;
+	public int _MaxXpLevel = 1;
+	public int _Xp;
+	public int _XpToNextLevel;
+	/// <summary>
+	/// When the running upgrade finishes; MinValue when there is none.
+	/// </summary>
+	public DateTime _UpgradeFinishTime = DateTime.MinValue;
+
+	public bool IsAtMaxXpLevel
+	{
+		get { return _XpLevel >= _MaxXpLevel; }
+	}
+
+	/// <summary>
+	/// Has the experience for its next level.
+	/// </summary>
+	public bool ReadyToTrain
+	{
+		get { return !IsAtMaxXpLevel && _Xp >= _XpToNextLevel; }
+	}
+
+	public bool IsUpgrading
+	{
+		get { return _UpgradeFinishTime != DateTime.MinValue && DateTime.UtcNow < _UpgradeFinishTime; }
+	}
+
+	public bool IsUpgradeComplete
+	{
+		get { return _UpgradeFinishTime != DateTime.MinValue && DateTime.UtcNow >= _UpgradeFinishTime; }
+	}
+}
