@@ -29,7 +29,7 @@ namespace Tests
 
             Assert.Null(cache.GetProfilePicture("123"));
             Texture2D texture = null;
-            Assert.True(Scene.RunUntil(() => (texture = cache.GetProfilePicture("123")) != null));
+            Assert.True(Scene.RunUntil(() => (texture = cache.GetProfilePicture("123")) != null, 2000));
             Assert.Equal((64, 48), (texture.width, texture.height));
 
             // never logged in: names stay unknown and the Graph API error is logged
@@ -43,7 +43,7 @@ namespace Tests
             Assert.DoesNotContain("\"old\"", saved);
             PlayerLoop.RunFrame();
             Assert.True(cache.GetProfilePicture("123") == null);
-            Assert.True(Scene.RunUntil(() => cache.GetProfilePicture("123") != null));
+            Assert.True(Scene.RunUntil(() => cache.GetProfilePicture("123") != null, 2000));
 
             cache.RefreshProfileInfo("123");
             Assert.False(File.Exists(picture));
