@@ -6,6 +6,10 @@ using System;
 [Serializable]
 public class CollectibleWarrior
 {
+	/// <summary>
+	/// Which collectible warrior this is, by its stats asset's Id.
+	/// </summary>
+	public string _StatsId;
 	public int _XpLevel = 1;
 	public int _MaxXpLevel = 1;
 	public int _Xp;
@@ -14,6 +18,11 @@ public class CollectibleWarrior
 	/// When the running upgrade finishes; MinValue when there is none.
 	/// </summary>
 	public DateTime _UpgradeFinishTime = DateTime.MinValue;
+
+	public CollectibleWarriorStats Stats
+	{
+		get { return ArmyReference.Army._AllCollectibleWarriors.Find(stats => stats != null && stats.Id == _StatsId); }
+	}
 
 	public bool IsAtMaxXpLevel
 	{

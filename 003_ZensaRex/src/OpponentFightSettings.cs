@@ -21,7 +21,7 @@ public class OpponentFightSettings
     /// Splits TotalAttack by elementalRatio: 10 at 0.3 gives strike 7 and elemental 3. The clan is
     /// always FIRE, _Special is left null, and other fields keep their defaults.
     /// </summary>
-    public static OpponentFightSettings FromMapStats(MapStats.OpponentStats stats, float elementalRatio)
+    public static OpponentFightSettings FromMapStats(MapStats.OpponentStats stats, float elementalRatio = 0f)
     {
         return new OpponentFightSettings
         {

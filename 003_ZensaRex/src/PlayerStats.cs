@@ -17,6 +17,11 @@ public class PlayerStats : ISaveable
 
 	public bool GameDataChanged { get; set; }
 
+	public PlayerStatsSettings PlayerStatsSettings
+	{
+		get { return PlayerStatsSettings.Instance; }
+	}
+
 	public int Gems
 	{
 		get { return _data._Gems; }

@@ -179,6 +179,10 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public class SerializeField : Attribute { }
 
+    /// <summary>Leaves a serialised field out of the editor's inspector.</summary>
+    [AttributeUsage(AttributeTargets.Field)]
+    public class HideInInspector : Attribute { }
+
     /// <summary>The base of the attributes that change how the editor shows a field.</summary>
     public abstract class PropertyAttribute : Attribute { }
 

@@ -1,0 +1,3 @@
+// The game's data model namespaces, which some files import.
+namespace ZensaRex.DataModel.Bespoke { }
+namespace ZensaRex.DataModel.Enums { }

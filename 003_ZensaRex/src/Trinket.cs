@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// A talisman or warrior skill, an asset in Resources/TrinketData.
+/// </summary>
+public class Trinket : ScriptableObject
+{
+	public const string Folder = "TrinketData/";
+
+	public GachaData.eRarity _Rarity;
+
+	public string GetAssetName()
+	{
+		return Folder + name;
+	}
+}
+
+/// <summary>
+/// The talismans that warriors can carry, from the TrinketReference asset.
+/// </summary>
+public class TrinketReference : SingletonAsset<TrinketReference>
+{
+	public List<Trinket> WarriorTrinkets = new List<Trinket>();
+
+	/// <summary>
+	/// The trinket asset of that name (with or without its folder); null when there is none.
+	/// </summary>
+	public Trinket GetTrinket(string zAssetName)
+	{
+		string path = zAssetName.StartsWith(Trinket.Folder) ? zAssetName : Trinket.Folder + zAssetName;
+		return Resources.Load(path, typeof(Trinket)) as Trinket;
+	}
+}

@@ -1,0 +1,28 @@
+using System;
+
+public class WarriorCollection
+{
+	/// <summary>
+	/// A grade of armour, known by its unique key; the army lists them from weakest to strongest.
+	/// </summary>
+	[Serializable]
+	public class ArmourLevel
+	{
+		public string _UniqueKey;
+		public float _DamageReduction;
+
+		/// <summary>
+		/// Names an armour level of the army by its key.
+		/// </summary>
+		[Serializable]
+		public class ArmourLevelReference
+		{
+			public string _Key;
+
+			public ArmourLevel Level
+			{
+				get { return ArmyReference.Army.GetArmourLevel(_Key); }
+			}
+		}
+	}
+}

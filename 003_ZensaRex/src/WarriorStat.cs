@@ -1,0 +1,6 @@
+public enum WarriorStat
+{
+	ATTACK,
+	HEALTH,
+	ELEMENTAL_ATTACK
+}
