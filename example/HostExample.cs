@@ -58,6 +58,59 @@ public static class HostExample
         GameObject facebook = new GameObject("Facebook Login Button");
         facebook.AddComponent<FacebookLogin>();
         facebook.AddComponent<FacebookLoginReward>();
+
+        BuildLadderScreens();
+    }
+
+    /// <summary>
+    /// The multiplayer ladder's screens: the ladder of three rungs, and the opponent choice screen
+    /// (shown only once a ladder is under way) with its template opponent and three slots.
+    /// </summary>
+    static void BuildLadderScreens()
+    {
+        GameObject ladder = new GameObject("Multiplayer Ladder");
+        ladder.SetActive(false);
+        ladder.AddComponent<MultiplayerLadderUI>()._LostTimeline = ladder.AddComponent<Timeline>();
+        for (int i = 0; i < 3; i++)
+        {
+            MultiplayerLadderUIItem rung = Child(ladder, "Rung " + i).AddComponent<MultiplayerLadderUIItem>();
+            rung._LadderIndex = i;
+            rung._BattlePoints = rung.gameObject.AddComponent<UILabel>();
+            rung._WonTimeline = rung.gameObject.AddComponent<Timeline>();
+            rung._LostTimeline = rung.gameObject.AddComponent<Timeline>();
+            rung._UpNextTimeline = rung.gameObject.AddComponent<Timeline>();
+        }
+        ladder.SetActive(true);
+
+        GameObject screen = new GameObject("Ladder Opponents");
+        screen.SetActive(false);
+        MultiplayerLadderOpponentScreen opponents = screen.AddComponent<MultiplayerLadderOpponentScreen>();
+        opponents._FightButton = Child(screen, "Fight").AddComponent<NGUIButton>();
+        MultiplayerLadderOpponentItem template = Child(screen, "Opponent").AddComponent<MultiplayerLadderOpponentItem>();
+        template._UsedTimeline = template.gameObject.AddComponent<Timeline>();
+        template._NotUsedTimeline = template.gameObject.AddComponent<Timeline>();
+        template._SelectedTimeline = template.gameObject.AddComponent<Timeline>();
+        GameObject choose = Child(template.gameObject, "Choose");
+        choose.AddComponent<NGUIButton>();
+        choose.AddComponent<UILabel>();
+        OpponentStat(template.gameObject, "Name", SetLabelForMultiplayerOpponentStat.Stat.NAME);
+        OpponentStat(template.gameObject, "Strength", SetLabelForMultiplayerOpponentStat.Stat.FIGHT_STRENGTH);
+        for (int i = 0; i < 3; i++)
+            Child(screen, "Slot " + i).AddComponent<MultiplayerLadderOpponentPlaceholder>();
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        GameObject child = new GameObject(name);
+        child.transform.parent = parent.transform;
+        return child;
+    }
+
+    static void OpponentStat(GameObject parent, string name, SetLabelForMultiplayerOpponentStat.Stat stat)
+    {
+        GameObject label = Child(parent, name);
+        label.AddComponent<UILabel>().text = name + ": ###";
+        label.AddComponent<SetLabelForMultiplayerOpponentStat>()._Stat = stat;
     }
 
     /// <summary>A label whose text is set before its behaviour wakes, as a scene's saved text is.</summary>

@@ -23,6 +23,10 @@ public class MultiplayerLadderSaveGame : ISaveable
     {
     }
 
+    public void InitialiseSaveable()
+    {
+    }
+
     public static MultiplayerLadderSaveGame Instance
     {
         get

@@ -11,6 +11,8 @@ public class PlayerStats : ISaveable
 	public class Data
 	{
 		public int _Gems;
+		public int _Coins;
+		public int _BattlePoints;
 	}
 
 	Data _data = new Data();
@@ -25,6 +27,28 @@ public class PlayerStats : ISaveable
 	public int Gems
 	{
 		get { return _data._Gems; }
+	}
+
+	public int Coins
+	{
+		get { return _data._Coins; }
+	}
+
+	public int BattlePoints
+	{
+		get { return _data._BattlePoints; }
+		set
+		{
+			_data._BattlePoints = value;
+			GameDataChanged = true;
+		}
+	}
+
+	public void AddCoins(int zAmount, string zSource, string zItem, bool zPurchased)
+	{
+		_data._Coins += zAmount;
+		GameDataChanged = true;
+		Debug.Log("PlayerStats: " + zAmount + " coins from " + zSource + (zPurchased ? " (purchased)" : string.Empty));
 	}
 
 	/// <summary>

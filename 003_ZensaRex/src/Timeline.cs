@@ -23,9 +23,15 @@ public class Timeline : MonoBehaviour
 		get { return _time; }
 	}
 
-	public void Play()
+	/// <summary>
+	/// Plays from the start, or on from where it stands.
+	/// </summary>
+	public void Play(bool zFromStart = true)
 	{
-		_time = 0f;
+		if (zFromStart)
+		{
+			_time = 0f;
+		}
 		_playing = true;
 	}
 

@@ -55,6 +55,8 @@ public class FBResult
 
 public static class FB
 {
+    public static bool IsLoggedIn { get { return false; } }
+
     public static void Login(string scope, Facebook.FacebookDelegate callback)
     {
         if (callback != null)

@@ -60,6 +60,13 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
+        /// <summary>Calls the named method on every behaviour of this object, as input and other objects do.</summary>
+        public void SendMessage(string methodName)
+        {
+            foreach (MonoBehaviour behaviour in mComponents.OfType<MonoBehaviour>().ToArray())
+                behaviour.SendEngineMessage(methodName);
+        }
+
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent required in type.GetCustomAttributes(typeof(RequireComponent), true))
@@ -94,24 +101,47 @@ namespace UnityEngine
 
         internal void RemoveComponent(Component component) { mComponents.Remove(component); }
 
-        /// <summary>A copy of this object and its children: each component's serialised fields are copied as they are. Its behaviours wake once all of it is copied.</summary>
-        internal GameObject Clone(Transform parent = null)
+        /// <summary>
+        /// A copy of this object and its children. Each component's serialised fields are copied;
+        /// a field that refers to an object or component inside the copied hierarchy refers to its
+        /// copy instead. Its behaviours wake once all of it is copied.
+        /// </summary>
+        internal GameObject Clone()
+        {
+            var copies = new Dictionary<Object, Object>();
+            GameObject copy = CopyHierarchy(null, copies);
+            foreach (var pair in copies.Where(p => p.Key is Component && !(p.Key is Transform)).ToList())
+            {
+                foreach (var field in Serialised.Fields(pair.Key.GetType()))
+                {
+                    object value = field.GetValue(pair.Key);
+                    if (value is Object reference && copies.TryGetValue(reference, out Object mapped))
+                        value = mapped;
+                    field.SetValue(pair.Value, value);
+                }
+            }
+            copy.SetActive(mActiveSelf);
+            return copy;
+        }
+
+        GameObject CopyHierarchy(Transform parent, Dictionary<Object, Object> copies)
         {
             GameObject copy = new GameObject(name);
             copy.SetActive(false);
             copy.transform.parent = parent;
+            copies[this] = copy;
+            copies[transform] = copy.transform;
             foreach (Component component in mComponents.Skip(1))
             {
-                Component added = copy.GetComponent(component.GetType()) ?? copy.AddComponent(component.GetType());
-                foreach (var field in Serialised.Fields(component.GetType()))
-                    field.SetValue(added, field.GetValue(component));
+                // a component that another one required is there already
+                Component added = copy.mComponents.FirstOrDefault(c => c.GetType() == component.GetType() && !copies.ContainsValue(c));
+                copies[component] = added ?? copy.AddComponent(component.GetType());
             }
             copy.transform.localPosition = transform.localPosition;
             copy.transform.localRotation = transform.localRotation;
             copy.transform.localScale = transform.localScale;
             foreach (Transform child in transform.Children)
-                child.gameObject.Clone(copy.transform);
-            copy.SetActive(mActiveSelf);
+                child.gameObject.CopyHierarchy(copy.transform, copies).SetActive(child.gameObject.mActiveSelf);
             return copy;
         }
 
@@ -212,7 +242,19 @@ namespace UnityEngine
 
         public Quaternion rotation { get { return mParent == null ? localRotation : mParent.rotation * localRotation; } }
 
-        public Vector3 position { get { return mParent == null ? localPosition : mParent.TransformPoint(localPosition); } }
+        public Vector3 position
+        {
+            get { return mParent == null ? localPosition : mParent.TransformPoint(localPosition); }
+            set { localPosition = mParent == null ? value : mParent.InverseTransformPoint(value); }
+        }
+
+        public Vector3 InverseTransformPoint(Vector3 point)
+        {
+            Quaternion r = rotation;
+            Vector3 local = new Quaternion(-r.x, -r.y, -r.z, r.w) * (point - position);
+            Vector3 scale = lossyScale;
+            return new Vector3(local.x / scale.x, local.y / scale.y, local.z / scale.z);
+        }
 
         public Vector3 TransformPoint(Vector3 point)
         {

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (not Unity's code): float maths in Unity's names.
 using System;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -9,6 +10,7 @@ namespace UnityEngine
         public static int Abs(int i) { return Math.Abs(i); }
         public static float Min(float a, float b) { return a < b ? a : b; }
         public static int Min(int a, int b) { return a < b ? a : b; }
+        public static float Min(params float[] values) { return values.Length == 0 ? 0 : values.Min(); }
         public static float Max(float a, float b) { return a > b ? a : b; }
         public static int Max(int a, int b) { return a > b ? a : b; }
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }

@@ -1,0 +1,75 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// A button: a click (NGUI's OnClick message) runs what its trigger is set to, while the trigger
+/// is enabled and input isn't blocked. Its label is the UILabel below it.
+/// </summary>
+public class NGUIButton : MonoBehaviour
+{
+	public class ButtonTrigger
+	{
+		public Action Triggered;
+		public bool triggerEnabled = true;
+	}
+
+	/// <summary>
+	/// The button's name for analytics, looked up in ButtonNames.
+	/// </summary>
+	public int _AnalyticsID;
+
+	readonly ButtonTrigger _trigger = new ButtonTrigger();
+	bool _showEnabled = true;
+
+	public ButtonTrigger Trigger
+	{
+		get { return _trigger; }
+	}
+
+	public void ResetTrigger()
+	{
+		_trigger.Triggered = null;
+		_trigger.triggerEnabled = true;
+	}
+
+	public string Label
+	{
+		get
+		{
+			UILabel label = GetComponentInChildren<UILabel>();
+			return label != null ? label.text : string.Empty;
+		}
+		set
+		{
+			UILabel label = GetComponentInChildren<UILabel>();
+			if (label != null)
+			{
+				label.text = value;
+			}
+		}
+	}
+
+	/// <summary>
+	/// Draws the button as enabled or greyed out; it doesn't change whether it can be pressed.
+	/// </summary>
+	public bool ShowButtonEnabled
+	{
+		get { return _showEnabled; }
+		set
+		{
+			_showEnabled = value;
+			foreach (UIWidget widget in GetComponentsInChildren<UIWidget>(true))
+			{
+				widget.alpha = value ? 1f : 0.5f;
+			}
+		}
+	}
+
+	void OnClick()
+	{
+		if (_trigger.triggerEnabled && !UICamera.disableAllInput && _trigger.Triggered != null)
+		{
+			_trigger.Triggered();
+		}
+	}
+}
