@@ -10,6 +10,10 @@ public class CollectibleWarrior
 	/// Which collectible warrior this is, by its stats asset's Id.
 	/// </summary>
 	public string _StatsId;
+	/// <summary>
+	/// This warrior's own id among the player's warriors.
+	/// </summary>
+	public string _UniqueId;
 	public int _XpLevel = 1;
 	public int _MaxXpLevel = 1;
 	public int _Xp;

@@ -362,7 +362,7 @@ public class IAPManager : PrefabSingleton<IAPManager>
 		// Note: This is meant to compare spending vs playing
 		string playerLevel = "TODO";
 
-		WA.iap_completed(playerLevel, product.currencyCode, product.price, product.productId, transaction.transactionIdentifier, transaction.transactionReceipt, MapSaveGame.Instance.HighestMapUnlocked, MapSaveGame.Instance.HighestCompletedStoryMatchIndex);
+		WA.iap_completed(playerLevel, product.currencyCode, product.price, product.productId, transaction.transactionIdentifier, transaction.transactionReceipt, MapSaveGame.Instance.HighestMapUnlocked, MapSaveGame.Instance.HighestCompletedStoryMatchIndex(MapSaveGame.Instance.HighestMapUnlocked));
 
 		// first time sale
 		if (PlayerPrefs.GetInt("first_time_sale_value", 0) == 0)

@@ -13,6 +13,7 @@ public class PlayerStats : ISaveable
 		public int _Gems;
 		public int _Coins;
 		public int _BattlePoints;
+		public SpecialOfferShopItem _SpecialOffer = new SpecialOfferShopItem();
 	}
 
 	Data _data = new Data();
@@ -32,6 +33,29 @@ public class PlayerStats : ISaveable
 	public int Coins
 	{
 		get { return _data._Coins; }
+	}
+
+	/// <summary>
+	/// The player's special offer; a new one is created for a save without one.
+	/// </summary>
+	public SpecialOfferShopItem SpecialOfferShopItem
+	{
+		get { return _data._SpecialOffer ?? (_data._SpecialOffer = new SpecialOfferShopItem()); }
+	}
+
+	/// <summary>
+	/// Forgets the fetched activity; zOnServer clears the server's record of it too.
+	/// </summary>
+	public void ClearActivity(bool zOnServer)
+	{
+		Activity = new List<string>();
+		if (zOnServer)
+		{
+			new SimpleStringHttpServiceRequest("/warriors/user-activity", HttpMethod.DELETE)
+			{
+				FailureCallback = error => Debug.Log("PlayerStats: activity not cleared: " + error)
+			}.Request();
+		}
 	}
 
 	public int BattlePoints

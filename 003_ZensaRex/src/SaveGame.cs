@@ -49,10 +49,11 @@ public class SaveGame
 	}
 
 	/// <summary>
-	/// Saves when a system's data changed, or always when forced; zToServer sends the save to the
-	/// game server too.
+	/// Saves when a system's data changed, or always when forced, and sends the save to the game
+	/// server unless zToServer is false. Saves here always finish before this returns, so
+	/// zImmediately changes nothing.
 	/// </summary>
-	public void SaveAllGameData(bool zForce = false, bool zToServer = false)
+	public void SaveAllGameData(bool zForce = false, bool zImmediately = false, bool zToServer = true)
 	{
 		if (SimulationMode)
 		{

@@ -5,4 +5,5 @@ public class SaveGameData
 {
 	public PlayerStats.Data playerStats;
 	public TutorialSaveGame.Data tutorial;
+	public System.Collections.Generic.List<ServerReceipts.Receipt> receipts;
 }

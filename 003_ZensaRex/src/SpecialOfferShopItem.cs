@@ -7,6 +7,18 @@ public class SpecialOfferShopItem
 	public bool _Purchased;
 	public int _NumberOfShowRemaining;
 	public bool _HasShown;
+	/// <summary>
+	/// When the offer's time runs out.
+	/// </summary>
+	public DateTime _ExpiresOn;
+
+	/// <summary>
+	/// Seconds until _ExpiresOn; 0 once it has passed.
+	/// </summary>
+	public double TimeLeft
+	{
+		get { return Math.Max(0, (_ExpiresOn - DateTime.UtcNow).TotalSeconds); }
+	}
 
 	public void StartOffer()
 	{

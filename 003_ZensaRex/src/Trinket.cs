@@ -22,6 +22,23 @@ public class Trinket : ScriptableObject
 public class TrinketReference : SingletonAsset<TrinketReference>
 {
 	public List<Trinket> WarriorTrinkets = new List<Trinket>();
+	/// <summary>
+	/// The shop's prices of talismans and of talisman recipes, by rarity.
+	/// </summary>
+	[EnumArray(typeof(GachaData.eRarity))]
+	public int[] _ShopCosts = new int[0];
+	[EnumArray(typeof(GachaData.eRarity))]
+	public int[] _RecipeShopCosts = new int[0];
+
+	public int ShopCost(GachaData.eRarity zRarity)
+	{
+		return _ShopCosts[(int)zRarity];
+	}
+
+	public int RecipeShopCost(GachaData.eRarity zRarity)
+	{
+		return _RecipeShopCosts[(int)zRarity];
+	}
 
 	/// <summary>
 	/// The trinket asset of that name (with or without its folder); null when there is none.

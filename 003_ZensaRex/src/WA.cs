@@ -27,4 +27,15 @@ public static class WA
 	{
 		Queue.Enqueue("linear_tutorial_part_seen", "sequence", zSequence, "part", zPart);
 	}
+
+	public static void ui_clicked(string zButton)
+	{
+		Queue.Enqueue("ui_clicked", "button", zButton);
+	}
+
+	public static void iap_completed(string zGameArea, string zCurrencyCode, string zPrice, string zProductId, string zTransactionId, string zReceipt, int zHighestMap, int zHighestMatch)
+	{
+		Queue.Enqueue("iap_completed", "game_area", zGameArea, "currency_code", zCurrencyCode, "price", zPrice, "product_id", zProductId,
+			"transaction_id", zTransactionId, "receipt", zReceipt, "highest_map", zHighestMap, "highest_match", zHighestMatch);
+	}
 }

@@ -17,4 +17,12 @@ public class WarriorCollectionSaveGame
 	{
 		return _warriors;
 	}
+
+	/// <summary>
+	/// Null when the player has no warrior with that id.
+	/// </summary>
+	public CollectibleWarrior GetWarrior(string zUniqueId)
+	{
+		return _warriors.Find(warrior => warrior._UniqueId == zUniqueId);
+	}
 }

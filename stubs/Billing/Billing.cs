@@ -1,7 +1,8 @@
 // Stand-in for the store plug-ins (Prime31's IAP and GoogleIAB; not their code). Billing is not
-// rebuilt: the store answers unpaid. Products that are asked for are listed, with no price known;
-// every purchase fails as a store fails a purchase that was not paid, nothing is owned, and no
-// purchase can be inserted or consumed.
+// rebuilt: the store answers unpaid. Products that are asked for are listed with the prices of
+// store-catalogue.json (beside the program), or none; a purchase is paid only when PaymentTaken
+// says so, which it never does unless a test sets it, so every purchase fails as a store fails a
+// purchase that was not paid. A paid purchase is owned until it is consumed.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -50,6 +51,13 @@ public class GoogleSkuInfo
         description = "";
         price = "";
         priceCurrencyCode = "";
+        string file = System.IO.Path.Combine(AppContext.BaseDirectory, "store-catalogue.json");
+        if (System.IO.File.Exists(file) && JObject.Parse(System.IO.File.ReadAllText(file))[productId] is JObject listed)
+        {
+            title = (string)listed["title"] ?? productId;
+            price = (string)listed["price"] ?? "";
+            priceCurrencyCode = (string)listed["currency"] ?? "";
+        }
     }
 }
 
@@ -69,7 +77,7 @@ public class IAPProduct
         price = sku.price;
         description = sku.description;
         currencyCode = sku.priceCurrencyCode;
-        formattedPrice = sku.price;
+        formattedPrice = (sku.price + " " + sku.priceCurrencyCode).Trim();
     }
 }
 
@@ -85,30 +93,62 @@ public static class GoogleIABManager
     public static event Action<string> queryInventoryFailedEvent;
 
     internal static void BillingSupported() { billingSupportedEvent?.Invoke(); }
+    internal static void PurchaseSucceeded(GooglePurchase purchase) { purchaseSucceededEvent?.Invoke(purchase); }
     internal static void PurchaseFailed(string error) { purchaseFailedEvent?.Invoke(error); }
+    internal static void ConsumeSucceeded(GooglePurchase purchase) { consumePurchaseSucceededEvent?.Invoke(purchase); }
     internal static void ConsumeFailed(string error) { consumePurchaseFailedEvent?.Invoke(error); }
     internal static void InventorySucceeded(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus) { queryInventorySucceededEvent?.Invoke(purchases, skus); }
 }
 
 public static class GoogleIAB
 {
+    /// <summary>Whether the player pays for a product when asked: never, unless a test says otherwise.</summary>
+    public static Func<string, bool> PaymentTaken = productId => false;
+
+    static readonly Dictionary<string, GooglePurchase> sOwned = new Dictionary<string, GooglePurchase>();
+    static int sOrders;
+
     public static void init(string publicKey) { GoogleIABManager.BillingSupported(); }
 
     public static void unbindService() { }
 
     public static void queryInventory(string[] skus)
     {
-        GoogleIABManager.InventorySucceeded(new List<GooglePurchase>(), skus.Select(sku => new GoogleSkuInfo(sku)).ToList());
+        GoogleIABManager.InventorySucceeded(sOwned.Values.ToList(), skus.Select(sku => new GoogleSkuInfo(sku)).ToList());
     }
 
+    /// <summary>The error text says the response code after a colon, as the plug-in's does: -1005 is a cancelled payment.</summary>
     public static void purchaseProduct(string sku, string developerPayload)
     {
-        GoogleIABManager.PurchaseFailed("Purchase of " + sku + " failed: payment declined");
+        if (sOwned.ContainsKey(sku))
+        {
+            GoogleIABManager.PurchaseFailed("Item already owned:7");
+        }
+        else if (!PaymentTaken(sku))
+        {
+            GoogleIABManager.PurchaseFailed("Payment declined:-1005");
+        }
+        else
+        {
+            int order = ++sOrders;
+            string json = new JObject { ["orderId"] = "GPA.stand-in." + order, ["productId"] = sku, ["purchaseToken"] = "token-" + Guid.NewGuid(), ["purchaseState"] = 0, ["developerPayload"] = developerPayload }.ToString(Newtonsoft.Json.Formatting.None);
+            GooglePurchase purchase = new GooglePurchase(json, "");
+            sOwned[sku] = purchase;
+            GoogleIABManager.PurchaseSucceeded(purchase);
+        }
     }
 
     public static void consumeProduct(string sku)
     {
-        GoogleIABManager.ConsumeFailed("Consume of " + sku + " failed: item not owned");
+        if (sOwned.TryGetValue(sku, out GooglePurchase purchase))
+        {
+            sOwned.Remove(sku);
+            GoogleIABManager.ConsumeSucceeded(purchase);
+        }
+        else
+        {
+            GoogleIABManager.ConsumeFailed("Item not owned:-1010");
+        }
     }
 
     public static void addPendingPurchase(string originalJson) { }

@@ -1,6 +1,7 @@
 // Stand-in for the game's servers (not rebuilt): one small HTTP server on this machine that answers
 // the routes the game calls. It serves each game version's config diff from abconfig.json, keeps
-// the fight logs, analytics events and save games it is sent, and records what each player did,
+// the fight logs, analytics events and save games it is sent (a save's store receipts must name
+// their product and purchase token, or the save is refused), and records what each player did,
 // which the user-activity route reports. Players are told apart by their session token; a guest has none.
 using System;
 using System.Collections.Generic;
@@ -25,6 +26,8 @@ public sealed class GameServerStandIn : IDisposable
     public readonly List<string> Events = new List<string>();
     /// <summary>Each player's last save game, as JSON.</summary>
     public readonly Dictionary<string, string> Saves = new Dictionary<string, string>();
+    /// <summary>The purchase tokens of the store receipts that came with the saves.</summary>
+    public readonly HashSet<string> ValidatedPurchases = new HashSet<string>();
     readonly Dictionary<string, List<string>> mActivity = new Dictionary<string, List<string>>();
 
     /// <summary>Listens at url (such as http://127.0.0.1:8765/) until disposed.</summary>
@@ -78,7 +81,7 @@ public sealed class GameServerStandIn : IDisposable
         headers.TryGetValue("X-Identity-Session-Token", out string player);
         int status = Route(requestLine[0], requestLine[1].Split('?')[0], new string(content), player ?? "guest", out string answer);
         byte[] body = Encoding.UTF8.GetBytes(answer);
-        byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + (status == 200 ? " OK" : " Not Found")
+        byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + (status == 200 ? " OK" : status == 403 ? " Forbidden" : " Not Found")
             + "\r\nContent-Type: application/json\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
         stream.Write(head, 0, head.Length);
         stream.Write(body, 0, body.Length);
@@ -110,8 +113,33 @@ public sealed class GameServerStandIn : IDisposable
                 Record(player, "fight log");
                 return 200;
             }
+            else if (method == "GET" && path == "/battle-braves/check/")
+            {
+                answer = DateTime.UtcNow.ToString("o");
+                return 200;
+            }
+            else if (method == "DELETE" && path == "/warriors/user-activity")
+            {
+                mActivity.Remove(player);
+                return 200;
+            }
             else if (method == "POST" && path == "/battle-braves/save/")
             {
+                // every store receipt must name its product and purchase token
+                List<string> tokens = new List<string>();
+                JsonElement save = JsonDocument.Parse(body).RootElement;
+                if (save.TryGetProperty("receipts", out JsonElement receipts) && receipts.ValueKind == JsonValueKind.Array)
+                {
+                    foreach (JsonElement receipt in receipts.EnumerateArray())
+                    {
+                        JsonElement purchase = JsonDocument.Parse(receipt.GetProperty("_Receipt").GetString() ?? "{}").RootElement;
+                        if (!purchase.TryGetProperty("productId", out JsonElement product) || string.IsNullOrEmpty(product.GetString())
+                            || !purchase.TryGetProperty("purchaseToken", out JsonElement token) || string.IsNullOrEmpty(token.GetString()))
+                            return 403;
+                        tokens.Add(token.GetString());
+                    }
+                }
+                ValidatedPurchases.UnionWith(tokens);
                 Saves[player] = body;
                 return 200;
             }

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (not Unity's code): assets and the Resources folder. The game's
 // Resources folder is copied beside the program: Resources.Load(name) reads name.txt (or .json)
 // as a TextAsset, name.prefab as a GameObject prefab (JSON: its name, its components by class
-// name with their serialised fields, its children), and name.asset, a JSON object of the asset's
+// name with their serialised fields, its children; a field may refer to a part of the prefab as
+// {"ref": "Child/Grandchild"}), and name.asset, a JSON object of the asset's
 // serialised fields, as any other asset type. A prefab stays out of the scene until instantiated. A field that refers to another asset holds that asset's Resources name. An asset is
 // loaded once and shared until it is destroyed; it is awoken and enabled once its fields are read.
 using System;
@@ -86,6 +87,21 @@ namespace UnityEngine
         /// <summary>The prefab's objects: out of the scene from the start, so none of their behaviours wake.</summary>
         static GameObject Build(Newtonsoft.Json.Linq.JObject json, string defaultName, Transform parent)
         {
+            var fields = new List<KeyValuePair<Component, Newtonsoft.Json.Linq.JObject>>();
+            GameObject go = Build(json, defaultName, parent, fields);
+            JsonSerializerSettings settings = new JsonSerializerSettings
+            {
+                ContractResolver = Serialised.Settings.ContractResolver,
+                Converters = { new PrefabReferenceConverter(go.transform), Serialised.Settings.Converters[0] },
+                ObjectCreationHandling = ObjectCreationHandling.Replace,
+            };
+            foreach (var pair in fields)
+                JsonConvert.PopulateObject(pair.Value.ToString(), pair.Key, settings);
+            return go;
+        }
+
+        static GameObject Build(Newtonsoft.Json.Linq.JObject json, string defaultName, Transform parent, List<KeyValuePair<Component, Newtonsoft.Json.Linq.JObject>> fields)
+        {
             GameObject go = new GameObject((string)json["name"] ?? defaultName);
             if (parent == null)
                 go.MarkAsAsset();
@@ -97,13 +113,39 @@ namespace UnityEngine
                 Type type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).FirstOrDefault(t => t != null)
                     ?? throw new InvalidOperationException("Prefab " + defaultName + ": no component class " + typeName);
                 Component added = go.GetComponent(type) ?? go.AddComponent(type);
-                if (component["fields"] is Newtonsoft.Json.Linq.JObject fields)
-                    JsonConvert.PopulateObject(fields.ToString(), added, Serialised.Settings);
+                if (component["fields"] is Newtonsoft.Json.Linq.JObject values)
+                    fields.Add(new KeyValuePair<Component, Newtonsoft.Json.Linq.JObject>(added, values));
             }
             foreach (Newtonsoft.Json.Linq.JObject child in json["children"] ?? new Newtonsoft.Json.Linq.JArray())
-                Build(child, "child", go.transform);
+                Build(child, "child", go.transform, fields);
             go.SetActive((bool?)json["active"] ?? true);
             return go;
+        }
+
+        /// <summary>A field given as {"ref": "Child/Grandchild"} refers to that object of the prefab ("" for its root), or to its component of the field's type.</summary>
+        class PrefabReferenceConverter : JsonConverter
+        {
+            readonly Transform mRoot;
+
+            public PrefabReferenceConverter(Transform root) { mRoot = root; }
+
+            public override bool CanConvert(Type objectType) { return typeof(Object).IsAssignableFrom(objectType); }
+            public override bool CanWrite { get { return false; } }
+
+            public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+            {
+                Newtonsoft.Json.Linq.JToken token = Newtonsoft.Json.Linq.JToken.ReadFrom(reader);
+                if (token.Type == Newtonsoft.Json.Linq.JTokenType.String)
+                    return Resources.Load((string)token, objectType);
+                if (!(token is Newtonsoft.Json.Linq.JObject reference) || reference["ref"] == null)
+                    return null;
+                Transform target = mRoot;
+                foreach (string name in ((string)reference["ref"]).Split('/', StringSplitOptions.RemoveEmptyEntries))
+                    target = Enumerable.Range(0, target.childCount).Select(target.GetChild).First(child => child.name == name);
+                return objectType == typeof(GameObject) ? target.gameObject : (object)target.GetComponent(objectType);
+            }
+
+            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer) { throw new NotSupportedException(); }
         }
 
         /// <summary>Every live object of the type, active or not, assets included, in an array of that type.</summary>

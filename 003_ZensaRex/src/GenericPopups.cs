@@ -1,0 +1,28 @@
+using System;
+
+/// <summary>
+/// The texts of the game's common message boxes, one for each value of their enums, from the
+/// GenericPopups asset.
+/// </summary>
+public class GenericPopups : SingletonAsset<GenericPopups>
+{
+	[Serializable]
+	public class PopupData
+	{
+		public TranslatableString _Title = new TranslatableString();
+		public TranslatableString _Message = new TranslatableString();
+	}
+
+	public enum IAPPopups
+	{
+		PurchaseFailed
+	}
+
+	[EnumArray(typeof(IAPPopups))]
+	public PopupData[] _IAPPopups = new PopupData[0];
+
+	public PopupData GetPopup(IAPPopups zPopup)
+	{
+		return _IAPPopups[(int)zPopup];
+	}
+}
