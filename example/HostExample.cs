@@ -8,9 +8,10 @@ using UnityEngine;
 public static class HostExample
 {
     /// <summary>
-    /// The scene: the game's start, its camera, labels, intro and attribution, and a small world
-    /// (a camera, a mesh, a player holding an inactive sword) mirrored by RemoteBrain, and the debug
-    /// console.
+    /// The scene: the game's start, its camera, labels, intro and attribution, a small world (a
+    /// camera, a mesh, a player holding an inactive sword) mirrored by RemoteBrain, the debug
+    /// console, the Facebook login button, the multiplayer ladder's screens, and the shop, opened
+    /// on its special offers.
     /// </summary>
     public static void BuildScene()
     {
@@ -60,6 +61,10 @@ public static class HostExample
         facebook.AddComponent<FacebookLoginReward>();
 
         BuildLadderScreens();
+
+        // the player opens the shop's special offers
+        PrefabSingleton<ShopPrefab>.Instance.ShowShop();
+        SceneSingleton<WarriorsIAP>.Instance.TabSelected(true);
     }
 
     /// <summary>

@@ -32,6 +32,10 @@ public class SaveGame
 	public static bool SimulationMode { get; set; }
 
 	readonly Dictionary<string, ISaveable> _systems = new Dictionary<string, ISaveable>();
+	/// <summary>
+	/// A save was kept here only, so the server's copy is behind.
+	/// </summary>
+	bool _serverBehind;
 
 	public bool IsSaveInProgress { get; private set; }
 	public bool DidLastServerSaveSucceed { get; private set; }
@@ -50,7 +54,7 @@ public class SaveGame
 
 	/// <summary>
 	/// Saves when a system's data changed, or always when forced, and sends the save to the game
-	/// server unless zToServer is false. Saves here always finish before this returns, so
+	/// server unless zToServer is false; the next save to the server catches it up. Saves here always finish before this returns, so
 	/// zImmediately changes nothing.
 	/// </summary>
 	public void SaveAllGameData(bool zForce = false, bool zImmediately = false, bool zToServer = true)
@@ -59,7 +63,7 @@ public class SaveGame
 		{
 			return;
 		}
-		bool changed = zForce;
+		bool changed = zForce || (zToServer && _serverBehind);
 		foreach (ISaveable system in _systems.Values)
 		{
 			changed |= system.GameDataChanged;
@@ -68,6 +72,7 @@ public class SaveGame
 		{
 			return;
 		}
+		_serverBehind = !zToServer;
 
 		SaveGameData data = new SaveGameData();
 		foreach (KeyValuePair<string, ISaveable> system in _systems)

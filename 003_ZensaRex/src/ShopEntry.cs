@@ -16,11 +16,20 @@ public class ShopEntry : MonoBehaviour
 	protected int _index = -1;
 
 	/// <summary>
+	/// Shows item zIndex and remembers it; -1 when it isn't shown.
+	/// </summary>
+	public bool Show(int zIndex)
+	{
+		bool shown = SetData(zIndex);
+		_index = shown ? zIndex : -1;
+		return shown;
+	}
+
+	/// <summary>
 	/// Shows item zIndex; false, and the entry hidden, when there is no such item to show.
 	/// </summary>
 	public virtual bool SetData(int zIndex)
 	{
-		_index = zIndex;
 		return true;
 	}
 

@@ -15,7 +15,7 @@ public class ShopGrid : MonoBehaviour
 		ShopEntry[] entries = GetComponentsInChildren<ShopEntry>(true);
 		for (int i = 0; i < entries.Length; i++)
 		{
-			entries[i].SetData(i);
+			entries[i].Show(i);
 		}
 	}
 

@@ -2,7 +2,8 @@
 // rebuilt: the store answers unpaid. Products that are asked for are listed with the prices of
 // store-catalogue.json (beside the program), or none; a purchase is paid only when PaymentTaken
 // says so, which it never does unless a test sets it, so every purchase fails as a store fails a
-// purchase that was not paid. A paid purchase is owned until it is consumed.
+// purchase that was not paid. A paid purchase is owned until it is consumed. The Google plug-in's
+// answers arrive as events on the next frame.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -81,7 +82,8 @@ public class IAPProduct
     }
 }
 
-public static class GoogleIABManager
+/// <summary>The plug-in's events, raised on the frame after the call that caused them, as the store's answers arrive.</summary>
+public class GoogleIABManager : MonoBehaviour
 {
     public static event Action billingSupportedEvent;
     public static event Action<string> billingNotSupportedEvent;
@@ -92,12 +94,29 @@ public static class GoogleIABManager
     public static event Action<List<GooglePurchase>, List<GoogleSkuInfo>> queryInventorySucceededEvent;
     public static event Action<string> queryInventoryFailedEvent;
 
-    internal static void BillingSupported() { billingSupportedEvent?.Invoke(); }
-    internal static void PurchaseSucceeded(GooglePurchase purchase) { purchaseSucceededEvent?.Invoke(purchase); }
-    internal static void PurchaseFailed(string error) { purchaseFailedEvent?.Invoke(error); }
-    internal static void ConsumeSucceeded(GooglePurchase purchase) { consumePurchaseSucceededEvent?.Invoke(purchase); }
-    internal static void ConsumeFailed(string error) { consumePurchaseFailedEvent?.Invoke(error); }
-    internal static void InventorySucceeded(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus) { queryInventorySucceededEvent?.Invoke(purchases, skus); }
+    static GoogleIABManager sInstance;
+    static readonly Queue<Action> sAnswers = new Queue<Action>();
+
+    static void Answer(Action answer)
+    {
+        if (sInstance == null)
+            sInstance = new GameObject("GoogleIABManager").AddComponent<GoogleIABManager>();
+        sAnswers.Enqueue(answer);
+    }
+
+    void Update()
+    {
+        for (int count = sAnswers.Count; count > 0; count--)
+            sAnswers.Dequeue()();
+    }
+
+    internal static void BillingSupported() { Answer(() => billingSupportedEvent?.Invoke()); }
+    internal static void BillingNotSupported(string error) { Answer(() => billingNotSupportedEvent?.Invoke(error)); }
+    internal static void PurchaseSucceeded(GooglePurchase purchase) { Answer(() => purchaseSucceededEvent?.Invoke(purchase)); }
+    internal static void PurchaseFailed(string error) { Answer(() => purchaseFailedEvent?.Invoke(error)); }
+    internal static void ConsumeSucceeded(GooglePurchase purchase) { Answer(() => consumePurchaseSucceededEvent?.Invoke(purchase)); }
+    internal static void ConsumeFailed(string error) { Answer(() => consumePurchaseFailedEvent?.Invoke(error)); }
+    internal static void InventorySucceeded(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus) { Answer(() => queryInventorySucceededEvent?.Invoke(purchases, skus)); }
 }
 
 public static class GoogleIAB
@@ -105,10 +124,20 @@ public static class GoogleIAB
     /// <summary>Whether the player pays for a product when asked: never, unless a test says otherwise.</summary>
     public static Func<string, bool> PaymentTaken = productId => false;
 
+    /// <summary>Whether this device has the store app that takes payments.</summary>
+    public static bool BillingAvailable = true;
+
     static readonly Dictionary<string, GooglePurchase> sOwned = new Dictionary<string, GooglePurchase>();
+    static readonly Dictionary<string, GooglePurchase> sSold = new Dictionary<string, GooglePurchase>();
     static int sOrders;
 
-    public static void init(string publicKey) { GoogleIABManager.BillingSupported(); }
+    public static void init(string publicKey)
+    {
+        if (BillingAvailable)
+            GoogleIABManager.BillingSupported();
+        else
+            GoogleIABManager.BillingNotSupported("Billing service unavailable on device:3");
+    }
 
     public static void unbindService() { }
 
@@ -134,6 +163,7 @@ public static class GoogleIAB
             string json = new JObject { ["orderId"] = "GPA.stand-in." + order, ["productId"] = sku, ["purchaseToken"] = "token-" + Guid.NewGuid(), ["purchaseState"] = 0, ["developerPayload"] = developerPayload }.ToString(Newtonsoft.Json.Formatting.None);
             GooglePurchase purchase = new GooglePurchase(json, "");
             sOwned[sku] = purchase;
+            sSold[purchase.purchaseToken] = purchase;
             GoogleIABManager.PurchaseSucceeded(purchase);
         }
     }
@@ -143,6 +173,7 @@ public static class GoogleIAB
         if (sOwned.TryGetValue(sku, out GooglePurchase purchase))
         {
             sOwned.Remove(sku);
+            sSold.Remove(purchase.purchaseToken);
             GoogleIABManager.ConsumeSucceeded(purchase);
         }
         else
@@ -151,7 +182,13 @@ public static class GoogleIAB
         }
     }
 
-    public static void addPendingPurchase(string originalJson) { }
+    /// <summary>A purchase this store sold and that isn't consumed is owned again; anything else is ignored.</summary>
+    public static void addPendingPurchase(string originalJson)
+    {
+        GooglePurchase pending = new GooglePurchase(originalJson, "");
+        if (pending.purchaseToken != null && sSold.TryGetValue(pending.purchaseToken, out GooglePurchase sold))
+            sOwned[sold.productId] = sold;
+    }
 }
 
 public static class IAP

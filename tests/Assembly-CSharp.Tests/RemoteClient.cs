@@ -26,10 +26,14 @@ namespace Tests
 
         static Scene()
         {
+            // each run starts as a newly installed game
+            System.IO.Directory.Delete(Application.persistentDataPath, true);
             LogHandler.RegisterLogCallback((text, stack, type) => { lock (Logs) Logs.Add(type + ": " + text); });
             Server = new GameServerStandIn(GameConfig.GameServerURL);
             HostExample.BuildScene();
             PlayerLoop.RunFrame();
+            // the shop blocks input until the store has listed its products
+            RunUntil(() => !UICamera.disableAllInput, 50);
             lock (Logs)
                 Address = Logs.Select(l => l.Split("Listening on: ")).First(p => p.Length == 2)[1];
         }
