@@ -19,6 +19,11 @@ public class BattleController : SceneSingleton<BattleController>
 
 	public bool FightWon { get; set; }
 
+	/// <summary>
+	/// The server's account of the last player-versus-player fight.
+	/// </summary>
+	public ZensaRex.Warriors.PVPFightResponseDTO _PVPResponse = new ZensaRex.Warriors.PVPFightResponseDTO();
+
 	public void QueueMechanic(Mechanic zMechanic)
 	{
 		_queue.Add(zMechanic);

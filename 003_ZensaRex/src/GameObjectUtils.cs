@@ -23,4 +23,19 @@ public static class GameObjectUtils
 		}
 		return copy;
 	}
+
+	/// <summary>
+	/// The T on the child of zParent named zName, at any depth; null when there is none.
+	/// </summary>
+	public static T FindComponent<T>(this GameObject zParent, string zName) where T : Component
+	{
+		foreach (T component in zParent.GetComponentsInChildren<T>(true))
+		{
+			if (component.gameObject.name == zName)
+			{
+				return component;
+			}
+		}
+		return null;
+	}
 }

@@ -13,6 +13,7 @@ public class PlayerStats : ISaveable
 		public int _Gems;
 		public int _Coins;
 		public int _BattlePoints;
+		public int _SocialCurrency;
 		public SpecialOfferShopItem _SpecialOffer = new SpecialOfferShopItem();
 	}
 
@@ -66,6 +67,18 @@ public class PlayerStats : ISaveable
 			_data._BattlePoints = value;
 			GameDataChanged = true;
 		}
+	}
+
+	public int SocialCurrency
+	{
+		get { return _data._SocialCurrency; }
+	}
+
+	public void AddSocialCurrency(int zAmount, string zSource, string zItem, bool zPurchased)
+	{
+		_data._SocialCurrency += zAmount;
+		GameDataChanged = true;
+		Debug.Log("PlayerStats: " + zAmount + " blue gems from " + zSource);
 	}
 
 	public void AddCoins(int zAmount, string zSource, string zItem, bool zPurchased)

@@ -24,5 +24,6 @@ public enum ServiceReturnError
 	PvpNoSeasonActive,
 	PvpServerError,
 	PvpServiceUnavailable,
-	MalformedBingoCardJsonError
+	MalformedBingoCardJsonError,
+	NONE
 }

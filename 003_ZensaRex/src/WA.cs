@@ -38,4 +38,9 @@ public static class WA
 		Queue.Enqueue("iap_completed", "game_area", zGameArea, "currency_code", zCurrencyCode, "price", zPrice, "product_id", zProductId,
 			"transaction_id", zTransactionId, "receipt", zReceipt, "highest_map", zHighestMap, "highest_match", zHighestMatch);
 	}
+
+	public static void story_written_on_facebook(string zStory)
+	{
+		Queue.Enqueue("story_written_on_facebook", "story", zStory);
+	}
 }
