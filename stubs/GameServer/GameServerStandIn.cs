@@ -2,10 +2,13 @@
 // the routes the game calls. It serves each game version's config diff from abconfig.json, keeps
 // the fight logs, analytics events and save games it is sent (a save's store receipts must name
 // their product and purchase token, or the save is refused), and records what each player did,
-// which the user-activity route reports. Players are told apart by their session token; a guest has none.
+// which the user-activity route reports. The leaderboards rank the scores they were sent, each
+// player's best; their seasons and the player-versus-player season come from leaderboards.json,
+// started an hour before the server. Players are told apart by their session token; a guest has none.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -16,6 +19,12 @@ using System.Threading;
 public sealed class GameServerStandIn : IDisposable
 {
     static readonly Regex ConfigRoute = new Regex("^/abquery/games/warriors/versions/([^/]+)/$");
+    static readonly Regex BoardRoute = new Regex("^/battle-braves/leaderboard/([^/]+)(?:/(metadata|friends|aroundme/\\d+|-?\\d+))?$");
+
+    /// <summary>Each board's scores, the best each player sent.</summary>
+    readonly Dictionary<string, Dictionary<string, double>> mScores = new Dictionary<string, Dictionary<string, double>>();
+    JsonElement mLeaderboards;
+    readonly DateTime mStarted = DateTime.UtcNow;
 
     readonly TcpListener mListener;
     readonly object mLock = new object();
@@ -39,6 +48,8 @@ public sealed class GameServerStandIn : IDisposable
             foreach (var version in JsonDocument.Parse(File.ReadAllText(file)).RootElement.EnumerateObject())
                 ConfigDiffs[version.Name] = version.Value.GetRawText();
         }
+        string boards = Path.Combine(AppContext.BaseDirectory, "leaderboards.json");
+        mLeaderboards = JsonDocument.Parse(File.Exists(boards) ? File.ReadAllText(boards) : "{}").RootElement;
         Uri uri = new Uri(url.Trim());
         mListener = new TcpListener(IPAddress.Parse(uri.Host), uri.Port);
         mListener.Start();
@@ -79,7 +90,9 @@ public sealed class GameServerStandIn : IDisposable
             return;
 
         headers.TryGetValue("X-Identity-Session-Token", out string player);
-        int status = Route(requestLine[0], requestLine[1].Split('?')[0], new string(content), player ?? "guest", out string answer);
+        string[] target = requestLine[1].Split('?');
+        int count = target.Length > 1 && target[1].StartsWith("count=") ? int.Parse(target[1].Substring(6)) : 10;
+        int status = Route(requestLine[0], target[0], new string(content), player ?? "guest", count, out string answer);
         byte[] body = Encoding.UTF8.GetBytes(answer);
         byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + (status == 200 ? " OK" : status == 403 ? " Forbidden" : " Not Found")
             + "\r\nContent-Type: application/json\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
@@ -87,11 +100,19 @@ public sealed class GameServerStandIn : IDisposable
         stream.Write(body, 0, body.Length);
     }
 
-    int Route(string method, string path, string body, string player, out string answer)
+    int Route(string method, string path, string body, string player, int count, out string answer)
     {
         answer = "{}";
         lock (mLock)
         {
+            Match board = BoardRoute.Match(path);
+            if (board.Success)
+                return Leaderboard(method, board.Groups[1].Value, board.Groups[2].Value, player, count, out answer);
+            if (method == "GET" && path == "/warriors/pvp/season/metadata")
+            {
+                answer = JsonSerializer.Serialize(new[] { Season(mLeaderboards.TryGetProperty("pvpSeason", out JsonElement season) ? season : default) });
+                return 200;
+            }
             Match config = ConfigRoute.Match(path);
             if (method == "GET" && config.Success)
             {
@@ -152,6 +173,77 @@ public sealed class GameServerStandIn : IDisposable
         }
         return 404;
     }
+
+    /// <summary>A score sent for a player on a board; the board keeps each player's best.</summary>
+    public void AddScore(string board, string player, double score)
+    {
+        lock (mLock)
+        {
+            if (!mScores.TryGetValue(board, out Dictionary<string, double> scores))
+                mScores[board] = scores = new Dictionary<string, double>();
+            scores[player] = scores.TryGetValue(player, out double best) ? Math.Max(best, score) : score;
+        }
+    }
+
+    /// <summary>The board's players, best first (ties by name), as leaderboard entries.</summary>
+    List<Dictionary<string, object>> Ranked(string board)
+    {
+        mScores.TryGetValue(board, out Dictionary<string, double> scores);
+        return (scores ?? new Dictionary<string, double>()).OrderByDescending(p => p.Value).ThenBy(p => p.Key, StringComparer.Ordinal)
+            .Select(p => new Dictionary<string, object> { { "user", new Dictionary<string, object> { { "userId", p.Key }, { "username", p.Key } } }, { "score", p.Value } }).ToList();
+    }
+
+    int Leaderboard(string method, string board, string rest, string player, int count, out string answer)
+    {
+        List<Dictionary<string, object>> ranked = Ranked(board == "PVPAllTime" ? "pvp" : board);
+        int mine = ranked.FindIndex(entry => (string)((Dictionary<string, object>)entry["user"])["userId"] == player);
+        answer = "{}";
+        if (method == "POST" && int.TryParse(rest, out int score))
+        {
+            AddScore(board, player, score);
+            Record(player, "score " + board);
+            answer = JsonSerializer.Serialize(new Dictionary<string, object> { { "score", (int)mScores[board][player] } });
+            return 200;
+        }
+        if (method != "GET")
+            return 404;
+        if (board == "PVPAllTime")
+        {
+            answer = JsonSerializer.Serialize(new Dictionary<string, object> { { "window", ranked.Take(count) }, { "myScore", mine < 0 ? null : ranked[mine] }, { "totalSize", ranked.Count }, { "myRank", mine } });
+            return 200;
+        }
+        if (rest == "metadata")
+        {
+            long start = Milliseconds(mStarted.AddHours(-1)), end = Milliseconds(mStarted.AddDays(7));
+            JsonElement schema = mLeaderboards.TryGetProperty("boards", out JsonElement boards) && boards.TryGetProperty(board, out JsonElement known) ? known.GetProperty("rewardSchema") : JsonDocument.Parse("[]").RootElement;
+            answer = JsonSerializer.Serialize(new[] { new Dictionary<string, object> { { "startTime", start }, { "endTime", end }, { "state", "Started" }, { "rewardSchema", schema } } });
+            return 200;
+        }
+        if (rest == "friends")
+            return 403; // friends boards need a Facebook sign-in, which no player has here
+        if (rest.StartsWith("aroundme/"))
+        {
+            // the window around the player and the player's place counted from 0; the top of the board and -1 for a player not on it
+            int window = int.Parse(rest.Substring(9)), first = mine < 0 ? 0 : Math.Max(0, mine - window / 2);
+            answer = JsonSerializer.Serialize(new Dictionary<string, object> { { "window", ranked.Skip(first).Take(window) }, { "rank", mine } });
+            return 200;
+        }
+        answer = JsonSerializer.Serialize(ranked.Take(count));
+        return 200;
+    }
+
+    /// <summary>The season from leaderboards.json, started an hour before the server and running for four weeks.</summary>
+    Dictionary<string, object> Season(JsonElement season)
+    {
+        return new Dictionary<string, object>
+        {
+            { "id", season.ValueKind == JsonValueKind.Object ? season.GetProperty("id").GetString() : "season" },
+            { "startTime", Milliseconds(mStarted.AddHours(-1)) }, { "endTime", Milliseconds(mStarted.AddDays(28)) }, { "state", "Started" },
+            { "rewardSchema", season.ValueKind == JsonValueKind.Object ? season.GetProperty("rewardSchema") : JsonDocument.Parse("[]").RootElement },
+        };
+    }
+
+    static long Milliseconds(DateTime time) { return (long)(time - DateTime.UnixEpoch).TotalMilliseconds; }
 
     void Record(string player, string activity)
     {

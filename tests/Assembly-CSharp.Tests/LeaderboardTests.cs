@@ -1,0 +1,80 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Xunit;
+
+namespace Tests
+{
+    public class LeaderboardTests
+    {
+        static T Answer<T>(Action<Action<T>, Action<ServiceReturnError>> call)
+        {
+            T answer = default(T);
+            ServiceReturnError? error = null;
+            call(result => answer = result, failure => error = failure);
+            Assert.Null(error);
+            return answer;
+        }
+
+        [Fact]
+        public void SubmittedScoresAreRankedOnTheTopAroundMeAndAllTimeBoards()
+        {
+            _ = Scene.Server;
+            Assert.Equal(500, Answer<LeaderboardService.UpdatedLeaderboardScore>((ok, fail) => LeaderboardService.Update("board-a", 500, ok, fail)).score);
+            Assert.Equal(500, Answer<LeaderboardService.UpdatedLeaderboardScore>((ok, fail) => LeaderboardService.Update("board-a", 300, ok, fail)).score);
+            Scene.Server.AddScore("board-a", "ann", 900);
+            Scene.Server.AddScore("board-a", "bob", 200);
+
+            List<LeaderboardService.RankedLeaderboardEntry> top = Answer<List<LeaderboardService.RankedLeaderboardEntry>>((ok, fail) => LeaderboardService.Top("board-a", 10, ok, fail));
+            Assert.Equal(new[] { ("ann", 1), ("guest", 2), ("bob", 3) }, top.Select(e => (e.user.username, e.rank)));
+            Assert.True(top[1].IsLocalUser);
+
+            List<LeaderboardService.RankedLeaderboardEntry> around = Answer<List<LeaderboardService.RankedLeaderboardEntry>>((ok, fail) => LeaderboardService.AroundMe("board-a", 2, ok, fail));
+            Assert.Equal(new[] { ("ann", 1), ("guest", 2) }, around.Select(e => (e.user.username, e.rank)));
+
+            Scene.Server.AddScore("pvp", "guest", 40);
+            LeaderboardService.PVPAllTimeBoard allTime = Answer<LeaderboardService.PVPAllTimeBoard>((ok, fail) => LeaderboardService.PVPAllTimeGlobal(10, ok, fail));
+            Assert.Equal((1, 0, 40.0), (allTime.totalSize, allTime.myRank, allTime.myScore.score));
+
+            ServiceReturnError? friendsError = null;
+            LeaderboardService.Friends("board-a", entries => { }, error => friendsError = error);
+            Assert.Equal(ServiceReturnError.SecurityError, friendsError);
+        }
+
+        [Fact]
+        public void ALeaderboardSeasonGivesPrizesByTierAndTheDistanceToTheNextTier()
+        {
+            _ = Scene.Server;
+            LeaderboardMetaData season = Answer<LeaderboardMetaData[]>((ok, fail) => LeaderboardService.MetaData("tower", ok, fail)).Single();
+            Assert.Equal(eLeaderboardMetaState.Started, season.State);
+            Assert.InRange(season.TimeRemaining.TotalDays, 6.9, 7);
+            Assert.Equal((0, 1, 2, -1), (season.GetPrizeIndex(1), season.GetPrizeIndex(3), season.GetPrizeIndex(10), season.GetPrizeIndex(11)));
+            Assert.Equal((10, 2, 0), (season.DistanceToNextPrize(20), season.DistanceToNextPrize(5), season.DistanceToNextPrize(1)));
+            ServerReward prize = season.rewardSchema[0].Prizes.Single();
+            Assert.Equal((RewardType.Gems, "50 gems"), (prize.Type, prize.ShortRewardMessage));
+
+            Leaderboards.Instance.RefreshMetaData();
+            Assert.Equal(eLeaderboardMetaState.Started, Leaderboards.Instance.GetCurrentMetaData().State);
+        }
+
+        [Fact]
+        public void ThePVPSeasonParsesItsStateAndMapsPointsToRanksAndRanksToPoints()
+        {
+            _ = Scene.Server;
+            PVPSeasonMetaData season = PVPSeason.Instance.GetCurrentMetaData();
+            Assert.Equal(ePVPSeasonMetaState.Started, season.State);
+            Assert.True(season.HasStarted && season.IsActive && !season.HasFinished);
+            Assert.Equal((3, 3, 2, 1), (season.GetRankFromPoints(0).rankNumber, season.GetRankFromPoints(100).rankNumber, season.GetRankFromPoints(101).rankNumber, season.GetRankFromPoints(100000).rankNumber));
+            Assert.Equal((int.MaxValue, 400, 100, 100), (season.GetPointsForRankIndex(0), season.GetPointsForRankIndex(1), season.GetPointsForRankIndex(2), season.GetPointsForRankIndex(9)));
+            Assert.Equal(RewardType.Coins, season.GetRank(1).Prizes.Single().Type);
+            Assert.Null(new PVPSeasonMetaData { rewardSchema = new PVPSeasonRank[0] }.GetRank(0));
+
+            PVPSeasonMetaData later = new PVPSeasonMetaData { state = "Not Started", rewardSchema = new PVPSeasonRank[0] };
+            later.ParseStateString();
+            Assert.Equal(ePVPSeasonMetaState.Not_Started, later.State);
+            PVPSeasonMetaData broken = new PVPSeasonMetaData { state = "Paused", rewardSchema = new PVPSeasonRank[0] };
+            broken.ParseStateString();
+            Assert.Equal(ePVPSeasonMetaState.Error, broken.State);
+        }
+    }
+}
