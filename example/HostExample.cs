@@ -10,8 +10,8 @@ public static class HostExample
     /// <summary>
     /// The scene: the game's start, its camera, labels, intro and attribution, a small world (a
     /// camera, a mesh, a player holding an inactive sword) mirrored by RemoteBrain, the debug
-    /// console, the Facebook login button, the multiplayer ladder's screens, and the shop, opened
-    /// on its special offers.
+    /// console, the Facebook login button, the multiplayer ladder's screens, the leaderboard screen,
+    /// and the shop, opened on its special offers.
     /// </summary>
     public static void BuildScene()
     {
@@ -61,6 +61,9 @@ public static class HostExample
         facebook.AddComponent<FacebookLoginReward>();
 
         BuildLadderScreens();
+
+        // the leaderboard screen, as the front end shows it
+        UnityEngine.Object.Instantiate(Resources.Load("Prefabs/LeaderboardScreen", typeof(GameObject)));
 
         // the player opens the shop's special offers
         PrefabSingleton<ShopPrefab>.Instance.ShowShop();

@@ -76,5 +76,65 @@ namespace Tests
             broken.ParseStateString();
             Assert.Equal(ePVPSeasonMetaState.Error, broken.State);
         }
+    
+        [Fact]
+        public void TheLeaderboardScreenShowsThePlayersRankTheTimeLeftAndTheBoardOnItsEvents()
+        {
+            _ = Scene.Server;
+            Scene.Server.AddScore("tower", "zed", 100);
+            LeaderboardService.Update("tower", 800, updated => { }, error => { });
+            LeaderboardController screen = LeaderboardController.Instance;
+            screen.gameObject.SetActive(false);
+            screen.gameObject.SetActive(true);
+            Assert.True(Scene.RunUntil(() => screen._WaitingTimeline.isPlaying, 3000));
+            Assert.True(Scene.RunUntil(() => screen._InfoFolder.gameObject.activeSelf && !screen._WaitingTimeline.isPlaying, 3000));
+
+            Assert.False(screen._MessageFolder.gameObject.activeSelf);
+            Assert.Equal("1", screen._YourPosition.text);
+            Assert.Equal("6 days", screen._TimeRemaining.text);
+            Assert.Equal(0f, screen._PositionTimeline.time);
+
+            screen.TriggerGenericEvent((int)LeaderboardController.LeaderboardControllerEvents.ShowLeague);
+            LeaderboardEntry[] rows = screen._LeagueBoard._GridWidget.GetComponentsInChildren<LeaderboardEntry>(true);
+            Assert.Equal(("guest", "800", "Champion"), (rows[0]._NameLabel.text, rows[0]._ScoreLabel.text, rows[0]._PrizeLabel.text));
+            Assert.Equal(("zed", "2"), (rows[1]._NameLabel.text, rows[1]._RankLabel.text));
+            Assert.False(rows[2].gameObject.activeSelf);
+
+            UnityEngine.GameObject frontEnd = new UnityEngine.GameObject("Front End");
+            frontEnd.AddComponent<FrontendScreenController>();
+            screen.TriggerGenericEvent((int)LeaderboardController.LeaderboardControllerEvents.SignUp);
+            Assert.Equal("FacebookLogin", frontEnd.GetComponent<FrontendScreenController>().CurrentScreen);
+            UnityEngine.Object.Destroy(frontEnd);
+        }
+
+        [Fact]
+        public void APVPStatCountsItsSliceOfThePointsAndMovesTheRankWhenItCrossesOne()
+        {
+            _ = Scene.Server;
+            UnityEngine.GameObject battle = new UnityEngine.GameObject("Battle");
+            BattleController controller = battle.AddComponent<BattleController>();
+            controller._PVPResponse.YourScore.Before.Points = 95;
+            controller._PVPResponse.YourScore.After.Points = 90;
+            controller._PVPResponse.YourPointCalc.PreFightReward.TeamCompositionBonus = 10;
+
+            UnityEngine.GameObject stat = new UnityEngine.GameObject("Power Bonus");
+            stat.AddComponent<TimelineEffect>().duration = 0.05f;
+            CountPVPStat power = stat.AddComponent<CountPVPStat>();
+            power._Label = stat.AddComponent<UILabel>();
+            power._RankChangeTimeline = stat.AddComponent<Timeline>();
+            power._StatToCount = CountPVPStat.Type.POWER_BONUS;
+            power.Trigger();
+            Assert.True(Scene.RunUntil(() => PVPSessionData.PlayerProfile.Stars == 105, 2000));
+            Assert.Equal(("0", 2), (power._Label.text, PVPSessionData.PlayerProfile.Rank));
+            Assert.True(power._RankChangeTimeline.isPlaying || power._RankChangeTimeline.time > 0);
+
+            power._StatToCount = CountPVPStat.Type.POINTS_LOST;
+            power._InitialiseOnly = true;
+            power.Trigger();
+            Assert.Equal("5", power._Label.text);
+            Assert.Equal((95, 3), (PVPSessionData.PlayerProfile.Stars, PVPSessionData.PlayerProfile.Rank));
+            UnityEngine.Object.Destroy(stat);
+            UnityEngine.Object.Destroy(battle);
+        }
     }
 }
