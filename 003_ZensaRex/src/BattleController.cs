@@ -3,7 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Runs a fight: queued mechanics become active one at a time, in the order queued.
+/// Runs a fight: queued mechanics become active one at a time, in the order queued, each started
+/// when it becomes active and replaced by the next when it finishes.
 /// </summary>
 public class BattleController : SceneSingleton<BattleController>
 {
@@ -20,6 +21,21 @@ public class BattleController : SceneSingleton<BattleController>
 	public bool FightWon { get; set; }
 
 	/// <summary>
+	/// No fight is under way.
+	/// </summary>
+	public bool NotFighting { get; set; }
+
+	/// <summary>
+	/// Whose turn it is.
+	/// </summary>
+	public WarriorType TurnWarriorType { get; set; }
+
+	/// <summary>
+	/// The hit being made will kill the player's last standing warrior.
+	/// </summary>
+	public bool AboutToLose { get; set; }
+
+	/// <summary>
 	/// The server's account of the last player-versus-player fight.
 	/// </summary>
 	public ZensaRex.Warriors.PVPFightResponseDTO _PVPResponse = new ZensaRex.Warriors.PVPFightResponseDTO();
@@ -30,11 +46,14 @@ public class BattleController : SceneSingleton<BattleController>
 	}
 
 	/// <summary>
-	/// The active mechanic calls this when it is done; the next queued one becomes active.
+	/// The active mechanic calls this when its turn is over; the next queued one becomes active.
 	/// </summary>
-	public void MechanicFinished()
+	public void MechanicFinished(Mechanic zMechanic)
 	{
-		ActiveMechanic = null;
+		if (ActiveMechanic == zMechanic)
+		{
+			ActiveMechanic = null;
+		}
 	}
 
 	void Update()
@@ -43,6 +62,7 @@ public class BattleController : SceneSingleton<BattleController>
 		{
 			ActiveMechanic = _queue[0];
 			_queue.RemoveAt(0);
+			ActiveMechanic.StartMechanic();
 		}
 	}
 }

@@ -28,6 +28,11 @@ public class CollectibleWarrior
 		get { return ArmyReference.Army._AllCollectibleWarriors.Find(stats => stats != null && stats.Id == _StatsId); }
 	}
 
+	public Tactic GetTactic()
+	{
+		return Stats != null ? Stats._Tactic : Tactic.None;
+	}
+
 	public bool IsAtMaxXpLevel
 	{
 		get { return _XpLevel >= _MaxXpLevel; }

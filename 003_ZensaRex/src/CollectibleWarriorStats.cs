@@ -26,6 +26,10 @@ public class CollectibleWarriorStats : ScriptableObject
 	public WarriorCollection.ArmourLevel.ArmourLevelReference _ArmourLevel;
 	public SpecialSettings _Special;
 	/// <summary>
+	/// The player's special when this warrior fights for them.
+	/// </summary>
+	public Tactic _Tactic = Tactic.None;
+	/// <summary>
 	/// Stats at level 1, and what each further level adds.
 	/// </summary>
 	public WarriorStats _BaseStats = new WarriorStats();

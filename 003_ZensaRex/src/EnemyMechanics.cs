@@ -91,6 +91,22 @@ public class EnemyPoison : Mechanic
 {
 	public int _Turns;
 	public float _DamagePerTurnAsPercentOfAttack;
+
+	/// <summary>
+	/// The poison on the player's front warrior: damage each turn, and turns left.
+	/// </summary>
+	public float DamagePerTurn { get; private set; }
+	public int TurnsLeft { get; private set; }
+
+	/// <summary>
+	/// Poisons the player's front warrior for _Turns turns, each a fraction of the opponent's attack
+	/// as struck with zSkill.
+	/// </summary>
+	public void ApplyPoison(float zSkill)
+	{
+		DamagePerTurn = zSkill * RuntimeWarriorStats.Instance.GetAttack(WarriorType.Opponent) * _DamagePerTurnAsPercentOfAttack;
+		TurnsLeft = _Turns;
+	}
 }
 
 public class EnemyPoisonAOE : Mechanic

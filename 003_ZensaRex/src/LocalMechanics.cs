@@ -17,6 +17,43 @@ public class LocalCounterBlow : Mechanic
 {
 	public float _Strength;
 	public float _OpponentDamageMultiplier;
+
+	/// <summary>
+	/// The opponent's attack is cut to this fraction while the counter blow waits.
+	/// </summary>
+	public float OpponentAttackMultiplier
+	{
+		get { return _OpponentDamageMultiplier; }
+	}
+
+	/// <summary>
+	/// How the waiting counter blow was used up: by a special or by a standard attack.
+	/// </summary>
+	public bool UsedOnSpecial { get; private set; }
+	public bool UsedOnStandardAttack { get; private set; }
+
+	public void EnemyDoingSpecialAttack()
+	{
+		UsedOnSpecial = true;
+	}
+
+	public void EnemyDoingStandardAttack()
+	{
+		UsedOnStandardAttack = true;
+	}
+}
+
+/// <summary>
+/// A charged warrior's shock storm weakens the opponent's next regular attack and uses the charge up.
+/// </summary>
+public class LocalShockStorm : Mechanic
+{
+	public float OpponentAttackStrengthMultiplier = 0.5f;
+
+	public void OpponentRegularAttack()
+	{
+		RuntimeWarriorStats.Instance.GetActive(WarriorType.Local).Charged = false;
+	}
 }
 
 public class LocalDisrupt : Mechanic

@@ -6,6 +6,10 @@ using UnityEngine;
 public class PowerSegments : MonoBehaviour
 {
 	public UIFilledSprite[] _Segments = new UIFilledSprite[0];
+	/// <summary>
+	/// Played when a segment's mana is spent, one for each segment.
+	/// </summary>
+	public Timeline[] _UsedTimelines = new Timeline[0];
 
 	public int NumberOfSegments { get; private set; }
 	public float FilledSegments { get; private set; }
@@ -25,6 +29,17 @@ public class PowerSegments : MonoBehaviour
 		for (int i = 0; i < _Segments.Length; i++)
 		{
 			_Segments[i].fillAmount = Mathf.Clamp01(FilledSegments - i);
+		}
+	}
+
+	/// <summary>
+	/// Shows that segment zIndex (0 first) was spent.
+	/// </summary>
+	public void ChunkUsed(int zIndex)
+	{
+		if (zIndex < _UsedTimelines.Length && _UsedTimelines[zIndex] != null)
+		{
+			_UsedTimelines[zIndex].Play();
 		}
 	}
 }

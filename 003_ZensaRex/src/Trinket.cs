@@ -10,6 +10,17 @@ public class Trinket : ScriptableObject
 
 	public GachaData.eRarity _Rarity;
 
+	// What the talisman does for its warrior in a fight: chances from 0 to 1, amounts as fractions
+	// of a strike's damage.
+	public float _AdditionalDamageChance;
+	public float _AdditionalDamage;
+	public float _PoisonChance;
+	public float _PoisonDamage;
+	public int _PoisonTurns;
+	public float _StealManaChance;
+	public bool _OverflowToNextAdversary;
+	public bool _OverflowAsTeamHealth;
+
 	public string GetAssetName()
 	{
 		return Folder + name;

@@ -43,4 +43,9 @@ public static class WA
 	{
 		Queue.Enqueue("story_written_on_facebook", "story", zStory);
 	}
+
+	public static void fight_action_performed(string zFightId, string zSide, int zWarriorIndex, string zTacticId, string zAction)
+	{
+		Queue.Enqueue("fight_action_performed", "fight_id", zFightId, "side", zSide, "warrior_index", zWarriorIndex, "tactic_id", zTacticId, "action", zAction);
+	}
 }

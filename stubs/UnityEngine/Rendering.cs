@@ -70,4 +70,15 @@ namespace UnityEngine
         public float nearClipPlane = 0.3f;
         public float farClipPlane = 1000f;
     }
+
+    /// <summary>A particle effect: it only keeps whether it is playing.</summary>
+    public class ParticleSystem : Component
+    {
+        bool mPlaying;
+
+        public bool isPlaying { get { return mPlaying; } }
+        public bool isStopped { get { return !mPlaying; } }
+        public void Play() { mPlaying = true; }
+        public void Stop() { mPlaying = false; }
+    }
 }
