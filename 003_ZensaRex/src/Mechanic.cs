@@ -40,11 +40,11 @@ public class Mechanic : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Runs the mechanic's turn; one that does nothing more finishes at once.
+	/// Runs the mechanic's turn, which lasts until something (its timeline's events) calls
+	/// FinishedMechanic.
 	/// </summary>
 	public virtual void StartMechanic()
 	{
-		FinishedMechanic();
 	}
 
 	public virtual void FinishedMechanic()

@@ -30,11 +30,16 @@ public class OpponentTagMechanic : Mechanic
 	}
 
 	/// <summary>
-	/// Brings opponent zIndex to the front, then says the tag is done.
+	/// Brings opponent zIndex to the front, its special becoming the opponent turn's special, then
+	/// says the tag is done.
 	/// </summary>
 	public void TriggerTag(int zIndex)
 	{
 		RuntimeWarriorStats.Instance.OpponentWarriorIndex = zIndex;
+		if (OpponentAttackMechanic.Instance != null)
+		{
+			OpponentAttackMechanic.Instance._Settings._EnemySpecial = FightInfo.OpponentWarriors[zIndex]._OpponentFightSettings._Special;
+		}
 		if (TagoutComplete != null)
 		{
 			TagoutComplete();

@@ -3,7 +3,8 @@
 // as a TextAsset, name.prefab as a GameObject prefab (JSON: its name, its components by class
 // name with their serialised fields, its children; a field may refer to a part of the prefab as
 // {"ref": "Child/Grandchild"}), and name.asset, a JSON object of the asset's
-// serialised fields, as any other asset type. A prefab stays out of the scene until instantiated. A field that refers to another asset holds that asset's Resources name. An asset is
+// serialised fields (with its class as m_Script where the field's type is a base class), as any
+// other asset type; name.png gives a texture, blank, of the picture's size. A prefab stays out of the scene until instantiated. A field that refers to another asset holds that asset's Resources name. An asset is
 // loaded once and shared until it is destroyed; it is awoken and enabled once its fields are read.
 using System;
 using System.Collections.Generic;
@@ -148,6 +149,17 @@ namespace UnityEngine
             public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer) { throw new NotSupportedException(); }
         }
 
+        /// <summary>Art is a blank placeholder of the picture's size: name.png's header gives it.</summary>
+        static Texture2D LoadTexture(string path)
+        {
+            string file = Path.Combine(Folder, path + ".png");
+            if (!File.Exists(file))
+                return null;
+            byte[] header = File.ReadAllBytes(file);
+            int At(int i) { return header[i] << 24 | header[i + 1] << 16 | header[i + 2] << 8 | header[i + 3]; }
+            return new Texture2D(At(16), At(20));
+        }
+
         /// <summary>Every live object of the type, active or not, assets included, in an array of that type.</summary>
         public static Object[] FindObjectsOfTypeAll(Type type)
         {
@@ -162,11 +174,19 @@ namespace UnityEngine
 
         static Object LoadAsset(string path, Type type)
         {
+            if (typeof(Texture).IsAssignableFrom(type))
+                return LoadTexture(path);
             string file = Path.Combine(Folder, path + ".asset");
-            if (!File.Exists(file) || !typeof(ScriptableObject).IsAssignableFrom(type) || type.IsAbstract)
+            if (!File.Exists(file))
                 return null;
-            ScriptableObject asset = (ScriptableObject)Activator.CreateInstance(type, true);
-            JsonConvert.PopulateObject(File.ReadAllText(file), asset, Serialised.Settings);
+            string json = File.ReadAllText(file);
+            // an asset names its own class as m_Script, which may be more derived than the one asked for
+            string script = (string)Newtonsoft.Json.Linq.JObject.Parse(json)["m_Script"];
+            Type own = script == null ? type : AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(script)).FirstOrDefault(t => t != null);
+            if (own == null || !type.IsAssignableFrom(own) || !typeof(ScriptableObject).IsAssignableFrom(own) || own.IsAbstract)
+                return null;
+            ScriptableObject asset = (ScriptableObject)Activator.CreateInstance(own, true);
+            JsonConvert.PopulateObject(json, asset, Serialised.Settings);
             asset.name = Path.GetFileName(path);
             asset.Enable();
             return asset;
