@@ -149,6 +149,14 @@ namespace Tests
             Assert.Equal((8f, 7f, 3f, WarriorClan.eClan.FIRE), (settings._NumHearts, settings._StrikeStrength, settings._ElementalAttack, settings._Elemental));
             Assert.Equal(10f, OpponentFightSettings.FromMapStats(new MapStats.OpponentStats { _PhysicalAttack = 10 })._StrikeStrength);
 
+            OpponentTemplate template = ScriptableObject.CreateInstance<OpponentTemplate>();
+            template._ElementalRatio = 0.25f;
+            template._AttackVariance = 1.2f;
+            OpponentWarrior grind = new OpponentWarrior();
+            grind.InitialiseFromOpponentTemplate(template, 1, 0f, new GlobalGrindMatchSettings.MinMaxSettings { _MinHealth = 10, _MaxHealth = 20, _MinAttack = 100, _MaxAttack = 200 });
+            Assert.Equal((90, 30, 10), ((int)Mathf.Round(grind._OpponentFightSettings._StrikeStrength), (int)Mathf.Round(grind._OpponentFightSettings._ElementalAttack), (int)grind._OpponentFightSettings._NumHearts));
+            Assert.InRange(grind._XP, 0, 99);
+
             OpponentWarrior warrior = new OpponentWarrior { _OpponentFightSettings = settings };
             warrior._WarriorStatModifiers._AttackFraction = 0.5f;
             Assert.Equal(10.5f, warrior.GetStat(WarriorStat.ATTACK));
