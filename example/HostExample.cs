@@ -11,7 +11,7 @@ public static class HostExample
     /// The scene: the game's start, its camera, labels, intro and attribution, a small world (a
     /// camera, a mesh, a player holding an inactive sword) mirrored by RemoteBrain, the debug
     /// console, the Facebook login button, the multiplayer ladder's screens, the leaderboard screen,
-    /// and the shop, opened on its special offers.
+    /// a fight, and the shop, opened on its special offers.
     /// </summary>
     public static void BuildScene()
     {
@@ -61,6 +61,7 @@ public static class HostExample
         facebook.AddComponent<FacebookLoginReward>();
 
         BuildLadderScreens();
+        BuildFight();
 
         // the leaderboard screen, as the front end shows it
         UnityEngine.Object.Instantiate(Resources.Load("Prefabs/LeaderboardScreen", typeof(GameObject)));
@@ -105,6 +106,34 @@ public static class HostExample
         OpponentStat(template.gameObject, "Strength", SetLabelForMultiplayerOpponentStat.Stat.FIGHT_STRENGTH);
         for (int i = 0; i < 3; i++)
             Child(screen, "Slot " + i).AddComponent<MultiplayerLadderOpponentPlaceholder>();
+    }
+
+    /// <summary>
+    /// A fight, as the fight scene holds it: the player's default warrior against two opponents,
+    /// the second with the poison special, the battle with its opponent turn and announcements.
+    /// </summary>
+    public static BattleController BuildFight()
+    {
+        FightInfo.Default();
+        FightInfo.YourWarriors.Add(new CollectibleWarrior { _StatsId = "DefaultCollectibleWarrior" });
+        SpecialSettings poison = (SpecialSettings)Resources.Load("Specials/PoisonSpecial", typeof(SpecialSettings));
+        poison._EnemySpecial.LoadMechanic();
+        FightInfo.OpponentWarriors.Add(new OpponentWarrior { _OpponentFightSettings = new OpponentFightSettings { _NumHearts = 5, _StrikeStrength = 4, _Special = ScriptableObject.CreateInstance<NoSpecialSettings>() } });
+        FightInfo.OpponentWarriors.Add(new OpponentWarrior { _OpponentFightSettings = new OpponentFightSettings { _NumHearts = 6, _StrikeStrength = 2, _Special = poison } });
+        RuntimeWarriorStats.Instance.SetUpFight();
+
+        GameObject battle = new GameObject("Battle");
+        battle.SetActive(false);
+        BattleController controller = battle.AddComponent<BattleController>();
+        OpponentAttackMechanic turn = Child(battle, "OpponentAttack").AddComponent<OpponentAttackMechanic>();
+        turn._Settings = new OpponentAttackMechanic.Settings();
+        turn._Timelines = new OpponentAttackMechanic.Timelines { _StartTimeline = turn.gameObject.AddComponent<Timeline>() };
+        turn._OpponentMana = new OpponentAttackMechanic.OpponentMana { _ManaChunkSpawnRate = 1.5f, _PowerSegements = turn.gameObject.AddComponent<PowerSegments>() };
+        SpecialAnnouncement announcer = Child(battle, "Special Announcement").AddComponent<SpecialAnnouncement>();
+        announcer._Text = announcer.gameObject.AddComponent<UILabel>();
+        announcer._ShowAnnouncementTimeline = announcer.gameObject.AddComponent<Timeline>();
+        battle.SetActive(true);
+        return controller;
     }
 
     static GameObject Child(GameObject parent, string name)

@@ -7,46 +7,15 @@ namespace Tests
 {
     public class FightTests
     {
-        /// <summary>A fight of one player warrior (special strength 2) against two opponents, the second with a special.</summary>
+        /// <summary>A fresh fight as the example builds it: the player's warrior (special strength 2) against two opponents, the second with a special.</summary>
         static BattleController NewFight(out OpponentAttackMechanic opponentTurn)
         {
             _ = Scene.Server;
             foreach (BattleController old in Object.FindObjectsOfType(typeof(BattleController)))
                 Object.DestroyImmediate(old.gameObject);
-            CollectibleWarriorStats stats = ScriptableObject.CreateInstance<CollectibleWarriorStats>();
-            stats.name = "Test Warrior";
-            stats._SpecialDeviation = 2f;
-            stats._BaseStats = new CollectibleWarriorStats.WarriorStats { _Health = 10, _PhysicalAttack = 3 };
-            ArmyReference.Army._AllCollectibleWarriors.Add(stats);
-            FightInfo.YourWarriors = new List<CollectibleWarrior> { new CollectibleWarrior { _StatsId = "Test Warrior" } };
-            SpecialSettings poison = ScriptableObject.CreateInstance<SpecialSettings>();
-            poison._EnemySpecial = (EnemySpecialSetting)Resources.Load("EnemySpecials/EnemyPoisonSettings", typeof(EnemySpecialSetting));
-            poison._ManaCost = 1;
-            poison._EnemySpecial.LoadMechanic();
-            FightInfo.OpponentWarriors = new List<OpponentWarrior>
-            {
-                new OpponentWarrior { _OpponentFightSettings = new OpponentFightSettings { _NumHearts = 5, _StrikeStrength = 4, _Special = ScriptableObject.CreateInstance<NoSpecialSettings>() } },
-                new OpponentWarrior { _OpponentFightSettings = new OpponentFightSettings { _NumHearts = 6, _StrikeStrength = 2, _Special = poison } },
-            };
-            FightInfo.LoadTacticIndex = 0;
-            RuntimeWarriorStats.Instance.SetUpFight();
-
-            GameObject battle = new GameObject("Battle");
-            BattleController controller = battle.AddComponent<BattleController>();
-            GameObject turn = new GameObject("OpponentAttack");
-            turn.SetActive(false);
-            turn.transform.parent = battle.transform;
-            opponentTurn = turn.AddComponent<OpponentAttackMechanic>();
-            opponentTurn._Settings = new OpponentAttackMechanic.Settings();
-            opponentTurn._Timelines = new OpponentAttackMechanic.Timelines { _StartTimeline = turn.AddComponent<Timeline>() };
-            opponentTurn._OpponentMana = new OpponentAttackMechanic.OpponentMana { _ManaChunkSpawnRate = 1.5f, _PowerSegements = turn.AddComponent<PowerSegments>() };
-            turn.SetActive(true);
-            GameObject announcement = new GameObject("Special Announcement");
-            announcement.transform.parent = battle.transform;
-            SpecialAnnouncement announcer = announcement.AddComponent<SpecialAnnouncement>();
-            announcer._Text = announcement.AddComponent<UILabel>();
-            announcer._ShowAnnouncementTimeline = announcement.AddComponent<Timeline>();
-            return controller;
+            BattleController battle = HostExample.BuildFight();
+            opponentTurn = battle.GetComponentInChildren<OpponentAttackMechanic>();
+            return battle;
         }
 
         [Fact]
