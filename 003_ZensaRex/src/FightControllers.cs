@@ -47,6 +47,10 @@ public class RadialLootController
 	}
 
 	public bool MechanicRunning { get; private set; }
+	/// <summary>
+	/// Hits throw out no hearts, as in the tutorial fight.
+	/// </summary>
+	public bool _TurnOffHeartCollection;
 	public readonly List<KeyValuePair<LootType, float>> Spawned = new List<KeyValuePair<LootType, float>>();
 
 	public void OnMechanicStart()
@@ -61,8 +65,29 @@ public class RadialLootController
 
 	public void SpawnLoot(float zDamage, LootType zType)
 	{
+		if (zType == LootType.Heart && _TurnOffHeartCollection)
+		{
+			return;
+		}
 		Spawned.Add(new KeyValuePair<LootType, float>(zType, zDamage));
 	}
+}
+
+/// <summary>
+/// The coins laid out on the battlefield for the player to collect.
+/// </summary>
+public class LayoutLootController
+{
+	static LayoutLootController _instance;
+	public static LayoutLootController Instance
+	{
+		get { return _instance ?? (_instance = new LayoutLootController()); }
+	}
+
+	/// <summary>
+	/// No coins are laid out, as in the tutorial fight.
+	/// </summary>
+	public bool _TurnOffCoinCollection;
 }
 
 /// <summary>

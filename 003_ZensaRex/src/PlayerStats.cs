@@ -14,6 +14,8 @@ public class PlayerStats : ISaveable
 		public int _Coins;
 		public int _BattlePoints;
 		public int _SocialCurrency;
+		public string _Username;
+		public int _Stamina;
 		public SpecialOfferShopItem _SpecialOffer = new SpecialOfferShopItem();
 	}
 
@@ -30,6 +32,47 @@ public class PlayerStats : ISaveable
 	{
 		get { return _data._Gems; }
 	}
+
+	/// <summary>
+	/// The gems as the screen shows them, which is all the player has.
+	/// </summary>
+	public int VisualGems
+	{
+		get { return Gems; }
+	}
+
+	/// <summary>
+	/// The name the player chose; null until they choose one.
+	/// </summary>
+	public string Username
+	{
+		get { return _data._Username; }
+		set
+		{
+			_data._Username = value;
+			GameDataChanged = true;
+		}
+	}
+
+	public int Stamina
+	{
+		get { return _data._Stamina; }
+		set
+		{
+			_data._Stamina = value;
+			GameDataChanged = true;
+		}
+	}
+
+	/// <summary>
+	/// The player went up a level and hasn't been shown it yet.
+	/// </summary>
+	public bool LevelUpToBeShown { get; set; }
+
+	/// <summary>
+	/// The experience bar is shown filling as a demonstration, as in the tutorial.
+	/// </summary>
+	public bool ShowFakeXPVisuals { get; set; }
 
 	public int Coins
 	{

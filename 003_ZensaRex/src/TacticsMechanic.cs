@@ -12,6 +12,15 @@ public class TacticsMechanic : Mechanic
 		get { return _instance ?? (_instance = (TacticsMechanic)GetMechanic("TacticsMechanic") ?? new UnityEngine.GameObject("TacticsMechanic").AddComponent<TacticsMechanic>()); }
 	}
 
+	/// <summary>
+	/// The power segments a fight starts with.
+	/// </summary>
+	public int _StartingNumberOfPowerSegments;
+	/// <summary>
+	/// The special buttons are hidden, as in parts of the tutorial fight.
+	/// </summary>
+	public bool _HideTacticButtons;
+
 	public int PowerSegments { get; private set; }
 	public int Mana { get; private set; }
 	public readonly HashSet<int> RevealedRandom = new HashSet<int>();

@@ -28,6 +28,18 @@ namespace UnityEngine
             get { return mActiveSelf && !mIsAsset && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
 
+        /// <summary>The scene the object is in; a prefab's objects are in none that is loaded.</summary>
+        public Scene scene
+        {
+            get
+            {
+                Transform root = transform;
+                while (root.parent != null)
+                    root = root.parent;
+                return new Scene(!root.gameObject.mIsAsset && !mDestroyed);
+            }
+        }
+
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
 
@@ -154,6 +166,15 @@ namespace UnityEngine
             transform.parent = null;
             base.DestroyNow();
         }
+    }
+
+    public struct Scene
+    {
+        readonly bool mLoaded;
+
+        internal Scene(bool loaded) { mLoaded = loaded; }
+
+        public bool isLoaded { get { return mLoaded; } }
     }
 
     public class Component : Object
