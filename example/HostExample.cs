@@ -28,12 +28,14 @@ public static class HostExample
         intro.AddComponent<IntroSequence>();
         intro.SetActive(false);
         intro.AddComponent<PlayMovie>()._Timeline = intro.AddComponent<Timeline>();
+        intro.AddComponent<TimelineSequence>();
         intro.SetActive(true);
 
         GameObject attribution = new GameObject("Attribution");
         attribution.AddComponent<InitialiseAdjust>();
         attribution.AddComponent<InitialiseAdX>();
         attribution.AddComponent<InitialiseChartBoost>();
+        attribution.AddComponent<FyberManager>();
 
         GameObject camera = new GameObject("Main Camera");
         camera.AddComponent<Camera>();

@@ -18,6 +18,8 @@ namespace Tests
             return battle;
         }
 
+        public static BattleController NewFightForTutorial() { return NewFight(out _); }
+
         [Fact]
         public void LoadingATacticMakesItsMechanicOnceAndActivatingItConfiguresAndQueuesIt()
         {
