@@ -40,6 +40,81 @@ public class BattleController : SceneSingleton<BattleController>
 	/// </summary>
 	public ZensaRex.Warriors.PVPFightResponseDTO _PVPResponse = new ZensaRex.Warriors.PVPFightResponseDTO();
 
+	/// <summary>
+	/// The active mechanic's name; empty between mechanics.
+	/// </summary>
+	public string CurrentMechanic
+	{
+		get { return ActiveMechanic != null ? ActiveMechanic.MechanicName : string.Empty; }
+	}
+
+	/// <summary>
+	/// Begins the fight that FightInfo describes.
+	/// </summary>
+	public void StartBattle()
+	{
+		FightStats.Reset();
+		RuntimeWarriorStats.Instance.SetUpFight();
+		_queue.Clear();
+		ActiveMechanic = null;
+		FightWon = false;
+		AboutToLose = false;
+		NotFighting = false;
+	}
+
+	/// <summary>
+	/// Gives the player the coins collected in the fight, and the winnings of a won one, and saves.
+	/// </summary>
+	public void ApplyStats()
+	{
+		int coins = FightStats.IntCoins + (FightWon ? (int)FightStats.WinningCoins : 0);
+		PlayerStats.Instance.AddCoins(coins, "fight", FightInfo.FightId, false);
+		SaveGame.Instance.SaveAllGameData();
+	}
+
+	/// <summary>
+	/// The second chance, for the gems BattleData asks: the player's fallen warriors (all of them, or
+	/// the one in front, as BattleData says) come back with a share of their health. False, and
+	/// nothing changed, when the player hasn't the gems.
+	/// </summary>
+	public bool GoldenHeart()
+	{
+		BattleData settings = BattleData.Instance;
+		if (PlayerStats.Instance.Gems < settings._SecondChanceHardCurrencyCost)
+		{
+			return false;
+		}
+		PlayerStats.Instance.AddGems(-settings._SecondChanceHardCurrencyCost, "second_chance", FightInfo.FightId, false);
+		List<RuntimeWarriorStats.WarriorState> revived = settings._ResurrectAllWarriors
+			? RuntimeWarriorStats.Instance.GetWarriors(WarriorType.Local)
+			: new List<RuntimeWarriorStats.WarriorState> { RuntimeWarriorStats.Instance.GetActive(WarriorType.Local) };
+		foreach (RuntimeWarriorStats.WarriorState warrior in revived.FindAll(w => w.Health <= 0f))
+		{
+			warrior.Health = warrior.MaxHealth * settings._SecondChanceHealthRecoupedPercentage;
+		}
+		AboutToLose = false;
+		return true;
+	}
+
+	/// <summary>
+	/// Goes on with the fight after it was held, as for the second chance.
+	/// </summary>
+	public void ContinueBattle()
+	{
+		NotFighting = false;
+	}
+
+	/// <summary>
+	/// Leaves the fight unfinished: it is lost and its mechanics forgotten.
+	/// </summary>
+	public void QuitBattle()
+	{
+		_queue.Clear();
+		ActiveMechanic = null;
+		FightWon = false;
+		NotFighting = true;
+	}
+
 	public void QueueMechanic(Mechanic zMechanic)
 	{
 		_queue.Add(zMechanic);

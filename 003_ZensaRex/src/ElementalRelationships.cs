@@ -2,16 +2,20 @@ using UnityEngine;
 
 /// <summary>
 /// How the elements stand to each other: each beats the next in the cycle FIRE, WIND, EARTH, ICE
-/// and is beaten by the one before it; NEUTRAL stands evenly with all. The multipliers come from the
-/// ElementalRelationships asset.
+/// and is beaten by the one before it. The multipliers come from the ElementalRelationships asset,
+/// and for NEUTRAL from the World asset.
 /// </summary>
 public class ElementalRelationships : SingletonAsset<ElementalRelationships>
 {
+	/// <summary>
+	/// An attack's element against the receiver's: NEUTRAL when either has none.
+	/// </summary>
 	public enum eRelativeStrength
 	{
-		Neutral,
-		Strong,
-		Weak
+		NEUTRAL,
+		SAME,
+		STRONGER,
+		WEAKER
 	}
 
 	public float _StrongMultiplier = 1.5f;
@@ -19,26 +23,35 @@ public class ElementalRelationships : SingletonAsset<ElementalRelationships>
 
 	static readonly WarriorClan.eClan[] Cycle = { WarriorClan.eClan.FIRE, WarriorClan.eClan.WIND, WarriorClan.eClan.EARTH, WarriorClan.eClan.ICE };
 
-	public eRelativeStrength GetRelativeStrength(WarriorClan.eClan zAttacker, WarriorClan.eClan zDefender)
+	public eRelativeStrength GetRelativeStrength(WarriorClan.eClan zReceiver, WarriorClan.eClan zAttacker)
 	{
-		int attacker = System.Array.IndexOf(Cycle, zAttacker), defender = System.Array.IndexOf(Cycle, zDefender);
-		if (attacker < 0 || defender < 0 || attacker == defender)
+		int attacker = System.Array.IndexOf(Cycle, zAttacker), receiver = System.Array.IndexOf(Cycle, zReceiver);
+		if (attacker < 0 || receiver < 0)
 		{
-			return eRelativeStrength.Neutral;
+			return eRelativeStrength.NEUTRAL;
 		}
-		if ((attacker + 1) % Cycle.Length == defender)
+		if (attacker == receiver)
 		{
-			return eRelativeStrength.Strong;
+			return eRelativeStrength.SAME;
 		}
-		return (defender + 1) % Cycle.Length == attacker ? eRelativeStrength.Weak : eRelativeStrength.Neutral;
+		if ((attacker + 1) % Cycle.Length == receiver)
+		{
+			return eRelativeStrength.STRONGER;
+		}
+		return (receiver + 1) % Cycle.Length == attacker ? eRelativeStrength.WEAKER : eRelativeStrength.SAME;
 	}
 
-	public float GetMultiplier(WarriorClan.eClan zAttacker, WarriorClan.eClan zDefender)
+	/// <summary>
+	/// What an attack's elemental damage is multiplied by against the receiver: the world's neutral
+	/// multiplier when either has no element.
+	/// </summary>
+	public float GetAlignmentModifier(WarriorClan.eClan zReceiver, WarriorClan.eClan zAttacker)
 	{
-		switch (GetRelativeStrength(zAttacker, zDefender))
+		switch (GetRelativeStrength(zReceiver, zAttacker))
 		{
-			case eRelativeStrength.Strong: return _StrongMultiplier;
-			case eRelativeStrength.Weak: return _WeakMultiplier;
+			case eRelativeStrength.STRONGER: return _StrongMultiplier;
+			case eRelativeStrength.WEAKER: return _WeakMultiplier;
+			case eRelativeStrength.NEUTRAL: return World.Instance._NeutralElementalAlignmentMultiplier;
 			default: return 1f;
 		}
 	}

@@ -49,19 +49,20 @@ public class NGUIButton : MonoBehaviour
 		}
 	}
 
+	public bool ShownEnabled
+	{
+		get { return _showEnabled; }
+	}
+
 	/// <summary>
 	/// Draws the button as enabled or greyed out; it doesn't change whether it can be pressed.
 	/// </summary>
-	public bool ShowButtonEnabled
+	public void ShowButtonEnabled(bool zEnabled)
 	{
-		get { return _showEnabled; }
-		set
+		_showEnabled = zEnabled;
+		foreach (UIWidget widget in GetComponentsInChildren<UIWidget>(true))
 		{
-			_showEnabled = value;
-			foreach (UIWidget widget in GetComponentsInChildren<UIWidget>(true))
-			{
-				widget.alpha = value ? 1f : 0.5f;
-			}
+			widget.alpha = zEnabled ? 1f : 0.5f;
 		}
 	}
 

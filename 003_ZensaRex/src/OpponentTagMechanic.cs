@@ -5,7 +5,7 @@ using System.Linq;
 /// <summary>
 /// Which opponent warrior is in front; tagging brings another living one forward.
 /// </summary>
-public class OpponentTagMechanic : Mechanic
+public class OpponentTagMechanic : TagMechanic
 {
 	static OpponentTagMechanic _instance;
 	public static OpponentTagMechanic Instance

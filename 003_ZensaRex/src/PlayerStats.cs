@@ -16,6 +16,8 @@ public class PlayerStats : ISaveable
 		public int _SocialCurrency;
 		public string _Username;
 		public int _Stamina;
+		public int _Health = 3;
+		public int _MaxHealth = 3;
 		public SpecialOfferShopItem _SpecialOffer = new SpecialOfferShopItem();
 	}
 
@@ -52,6 +54,24 @@ public class PlayerStats : ISaveable
 			_data._Username = value;
 			GameDataChanged = true;
 		}
+	}
+
+	/// <summary>
+	/// The player's own hearts on the map, out of MaxHealth.
+	/// </summary>
+	public int Health
+	{
+		get { return _data._Health; }
+		set
+		{
+			_data._Health = Mathf.Clamp(value, 0, MaxHealth);
+			GameDataChanged = true;
+		}
+	}
+
+	public int MaxHealth
+	{
+		get { return _data._MaxHealth; }
 	}
 
 	public int Stamina

@@ -21,6 +21,7 @@ public class RuntimeWarriorStats : LazilyCreatedSceneSingleton<RuntimeWarriorSta
 		public WarriorClan.eClan Clan;
 		public bool Stunned;
 		public bool Charged;
+		public bool ArmourBroken;
 		public List<Trinket> Trinkets = new List<Trinket>();
 		/// <summary>
 		/// Damage past the warrior's health from the hit that killed it.
@@ -106,6 +107,7 @@ public class RuntimeWarriorStats : LazilyCreatedSceneSingleton<RuntimeWarriorSta
 	public float GetHealth(WarriorType zType) { return GetActive(zType).Health; }
 	public float GetMaxHealth(WarriorType zType) { return GetActive(zType).MaxHealth; }
 	public WarriorClan.eClan GetElemental(WarriorType zType) { return GetActive(zType).Clan; }
+	public WarriorClan.eClan GetElemental(WarriorType zType, int zIndex) { return GetWarriors(zType)[zIndex].Clan; }
 	public float GetElementalDefence(WarriorType zType) { return GetActive(zType).ElementalDefence; }
 	public bool GetIsCharged(WarriorType zType) { return GetActive(zType).Charged; }
 	public bool GetIsStunned(WarriorType zType, int zIndex) { return GetWarriors(zType)[zIndex].Stunned; }
@@ -128,6 +130,16 @@ public class RuntimeWarriorStats : LazilyCreatedSceneSingleton<RuntimeWarriorSta
 	public float GetPercentageChanceOfStealingMana(WarriorType zType) { return Talismans(zType, t => t._StealManaChance); }
 	public bool WarriorShouldApplyRemainingDamageToNextAdversary(WarriorType zType) { return GetActive(zType).Trinkets.Any(t => t._OverflowToNextAdversary); }
 	public bool TeamShouldReceiveRemainingDamageAsHealth(WarriorType zType) { return GetActive(zType).Trinkets.Any(t => t._OverflowAsTeamHealth); }
+
+	public bool IsArmourBroken(WarriorType zType, int zIndex) { return GetWarriors(zType)[zIndex].ArmourBroken; }
+
+	/// <summary>
+	/// Whether warrior zIndex of the side carries the talisman of that asset name.
+	/// </summary>
+	public bool WarriorHasTrinket(WarriorType zType, int zIndex, string zTrinket)
+	{
+		return !string.IsNullOrEmpty(zTrinket) && GetWarriors(zType)[zIndex].Trinkets.Any(t => t.GetAssetName() == zTrinket || t.name == zTrinket);
+	}
 
 	public bool WarriorWillDieFromDamage(WarriorType zType, float zDamage)
 	{

@@ -5,7 +5,20 @@ using System;
 /// </summary>
 public class TopLevelTutorial : SingletonAsset<TopLevelTutorial>
 {
+	[Serializable]
+	public class MapNode
+	{
+		public int _Map;
+		public int _MatchId;
+	}
+
 	public TutorialSequence[] _Sequence = new TutorialSequence[0];
+	/// <summary>
+	/// The match where the fight first explains physical and elemental damage, with the talisman
+	/// that shows it.
+	/// </summary>
+	public MapNode _MapNodeToShowPhysicalElemental = new MapNode { _Map = -1, _MatchId = -1 };
+	public string _MegaArmourTrinket;
 
 	public TutorialSequence GetSequence(int zIndex)
 	{

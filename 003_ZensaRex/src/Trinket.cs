@@ -21,9 +21,19 @@ public class Trinket : ScriptableObject
 	public bool _OverflowToNextAdversary;
 	public bool _OverflowAsTeamHealth;
 
+	/// <summary>
+	/// The Resources name of the talisman's icon.
+	/// </summary>
+	public string _Icon = "SpecialIcon";
+
 	public string GetAssetName()
 	{
 		return Folder + name;
+	}
+
+	public void SetUpTexture(UITexture zTexture)
+	{
+		zTexture.mainTexture = Resources.Load(_Icon, typeof(Texture2D)) as Texture2D;
 	}
 }
 

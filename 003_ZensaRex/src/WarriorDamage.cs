@@ -14,7 +14,7 @@ public static class WarriorDamage
 	/// </summary>
 	public static float GetElementalDamage(float zSkill, float zElementalAttack, float zPhysicalProportionAfterArmour, WarriorClan.eClan zAttacker, WarriorClan.eClan zDefender, float zElementalDefence)
 	{
-		float relation = ElementalRelationships.Instance.GetMultiplier(zAttacker, zDefender);
+		float relation = ElementalRelationships.Instance.GetAlignmentModifier(zDefender, zAttacker);
 		return zSkill * zElementalAttack * relation * (1f - zElementalDefence);
 	}
 }

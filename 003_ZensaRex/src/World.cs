@@ -5,6 +5,10 @@ public class World : SingletonAsset<World>
 {
 	public int _FacebookLoginReward;
 	/// <summary>
+	/// Elemental damage's multiplier when the attacker or the receiver has no element.
+	/// </summary>
+	public float _NeutralElementalAlignmentMultiplier = 1f;
+	/// <summary>
 	/// The hearts to collect in each map's fights.
 	/// </summary>
 	public MapStats.HeartCollectionSetup[] _HeartCollectionSetups = new MapStats.HeartCollectionSetup[0];

@@ -14,6 +14,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static ObscuredInt operator --(ObscuredInt value) { return value.mValue - 1; }
 
         public override string ToString() { return mValue.ToString(); }
+        public string ToString(string format) { return mValue.ToString(format); }
     }
 
     public struct ObscuredFloat
@@ -26,5 +27,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static implicit operator float(ObscuredFloat value) { return value.mValue; }
 
         public override string ToString() { return mValue.ToString(); }
+        public string ToString(string format) { return mValue.ToString(format); }
     }
 }
