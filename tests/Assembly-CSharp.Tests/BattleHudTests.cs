@@ -1,0 +1,113 @@
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class BattleHudTests
+    {
+        static T Labelled<T>(string text) where T : MonoBehaviour
+        {
+            GameObject go = new GameObject(typeof(T).Name);
+            go.SetActive(false);
+            go.AddComponent<UILabel>().text = text;
+            T added = go.AddComponent<T>();
+            go.SetActive(true);
+            return added;
+        }
+
+        [Fact]
+        public void FightStatisticsRecordStrikesAndCoinsAndTheDisplayShowsThemByType()
+        {
+            _ = Scene.Server;
+            FightStats.Reset();
+            FightStats.StrikePerformed(0.4f);
+            FightStats.StrikePerformed(0.8f);
+            FightStats.FloatCoins = 12.4f;
+            Assert.Equal((80f, 80f, 12), ((float)FightStats.BestStrike, (float)FightStats.LastStrike, (int)FightStats.IntCoins));
+            Assert.InRange((float)FightStats.AverageStrike, 59.9f, 60.1f);
+
+            FightStatsDisplay coins = Labelled<FightStatsDisplay>("Coins: #");
+            coins._Type = FightStatsDisplay.FightStatType.Coins;
+            FightStatsDisplay best = Labelled<FightStatsDisplay>("#%");
+            best._Type = FightStatsDisplay.FightStatType.BestStrike;
+            PlayerLoop.RunFrame();
+            Assert.Equal(("Coins: 12", "80.0%"), (coins.GetComponent<UILabel>().text, best.GetComponent<UILabel>().text));
+
+            // the gold counter counts the collected gold up on the label
+            CountUpGold counter = Labelled<CountUpGold>("0");
+            counter._Label = counter.GetComponent<UILabel>();
+            counter._StatToCountup = CountUpGold.Type.GOLD_COLLECTED;
+            counter.gameObject.AddComponent<TimelineEffect>().duration = 0.05f;
+            counter.Trigger();
+            Assert.True(Scene.RunUntil(() => counter._Label.text == "12", 2000));
+            Object.Destroy(coins.gameObject);
+            Object.Destroy(best.gameObject);
+            Object.Destroy(counter.gameObject);
+        }
+
+        [Fact]
+        public void ADamageAnnouncementPutsTheHitOnTheWarriorsHealthBarWithItsElementalStrength()
+        {
+            FightTests.NewFightForTutorial();
+            GameObject go = new GameObject("Damage Announcement");
+            go.SetActive(false);
+            DamageAnnouncement announcement = go.AddComponent<DamageAnnouncement>();
+            announcement._LocalDamage = announcement._LocalElementalDamage = announcement._EnemyDamage = announcement._EnemyElementalDamage = go.AddComponent<UILabel>();
+            announcement._ShowLocalDamage = announcement._ShowEnemyDamage = announcement._ShowDamageWeakMod = announcement._ShowDamageSameMod = announcement._ShowDamageStrongMod = announcement._ShowDamageNeutralMod = go.AddComponent<Timeline>();
+            go.SetActive(true);
+
+            // a hit on the local warrior in the opponent's turn; in its own turn it would be damage over time
+            BattleController.Instance.TurnWarriorType = WarriorType.Opponent;
+            announcement.Show(WarriorType.Local, 0, 3f, 0f);
+            TagMechanic.DamageEvent hit = TagOutMechanic.Instance.LastDamageEvent;
+            Assert.Equal((0, 3f, ElementalRelationships.eRelativeStrength.NEUTRAL), (hit.WarriorIndex, hit.Damage, hit.Strength));
+            announcement.Show(WarriorType.Local, 0, 2f, 0f);
+            Assert.Equal((2f, 5f), (TagOutMechanic.Instance.StackedDamage(0), TagOutMechanic.Instance.Ghosting(0)));
+            announcement.SetForceDamageToStack(WarriorType.Local, 0, true);
+            announcement.Show(WarriorType.Local, 0, 1f, 0f);
+            Assert.Equal(3f, TagOutMechanic.Instance.StackedDamage(0));
+
+            DamageAnnouncementEvents clear = go.AddComponent<DamageAnnouncementEvents>();
+            clear._ClearGhostingFromHealthBar = true;
+            clear.Trigger();
+            Assert.Equal(0f, TagOutMechanic.Instance.Ghosting(0));
+            Assert.Equal(ElementalRelationships.eRelativeStrength.STRONGER, ElementalRelationships.Instance.GetRelativeStrength(WarriorClan.eClan.WIND, WarriorClan.eClan.FIRE));
+            Assert.Equal(0.5f, ElementalRelationships.Instance.GetAlignmentModifier(WarriorClan.eClan.FIRE, WarriorClan.eClan.WIND));
+            Object.Destroy(go);
+        }
+
+        [Fact]
+        public void BattleEventsStartAndQuitTheFightAndTheSecondChanceRevivesForGems()
+        {
+            BattleController battle = FightTests.NewFightForTutorial();
+            BattleEvents events = new GameObject("Battle Events").AddComponent<BattleEvents>();
+            events._StartBattle = true;
+            events.Trigger();
+            Assert.False(battle.NotFighting);
+
+            RuntimeWarriorStats.Instance.ApplyDamage(WarriorType.Local, 100f, 0f, string.Empty, false);
+            Assert.True(RuntimeWarriorStats.Instance.AreAllLocalWarriorsDead());
+            PlayerStats.Instance.AddGems(5, "test", string.Empty, false);
+            int gems = PlayerStats.Instance.Gems;
+            Assert.True(battle.GoldenHeart());
+            Assert.Equal(gems - BattleData.Instance._SecondChanceHardCurrencyCost, PlayerStats.Instance.Gems);
+            Assert.Equal(1f, RuntimeWarriorStats.Instance.GetHealth(WarriorType.Local), 3);
+
+            events._StartBattle = false;
+            events._QuitBattle = true;
+            events.Trigger();
+            Assert.True(battle.NotFighting);
+            Assert.False(battle.FightWon);
+
+            FightInfo.LocationType = MapLocation.LocationType.Tower;
+            GameObject menu = new GameObject("Pause Menu");
+            menu.SetActive(false);
+            menu.AddComponent<PauseMenu>()._RestartButton = menu.AddComponent<NGUIButton>();
+            menu.SetActive(true);
+            Assert.False(menu.GetComponent<NGUIButton>().ShownEnabled);
+            FightInfo.LocationType = MapLocation.LocationType.Story;
+            Object.Destroy(menu);
+            Object.Destroy(events.gameObject);
+        }
+    }
+}
