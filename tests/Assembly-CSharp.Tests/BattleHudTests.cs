@@ -109,5 +109,56 @@ namespace Tests
             Object.Destroy(menu);
             Object.Destroy(events.gameObject);
         }
+
+        [Fact]
+        public void HudEffectMessagesQueueBeyondTheirSlotsAndHeartsFillWithTheWarriorsHealth()
+        {
+            _ = Scene.Server;
+            GameObject hud = new GameObject("HUD");
+            hud.SetActive(false);
+            GameObject grid = new GameObject("Player Messages");
+            grid.transform.parent = hud.transform;
+            grid.AddComponent<UIGrid>();
+            GameObject template = new GameObject("Message");
+            template.transform.parent = grid.transform;
+            HUDEffectMessage message = template.AddComponent<HUDEffectMessage>();
+            message._Label = template.AddComponent<UILabel>();
+            message._Timeline = template.AddComponent<Timeline>();
+            message._Timeline.length = 0.05f;
+            HUDEffectMessageSystem messages = grid.AddComponent<HUDEffectMessageSystem>();
+            messages._MessageTemplate = message;
+            messages._NumberOfMessages = 2;
+            HUDEffectController controller = hud.AddComponent<HUDEffectController>();
+            controller._PlayerMessageSystem = messages;
+            hud.SetActive(true);
+            PlayerLoop.RunFrame();
+
+            HUDEffectMessage[] slots = grid.GetComponentsInChildren<HUDEffectMessage>();
+            Assert.Equal(2, slots.Length);
+            foreach (string text in new[] { "one", "two", "three" })
+            {
+                HUDEffectController.Instance.TriggerMessage(WarriorType.Local, text, null);
+            }
+            Assert.Equal(new[] { "one", "two" }, System.Array.ConvertAll(slots, slot => slot._Label.text));
+            Assert.True(Scene.RunUntil(() => System.Array.Exists(slots, slot => slot._Label.text == "three"), 2000));
+
+            // the map's hearts: two of the player's three are full
+            PlayerStats.Instance.Health = 2;
+            GameObject row = new GameObject("Hearts");
+            row.SetActive(false);
+            Heart first = row.AddComponent<Heart>();
+            first._Filling = row.AddComponent<UIFilledSprite>();
+            Hearts hearts = row.AddComponent<Hearts>();
+            hearts._Template = first;
+            hearts._MaxChangePerSecond = 100f;
+            row.SetActive(true);
+            PlayerLoop.RunFrame();
+            Heart[] shown = (Heart[])Object.FindObjectsOfType(typeof(Heart));
+            Assert.Equal(PlayerStats.Instance.MaxHealth, shown.Length);
+            Assert.Equal(2, System.Array.FindAll(shown, heart => heart._Filling.fillAmount == 1f).Length);
+            Assert.Equal(PlayerStats.Instance.MaxHealth - 2, System.Array.FindAll(shown, heart => heart._Filling.fillAmount == 0f).Length);
+            foreach (Heart heart in shown) Object.Destroy(heart.gameObject);
+            Object.Destroy(hud);
+        }
     }
 }
