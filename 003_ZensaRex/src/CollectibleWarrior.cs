@@ -28,6 +28,19 @@ public class CollectibleWarrior
 		get { return ArmyReference.Army._AllCollectibleWarriors.Find(stats => stats != null && stats.Id == _StatsId); }
 	}
 
+	/// <summary>
+	/// The warrior's first outfit: an owned warrior has no rank-ups to change it.
+	/// </summary>
+	public WarriorOutfit Outfit
+	{
+		get { return Stats._Visuals.Outfit(0); }
+	}
+
+	public SpecialSettings Special
+	{
+		get { return Stats._Special; }
+	}
+
 	public Tactic GetTactic()
 	{
 		return Stats != null ? Stats._Tactic : Tactic.None;

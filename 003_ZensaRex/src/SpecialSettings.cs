@@ -29,6 +29,14 @@ public class SpecialSettings : ScriptableObject
 		_EnemySpecial.SetupMechanicWithSettings(_SpecialLevel * RuntimeWarriorStats.Instance.GetWarriors(zType)[zWarriorIndex].SpecialMultiplier);
 	}
 
+	/// <summary>
+	/// Shows the special's icon for warrior zWarriorIndex of the side.
+	/// </summary>
+	public void SetUpTexture(UITexture zTexture, WarriorType zType, int zWarriorIndex)
+	{
+		_EnemySpecial.SetUpTexture(zTexture);
+	}
+
 	public string NameDuringBattle(WarriorType zType)
 	{
 		return _EnemySpecial._Name.Translate();

@@ -25,4 +25,12 @@ public class WarriorCollection
 			}
 		}
 	}
+
+	/// <summary>
+	/// An equipment piece's material settings, named where the metal or standard materials are kept.
+	/// </summary>
+	[Serializable]
+	public class MaterialData
+	{
+	}
 }

@@ -44,6 +44,15 @@ public class UITexture : UIWidget
 
     public Texture mainTexture;
 
+    /// <summary>Shows the texture at a Resources path, or the fallback when there is none there.</summary>
+    public void SetMainTextureResourcePath(string path, Texture2D fallback, LoadMethod method, PixelPerfect pixelPerfect)
+    {
+        Texture2D loaded = string.IsNullOrEmpty(path) ? null : Resources.Load<Texture2D>(path);
+        mainTexture = loaded != null ? loaded : fallback;
+        if (pixelPerfect == PixelPerfect.MakePixelPerfect)
+            MakePixelPerfect();
+    }
+
     public void MakePixelPerfect()
     {
         if (mainTexture != null)

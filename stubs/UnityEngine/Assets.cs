@@ -248,6 +248,19 @@ namespace UnityEngine
     /// <summary>The base of the attributes that change how the editor shows a field.</summary>
     public abstract class PropertyAttribute : Attribute { }
 
+    /// <summary>Limits a number field to a range in the inspector.</summary>
+    [AttributeUsage(AttributeTargets.Field)]
+    public class RangeAttribute : PropertyAttribute
+    {
+        public readonly float min, max;
+
+        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+    }
+
+    /// <summary>Lets a behaviour's messages run in the editor as well.</summary>
+    [AttributeUsage(AttributeTargets.Class)]
+    public class ExecuteInEditMode : Attribute { }
+
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
     {

@@ -71,7 +71,7 @@ namespace UnityEngine
 
     /// <summary>
     /// The host's frame, as the engine runs it: Start for behaviours not yet started, Update for
-    /// every active and enabled behaviour, then the objects destroyed during the frame go.
+    /// every active and enabled behaviour, LateUpdate, OnPostRender on cameras' objects, OnGUI, then the objects destroyed during the frame go.
     /// Not a Unity API: the host program (here the example) calls it once a frame.
     /// </summary>
     public static class PlayerLoop
@@ -104,6 +104,22 @@ namespace UnityEngine
                     behaviour.SendEngineMessage("Update");
             }
             MonoBehaviour.RunCoroutines();
+            foreach (MonoBehaviour behaviour in behaviours)
+            {
+                if (behaviour && behaviour.isActiveAndEnabled && behaviour.mStarted)
+                    behaviour.SendEngineMessage("LateUpdate");
+            }
+            foreach (MonoBehaviour behaviour in behaviours)
+            {
+                // a camera's scripts hear that it rendered; the stand-in draws nothing, so its target is made at once
+                Camera camera = behaviour ? behaviour.GetComponent<Camera>() : null;
+                if (camera != null && camera.isActiveAndEnabled && behaviour.isActiveAndEnabled)
+                {
+                    if (camera.targetTexture != null)
+                        camera.targetTexture.Create();
+                    behaviour.SendEngineMessage("OnPostRender");
+                }
+            }
             while (sEvents.Count > 0)
                 SendGUI(behaviours, sEvents.Dequeue());
             SendGUI(behaviours, new Event { type = EventType.Repaint });

@@ -261,7 +261,15 @@ namespace UnityEngine
 
         public Transform GetChild(int index) { return mChildren[index]; }
 
-        public Quaternion rotation { get { return mParent == null ? localRotation : mParent.rotation * localRotation; } }
+        public Quaternion rotation
+        {
+            get { return mParent == null ? localRotation : mParent.rotation * localRotation; }
+            set
+            {
+                Quaternion p = mParent == null ? Quaternion.identity : mParent.rotation;
+                localRotation = new Quaternion(-p.x, -p.y, -p.z, p.w) * value;
+            }
+        }
 
         public Vector3 position
         {

@@ -54,12 +54,45 @@ namespace UnityEngine
     public class Mesh : Object
     {
         public Bounds bounds;
+        Vector3[] mVertices = new Vector3[0], mNormals = new Vector3[0];
+
+        /// <summary>Each read returns a new copy, as Unity's does.</summary>
+        public Vector3[] vertices { get { return (Vector3[])mVertices.Clone(); } set { mVertices = (Vector3[])value.Clone(); } }
+        public Vector3[] normals { get { return (Vector3[])mNormals.Clone(); } set { mNormals = (Vector3[])value.Clone(); } }
+    }
+
+    public class Material : Object { }
+
+    public class AnimationClip : Object { }
+
+    public class RenderTexture : Texture
+    {
+        bool mCreated;
+
+        public bool IsCreated() { return mCreated; }
+        public bool Create() { return mCreated = true; }
     }
 
     public class MeshFilter : Component
     {
         public Mesh sharedMesh;
-        public Mesh mesh { get { return sharedMesh ?? (sharedMesh = new Mesh()); } set { sharedMesh = value; } }
+        Mesh mInstance;
+
+        /// <summary>The first read makes this filter its own copy of the shared mesh, as Unity does.</summary>
+        public Mesh mesh
+        {
+            get
+            {
+                if (mInstance == null || mInstance != sharedMesh)
+                {
+                    Mesh copy = new Mesh { bounds = sharedMesh != null ? sharedMesh.bounds : default(Bounds) };
+                    if (sharedMesh != null) { copy.vertices = sharedMesh.vertices; copy.normals = sharedMesh.normals; }
+                    sharedMesh = mInstance = copy;
+                }
+                return mInstance;
+            }
+            set { sharedMesh = mInstance = value; }
+        }
     }
 
     public class Camera : Behaviour
@@ -69,6 +102,7 @@ namespace UnityEngine
         public float orthographicSize = 5f;
         public float nearClipPlane = 0.3f;
         public float farClipPlane = 1000f;
+        public RenderTexture targetTexture;
     }
 
     /// <summary>A particle effect: it only keeps whether it is playing.</summary>

@@ -146,8 +146,10 @@ namespace Tests
             PlayerStats.Instance.Health = 2;
             GameObject row = new GameObject("Hearts");
             row.SetActive(false);
-            Heart first = row.AddComponent<Heart>();
-            first._Filling = row.AddComponent<UIFilledSprite>();
+            GameObject heartTemplate = new GameObject("Heart");
+            heartTemplate.transform.parent = row.transform;
+            Heart first = heartTemplate.AddComponent<Heart>();
+            first._Filling = heartTemplate.AddComponent<UIFilledSprite>();
             Hearts hearts = row.AddComponent<Hearts>();
             hearts._Template = first;
             hearts._MaxChangePerSecond = 100f;
@@ -158,6 +160,7 @@ namespace Tests
             Assert.Equal(2, System.Array.FindAll(shown, heart => heart._Filling.fillAmount == 1f).Length);
             Assert.Equal(PlayerStats.Instance.MaxHealth - 2, System.Array.FindAll(shown, heart => heart._Filling.fillAmount == 0f).Length);
             foreach (Heart heart in shown) Object.Destroy(heart.gameObject);
+            Object.Destroy(row);
             Object.Destroy(hud);
         }
     }
