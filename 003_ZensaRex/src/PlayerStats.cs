@@ -19,6 +19,10 @@ public class PlayerStats : ISaveable
 		public int _Health = 3;
 		public int _MaxHealth = 3;
 		public SpecialOfferShopItem _SpecialOffer = new SpecialOfferShopItem();
+		public int _DressUpHelmet;
+		public int _DressUpBody;
+		public int _DressUpShield;
+		public int _DressUpSword;
 	}
 
 	Data _data = new Data();
@@ -54,6 +58,33 @@ public class PlayerStats : ISaveable
 			_data._Username = value;
 			GameDataChanged = true;
 		}
+	}
+
+	/// <summary>
+	/// The dress-up screen's choices: an index into DressUpWarriors' warrior list for each piece.
+	/// </summary>
+	public int DressUpHelmet
+	{
+		get { return _data._DressUpHelmet; }
+		set { _data._DressUpHelmet = value; GameDataChanged = true; }
+	}
+
+	public int DressUpBody
+	{
+		get { return _data._DressUpBody; }
+		set { _data._DressUpBody = value; GameDataChanged = true; }
+	}
+
+	public int DressUpShield
+	{
+		get { return _data._DressUpShield; }
+		set { _data._DressUpShield = value; GameDataChanged = true; }
+	}
+
+	public int DressUpSword
+	{
+		get { return _data._DressUpSword; }
+		set { _data._DressUpSword = value; GameDataChanged = true; }
 	}
 
 	/// <summary>

@@ -13,6 +13,25 @@ public class WarriorCollectionSaveGame
 
 	readonly List<CollectibleWarrior> _warriors = new List<CollectibleWarrior>();
 
+	/// <summary>
+	/// The owned warriors by their stats asset's Id, the first one owned of each kind.
+	/// </summary>
+	public Dictionary<string, CollectibleWarrior> CollectionData
+	{
+		get
+		{
+			Dictionary<string, CollectibleWarrior> collection = new Dictionary<string, CollectibleWarrior>();
+			foreach (CollectibleWarrior warrior in _warriors)
+			{
+				if (warrior._StatsId != null && !collection.ContainsKey(warrior._StatsId))
+				{
+					collection.Add(warrior._StatsId, warrior);
+				}
+			}
+			return collection;
+		}
+	}
+
 	public List<CollectibleWarrior> GetWarriors()
 	{
 		return _warriors;

@@ -47,6 +47,11 @@ namespace UnityEngine
         /// <summary>This host has no browser or mail app: the address is only logged.</summary>
         public static void OpenURL(string url) { Debug.Log("Application: open " + url); }
 
+        /// <summary>The scene last asked for. Scenes are the engine's files and not part of this stand-in, so none is loaded.</summary>
+        public static string loadedLevelName { get; private set; }
+
+        public static void LoadLevel(string name) { loadedLevelName = name; Debug.Log("Application: load level " + name); }
+
         /// <summary>The player's own folder, beside the program.</summary>
         public static string persistentDataPath { get { return Folder("PersistentData"); } }
         public static string temporaryCachePath { get { return Folder("Cache"); } }

@@ -75,5 +75,36 @@ namespace Tests
             Assert.Equal(new Quaternion(0, 1, 0, 0), constraint.targets[0].rotation);
             Object.Destroy(atlas);
         }
+
+        [Fact]
+        public void DressUpCyclesEachPieceThroughTheOwnedWarriorsUnlessAllOutfitsAreUnlocked()
+        {
+            _ = Scene.Server;
+            if (!WarriorCollectionSaveGame.Instance.CollectionData.ContainsKey("DefaultCollectibleWarrior"))
+                WarriorCollectionSaveGame.Instance.GetWarriors().Add(new CollectibleWarrior { _StatsId = "DefaultCollectibleWarrior" });
+            GameObject screen = new GameObject("Dress Up");
+            screen.SetActive(false);
+            DressUpController dressUp = screen.AddComponent<DressUpController>();
+            dressUp._HelmetLabel = new GameObject("Helmet").AddComponent<UILabel>();
+            dressUp._BodyLabel = new GameObject("Body").AddComponent<UILabel>();
+            dressUp._ShieldLabel = new GameObject("Shield").AddComponent<UILabel>();
+            dressUp._SwordLabel = new GameObject("Sword").AddComponent<UILabel>();
+            dressUp._CheatLabel = new GameObject("Cheat").AddComponent<UILabel>();
+            screen.SetActive(true);
+            PlayerStats.Instance.DressUpHelmet = 0;
+            PlayerLoop.RunFrame();
+            Assert.Equal("Default Warrior", dressUp._HelmetLabel.text);
+
+            // the armoured warrior is not owned, so the next helmet comes round to the same one
+            dressUp.TriggerGenericEvent((int)DressUpController.eDressUpEvents.HELMET_NEXT);
+            Assert.Equal(0, PlayerStats.Instance.DressUpHelmet);
+            dressUp.TriggerGenericEvent((int)DressUpController.eDressUpEvents.TOGGLE_CHEAT);
+            dressUp.TriggerGenericEvent((int)DressUpController.eDressUpEvents.HELMET_PREVIOUS);
+            Assert.Equal(("Armoured Warrior", 1), (dressUp._HelmetLabel.text, PlayerStats.Instance.DressUpHelmet));
+            dressUp.TriggerGenericEvent((int)DressUpController.eDressUpEvents.LOAD_FRONTEND);
+            Assert.Equal("FrontEnd", Application.loadedLevelName);
+            PlayerStats.Instance.DressUpHelmet = 0;
+            Object.Destroy(screen);
+        }
     }
 }
