@@ -23,9 +23,21 @@ public class CollectibleWarrior
 	/// </summary>
 	public DateTime _UpgradeFinishTime = DateTime.MinValue;
 
+	public CollectibleWarrior()
+	{
+	}
+
+	/// <summary>
+	/// A warrior of this kind that the player doesn't own, as the warrior book shows it.
+	/// </summary>
+	public CollectibleWarrior(CollectibleWarriorStats zStats)
+	{
+		_StatsId = zStats.Id;
+	}
+
 	public CollectibleWarriorStats Stats
 	{
-		get { return ArmyReference.Army._AllCollectibleWarriors.Find(stats => stats != null && stats.Id == _StatsId); }
+		get { return WarriorCollection.GetWarriorStats(_StatsId); }
 	}
 
 	/// <summary>

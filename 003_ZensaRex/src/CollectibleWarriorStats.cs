@@ -14,6 +14,16 @@ public class CollectibleWarriorStats : ScriptableObject
 		public float _Health;
 	}
 
+	/// <summary>
+	/// Whether the warrior can be had yet; the warrior book shows a coming-soon one only once owned.
+	/// </summary>
+	public enum eAvailability
+	{
+		Available,
+		ComingSoon
+	}
+
+	public eAvailability _Availability;
 	public WarriorVisuals _Visuals;
 	public string _LeaderSkill;
 	public int _WarriorRank;

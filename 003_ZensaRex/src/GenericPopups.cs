@@ -25,4 +25,17 @@ public class GenericPopups : SingletonAsset<GenericPopups>
 	{
 		return _IAPPopups[(int)zPopup];
 	}
+
+	public enum WarriorBookPopups
+	{
+		UncollectedWarrior
+	}
+
+	[EnumArray(typeof(WarriorBookPopups))]
+	public PopupData[] _WarriorBookPopups = new PopupData[0];
+
+	public PopupData GetPopup(WarriorBookPopups zPopup)
+	{
+		return _WarriorBookPopups[(int)zPopup];
+	}
 }

@@ -49,6 +49,14 @@ public class NGUIButton : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// The folder of the button's widgets, on the button's object.
+	/// </summary>
+	public UIFolder Folder
+	{
+		get { return GetComponent<UIFolder>() ?? gameObject.AddComponent<UIFolder>(); }
+	}
+
 	public bool ShownEnabled
 	{
 		get { return _showEnabled; }

@@ -3,6 +3,14 @@ using System;
 public class WarriorCollection
 {
 	/// <summary>
+	/// The army's collectible warrior stats with this Id; null when there is none.
+	/// </summary>
+	public static CollectibleWarriorStats GetWarriorStats(string zId)
+	{
+		return ArmyReference.Army._AllCollectibleWarriors.Find(stats => stats != null && stats.Id == zId);
+	}
+
+	/// <summary>
 	/// A grade of armour, known by its unique key; the army lists them from weakest to strongest.
 	/// </summary>
 	[Serializable]

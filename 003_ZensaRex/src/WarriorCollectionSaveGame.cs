@@ -32,16 +32,25 @@ public class WarriorCollectionSaveGame
 		}
 	}
 
+	/// <summary>
+	/// Whether the player owns a warrior of this kind; never for a null one.
+	/// </summary>
+	public bool IsCollected(CollectibleWarriorStats zStats)
+	{
+		return zStats != null && CollectionData.ContainsKey(zStats.Id);
+	}
+
 	public List<CollectibleWarrior> GetWarriors()
 	{
 		return _warriors;
 	}
 
 	/// <summary>
-	/// Null when the player has no warrior with that id.
+	/// The warrior with that id of its own, or else the first owned of that kind (the warrior book
+	/// names warriors by their stats asset's Id); null when the player has neither.
 	/// </summary>
-	public CollectibleWarrior GetWarrior(string zUniqueId)
+	public CollectibleWarrior GetWarrior(string zId)
 	{
-		return _warriors.Find(warrior => warrior._UniqueId == zUniqueId);
+		return _warriors.Find(warrior => warrior._UniqueId == zId) ?? _warriors.Find(warrior => warrior._StatsId == zId);
 	}
 }

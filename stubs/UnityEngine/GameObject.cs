@@ -99,6 +99,8 @@ namespace UnityEngine
 
         public T[] GetComponents<T>() { return mComponents.OfType<T>().ToArray(); }
 
+        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
+
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             List<T> found = new List<T>();
