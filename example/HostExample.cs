@@ -63,6 +63,7 @@ public static class HostExample
         facebook.AddComponent<FacebookLoginReward>();
 
         BuildLadderScreens();
+        BuildWarriorCollection((WarriorSets)Resources.Load("WarriorSets", typeof(WarriorSets))).SetActive(true);
         BuildFight();
 
         // the leaderboard screen, as the front end shows it
@@ -136,6 +137,57 @@ public static class HostExample
         announcer._ShowAnnouncementTimeline = announcer.gameObject.AddComponent<Timeline>();
         battle.SetActive(true);
         return controller;
+    }
+
+    /// <summary>
+    /// The warrior collection screen, as its scene holds it: the collection's size, the warrior
+    /// book of these sets (a page a set in a scrolling panel, each with its cards) with its scroll
+    /// bar, and the warrior detail card. It is returned inactive.
+    /// </summary>
+    public static GameObject BuildWarriorCollection(WarriorSets sets)
+    {
+        GameObject screen = new GameObject("Warrior Collection");
+        screen.SetActive(false);
+        screen.AddComponent<WarriorCollectionScreen>();
+        Child(screen, "Collection Size").AddComponent<UILabel>().gameObject.AddComponent<WarriorBookDisplayItem>();
+        GameObject book = Child(screen, "Warrior Book");
+        book.AddComponent<UIPanel>().InternalClipRange = new Vector4(150, 0, 300, 300);
+        UIDraggablePanel drag = book.AddComponent<UIDraggablePanel>();
+        GameObject grid = Child(book, "Grid");
+        WarriorBookWidget widget = grid.AddComponent<WarriorBookWidget>();
+        widget.cellWidth = 300;
+        widget._DraggablePanel = drag;
+        widget._WarriorSets = sets;
+        widget._CenterOnChild = grid.AddComponent<UICenterOnChild>();
+        widget._GridItemTemplate = Child(grid, "Set Entry");
+        WarriorBookEntry entry = widget._GridItemTemplate.AddComponent<WarriorBookEntry>();
+        entry._Title = Child(entry.gameObject, "Title").AddComponent<UILabel>();
+        entry._Description = Child(entry.gameObject, "Description").AddComponent<UILabel>();
+        entry._Grid = Child(entry.gameObject, "Cards").AddComponent<UIGrid>();
+        entry._WarriorRevealTimeline = entry.gameObject.AddComponent<Timeline>();
+        entry._ReferenceKeyFrameEffect = entry.gameObject.AddComponent<TL_KeyframeEffect>();
+        entry._WarriorRevealTexture = entry.gameObject.AddComponent<UITexture>();
+        entry._EmptyTemplate = Child(entry.gameObject, "Empty").AddComponent<WarriorBookEmptyTemplate>();
+        WarriorCard card = Child(entry.gameObject, "Card").AddComponent<WarriorCard>();
+        card._WarriorButton = Child(card.gameObject, "Button").AddComponent<NGUIButton>();
+        Child(card._WarriorButton.gameObject, "Picture").AddComponent<UITexture>();
+        card.gameObject.SetActive(false);
+        entry._WarriorCardTemplate = card;
+
+        WarriorBookScrollbar scrollbar = Child(book, "Scroll Bar").AddComponent<WarriorBookScrollbar>();
+        widget._BookScrollBar = scrollbar;
+        scrollbar._WarriorSets = sets;
+        scrollbar._DragPanel = drag;
+        scrollbar._ScrollBar = scrollbar.gameObject.AddComponent<UIScrollBar>();
+        scrollbar._ScrollBar.background = Child(scrollbar.gameObject, "Background").AddComponent<UISprite>();
+        scrollbar._PipTemplate = Child(scrollbar.gameObject, "Pip");
+        WarriorBookScrollPip pip = scrollbar._PipTemplate.AddComponent<WarriorBookScrollPip>();
+        pip._Collected = scrollbar._PipTemplate.AddComponent<Timeline>();
+        pip._NotCollected = scrollbar._PipTemplate.AddComponent<Timeline>();
+        pip._NewWarrior = scrollbar._PipTemplate.AddComponent<Timeline>();
+        WarriorDetailCard detail = Child(screen, "Warrior Detail").AddComponent<WarriorDetailCard>();
+        detail._Name = detail.gameObject.AddComponent<UILabel>();
+        return screen;
     }
 
     static GameObject Child(GameObject parent, string name)

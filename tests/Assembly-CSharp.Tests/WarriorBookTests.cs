@@ -5,13 +5,6 @@ namespace Tests
 {
     public class WarriorBookTests
     {
-        static GameObject Child(GameObject parent, string name)
-        {
-            GameObject child = new GameObject(name);
-            child.transform.parent = parent.transform;
-            return child;
-        }
-
         static WarriorSet Set(string name, params CollectibleWarriorStats[] warriors)
         {
             return new WarriorSet { _Name = new TranslatableString { _Text = name }, _Description = new TranslatableString(), _Warriors = warriors };
@@ -29,46 +22,14 @@ namespace Tests
             WarriorSets sets = ScriptableObject.CreateInstance<WarriorSets>();
             sets._SetList = new[] { Set("First", owned, null), Set("Second", comingSoon), Set("Third", owned) };
 
-            GameObject book = new GameObject("Warrior Book");
-            book.SetActive(false);
-            book.AddComponent<UIPanel>().InternalClipRange = new Vector4(150, 0, 300, 300);
-            UIDraggablePanel drag = book.AddComponent<UIDraggablePanel>();
-            GameObject grid = Child(book, "Grid");
-            WarriorBookWidget widget = grid.AddComponent<WarriorBookWidget>();
-            widget.cellWidth = 300;
-            widget._DraggablePanel = drag;
-            widget._WarriorSets = sets;
-            widget._CenterOnChild = grid.AddComponent<UICenterOnChild>();
-            widget._GridItemTemplate = Child(grid, "Set Entry");
-            WarriorBookEntry entry = widget._GridItemTemplate.AddComponent<WarriorBookEntry>();
-            entry._Title = Child(entry.gameObject, "Title").AddComponent<UILabel>();
-            entry._Description = Child(entry.gameObject, "Description").AddComponent<UILabel>();
-            entry._Grid = Child(entry.gameObject, "Cards").AddComponent<UIGrid>();
-            entry._WarriorRevealTimeline = entry.gameObject.AddComponent<Timeline>();
-            entry._ReferenceKeyFrameEffect = entry.gameObject.AddComponent<TL_KeyframeEffect>();
-            entry._WarriorRevealTexture = entry.gameObject.AddComponent<UITexture>();
-            entry._EmptyTemplate = Child(entry.gameObject, "Empty").AddComponent<WarriorBookEmptyTemplate>();
-            WarriorCard card = Child(entry.gameObject, "Card").AddComponent<WarriorCard>();
-            card._WarriorButton = Child(card.gameObject, "Button").AddComponent<NGUIButton>();
-            Child(card._WarriorButton.gameObject, "Picture").AddComponent<UITexture>();
-            card.gameObject.SetActive(false);
-            entry._WarriorCardTemplate = card;
-
-            WarriorBookScrollbar scrollbar = Child(book, "Scroll Bar").AddComponent<WarriorBookScrollbar>();
-            widget._BookScrollBar = scrollbar;
-            scrollbar._WarriorSets = sets;
-            scrollbar._DragPanel = drag;
-            scrollbar._ScrollBar = scrollbar.gameObject.AddComponent<UIScrollBar>();
-            scrollbar._ScrollBar.background = Child(scrollbar.gameObject, "Background").AddComponent<UISprite>();
-            scrollbar._PipTemplate = Child(scrollbar.gameObject, "Pip");
-            WarriorBookScrollPip pip = scrollbar._PipTemplate.AddComponent<WarriorBookScrollPip>();
-            pip._Collected = scrollbar._PipTemplate.AddComponent<Timeline>();
-            pip._NotCollected = scrollbar._PipTemplate.AddComponent<Timeline>();
-            pip._NewWarrior = scrollbar._PipTemplate.AddComponent<Timeline>();
-            WarriorDetailCard detail = new GameObject("Warrior Detail").AddComponent<WarriorDetailCard>();
-            detail._Name = detail.gameObject.AddComponent<UILabel>();
-            book.SetActive(true);
+            GameObject screen = HostExample.BuildWarriorCollection(sets);
+            screen.SetActive(true);
+            WarriorBookEntry entry = screen.GetComponentInChildren<WarriorBookEntry>();
+            WarriorBookScrollbar scrollbar = screen.GetComponentInChildren<WarriorBookScrollbar>();
+            GameObject grid = screen.GetComponentInChildren<WarriorBookWidget>().gameObject;
+            WarriorDetailCard detail = screen.GetComponentInChildren<WarriorDetailCard>();
             PlayerLoop.RunFrame();
+            Assert.Equal("1/" + ArmyReference.Army._AllCollectibleWarriors.Count, screen.GetComponentInChildren<WarriorBookDisplayItem>().GetComponent<UILabel>().text);
 
             Assert.Equal("First", entry._Title.text);
             WarriorCard[] cards = entry.GetComponentsInChildren<WarriorCard>();
@@ -89,8 +50,7 @@ namespace Tests
             scrollbar._ScrollBar.scrollValue = 1f;
             PlayerLoop.RunFrame();
             Assert.Contains("Third", System.Array.ConvertAll(grid.GetComponentsInChildren<WarriorBookEntry>(), each => each._Title.text));
-            Object.Destroy(book);
-            Object.Destroy(detail.gameObject);
+            Object.Destroy(screen);
         }
     }
 }
