@@ -3,6 +3,32 @@
 /// </summary>
 public class World : SingletonAsset<World>
 {
+	/// <summary>
+	/// What a grind match awards, at each award level.
+	/// </summary>
+	[System.Serializable]
+	public class GrindMatchAward
+	{
+		public int _Gold;
+		public int _XP;
+	}
+
+	[System.Serializable]
+	public class GrindMatchData
+	{
+		public GrindMatchAward[] _Awards = new GrindMatchAward[0];
+	}
+
+	/// <summary>
+	/// A map of the world; the maps are listed in the order they unlock.
+	/// </summary>
+	[System.Serializable]
+	public class Map
+	{
+		public GrindMatchData _GrindMatchData = new GrindMatchData();
+	}
+
+	public Map[] _Maps = new Map[0];
 	public int _FacebookLoginReward;
 	/// <summary>
 	/// Elemental damage's multiplier when the attacker or the receiver has no element.
