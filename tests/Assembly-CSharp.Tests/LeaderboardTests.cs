@@ -82,7 +82,9 @@ namespace Tests
         {
             _ = Scene.Server;
             Scene.Server.AddScore("tower", "zed", 100);
-            LeaderboardService.Update("tower", 800, updated => { }, error => { });
+            bool sent = false;
+            LeaderboardService.Update("tower", 800, updated => sent = true, error => { });
+            Assert.True(Scene.RunUntil(() => sent, 3000));
             LeaderboardController screen = LeaderboardController.Instance;
             screen.gameObject.SetActive(false);
             screen.gameObject.SetActive(true);

@@ -36,6 +36,7 @@ namespace Tests
             Assert.Single(cards);
             Assert.Equal(owned, cards[0].Warrior.Stats);
             Assert.Single(entry.GetComponentsInChildren<WarriorBookEmptyTemplate>());
+            Assert.True(Scene.RunUntil(() => !UICamera.disableAllInput, 2000));
             cards[0]._WarriorButton.gameObject.SendMessage("OnClick");
             Assert.Equal(cards[0].Warrior, detail.Warrior);
 
