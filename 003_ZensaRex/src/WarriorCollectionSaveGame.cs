@@ -37,7 +37,7 @@ public class WarriorCollectionSaveGame
 	/// </summary>
 	public bool IsCollected(CollectibleWarriorStats zStats)
 	{
-		return zStats != null && CollectionData.ContainsKey(zStats.Id);
+		return zStats != null && _warriors.Exists(warrior => warrior._StatsId == zStats.Id);
 	}
 
 	public List<CollectibleWarrior> GetWarriors()

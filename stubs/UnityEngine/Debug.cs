@@ -114,15 +114,17 @@ namespace UnityEngine
                 if (behaviour && behaviour.isActiveAndEnabled && behaviour.mStarted)
                     behaviour.SendEngineMessage("LateUpdate");
             }
-            foreach (MonoBehaviour behaviour in behaviours)
+            foreach (Camera camera in Object.sLive.OfType<Camera>().ToArray())
             {
                 // a camera's scripts hear that it rendered; the stand-in draws nothing, so its target is made at once
-                Camera camera = behaviour ? behaviour.GetComponent<Camera>() : null;
-                if (camera != null && camera.isActiveAndEnabled && behaviour.isActiveAndEnabled)
+                if (!camera || !camera.isActiveAndEnabled)
+                    continue;
+                if (camera.targetTexture != null)
+                    camera.targetTexture.Create();
+                foreach (MonoBehaviour behaviour in camera.gameObject.GetComponents<MonoBehaviour>())
                 {
-                    if (camera.targetTexture != null)
-                        camera.targetTexture.Create();
-                    behaviour.SendEngineMessage("OnPostRender");
+                    if (behaviour.isActiveAndEnabled)
+                        behaviour.SendEngineMessage("OnPostRender");
                 }
             }
             while (sEvents.Count > 0)

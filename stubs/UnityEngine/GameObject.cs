@@ -266,11 +266,7 @@ namespace UnityEngine
         public Quaternion rotation
         {
             get { return mParent == null ? localRotation : mParent.rotation * localRotation; }
-            set
-            {
-                Quaternion p = mParent == null ? Quaternion.identity : mParent.rotation;
-                localRotation = new Quaternion(-p.x, -p.y, -p.z, p.w) * value;
-            }
+            set { localRotation = mParent == null ? value : Quaternion.Inverse(mParent.rotation) * value; }
         }
 
         public Vector3 position
@@ -282,7 +278,7 @@ namespace UnityEngine
         public Vector3 InverseTransformPoint(Vector3 point)
         {
             Quaternion r = rotation;
-            Vector3 local = new Quaternion(-r.x, -r.y, -r.z, r.w) * (point - position);
+            Vector3 local = Quaternion.Inverse(r) * (point - position);
             Vector3 scale = lossyScale;
             return new Vector3(local.x / scale.x, local.y / scale.y, local.z / scale.z);
         }
