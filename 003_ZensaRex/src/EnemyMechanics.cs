@@ -133,6 +133,6 @@ public class EnemyStealth : Mechanic
 
 public class EnemyTeamBerserker : Mechanic
 {
-	public float _Strength;
+	public float[] _Strength;
 	public float _PercentageOfDamageDoneGivenToSelf;
 }

@@ -171,6 +171,6 @@ public class LocalStealthStrike : Mechanic
 
 public class LocalTeamBerserker : Mechanic
 {
-	public float _Strength;
+	public float[] _Strength;
 	public float _PercentageOfDamageDoneGivenToSelf;
 }
