@@ -4,6 +4,8 @@ using UnityEngine;
 public class DailyRewardMapLocationSideBar : MapLocationSideBar 
 {
    public UISprite _WarriorSprite;
+
+   public DailyRewardMapLocationData _DailyRewardData;
    
    DailyRewardMapLocation _mapLocation;
    
@@ -14,6 +16,9 @@ public class DailyRewardMapLocationSideBar : MapLocationSideBar
 		base.Initialise(location, false);
         gameObject.SetActive(true);
 	   _mapLocation = location as DailyRewardMapLocation;
+	   // Today's matches, taken in turn as they are completed.
+	   DailyRewardMapLocationData.MatchData[] matches = _DailyRewardData._DailyMatches[(int)DateTimeHelpers.VerifiedDayOfWeek]._MatchesForTheDay;
+	   _matchData = matches[MapSaveGame.Instance.NumberOfCompletedDailyRewardMatches % matches.Length];
 	   
        SceneSingleton<MapNavbarButton>.Instance.SetEnabled(true);
        // The navbar button starts the fight through the location's map screen.

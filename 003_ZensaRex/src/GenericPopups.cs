@@ -38,4 +38,31 @@ public class GenericPopups : SingletonAsset<GenericPopups>
 	{
 		return _WarriorBookPopups[(int)zPopup];
 	}
+
+	public enum MapPopups
+	{
+		GateUnlockedAward
+	}
+
+	[EnumArray(typeof(MapPopups))]
+	public PopupData[] _MapPopups = new PopupData[0];
+
+	public PopupData GetPopup(MapPopups zPopup)
+	{
+		return _MapPopups[(int)zPopup];
+	}
+
+	public enum ConnectivityPopups
+	{
+		DailyRewardsOffline,
+		DateTimeFailedVerification
+	}
+
+	[EnumArray(typeof(ConnectivityPopups))]
+	public PopupData[] _ConnectivityPopups = new PopupData[0];
+
+	public PopupData GetPopup(ConnectivityPopups zPopup)
+	{
+		return _ConnectivityPopups[(int)zPopup];
+	}
 }

@@ -37,4 +37,21 @@ public static class MCStringUtils
 		}
 		return parts;
 	}
+
+	/// <summary>
+	/// "PoisonDartTrinket" gives "Poison Dart Trinket".
+	/// </summary>
+	public static string AddSpacesToCamelCaseString(this string zText)
+	{
+		StringBuilder spaced = new StringBuilder();
+		for (int i = 0; i < zText.Length; i++)
+		{
+			if (i > 0 && char.IsUpper(zText[i]) && zText[i - 1] != ' ')
+			{
+				spaced.Append(' ');
+			}
+			spaced.Append(zText[i]);
+		}
+		return spaced.ToString();
+	}
 }

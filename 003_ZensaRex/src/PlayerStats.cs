@@ -23,6 +23,9 @@ public class PlayerStats : ISaveable
 		public int _DressUpBody;
 		public int _DressUpShield;
 		public int _DressUpSword;
+		public int _PlayerLevel = 1;
+		public int _DailyRewardIndex;
+		public System.DateTime _LastDailyRewardClaimed;
 	}
 
 	Data _data = new Data();
@@ -168,14 +171,14 @@ public class PlayerStats : ISaveable
 		get { return _data._SocialCurrency; }
 	}
 
-	public void AddSocialCurrency(int zAmount, string zSource, string zItem, bool zPurchased)
+	public void AddSocialCurrency(int zAmount, string zSource, string zItem, bool zPurchased = false)
 	{
 		_data._SocialCurrency += zAmount;
 		GameDataChanged = true;
 		Debug.Log("PlayerStats: " + zAmount + " blue gems from " + zSource);
 	}
 
-	public void AddCoins(int zAmount, string zSource, string zItem, bool zPurchased)
+	public void AddCoins(int zAmount, string zSource, string zItem, bool zPurchased = false)
 	{
 		_data._Coins += zAmount;
 		GameDataChanged = true;
@@ -185,11 +188,34 @@ public class PlayerStats : ISaveable
 	/// <summary>
 	/// zSource and zItem say where the gems came from; zPurchased is true when they were paid for.
 	/// </summary>
-	public void AddGems(int zAmount, string zSource, string zItem, bool zPurchased)
+	public void AddGems(int zAmount, string zSource, string zItem, bool zPurchased = false)
 	{
 		_data._Gems += zAmount;
 		GameDataChanged = true;
 		Debug.Log("PlayerStats: " + zAmount + " gems from " + zSource + (zPurchased ? " (purchased)" : string.Empty));
+	}
+
+	public int PlayerLevel
+	{
+		get { return _data._PlayerLevel; }
+	}
+
+	/// <summary>
+	/// The daily reward to claim next; it goes back to the first after the last.
+	/// </summary>
+	public int DailyRewardIndex
+	{
+		get { return _data._DailyRewardIndex; }
+		set { _data._DailyRewardIndex = value; GameDataChanged = true; }
+	}
+
+	/// <summary>
+	/// When the last daily reward was claimed (UTC).
+	/// </summary>
+	public System.DateTime LastDailyRewardClaimed
+	{
+		get { return _data._LastDailyRewardClaimed; }
+		set { _data._LastDailyRewardClaimed = value; GameDataChanged = true; }
 	}
 
 	public bool LoadGameData(SaveGameData zLoadedData)

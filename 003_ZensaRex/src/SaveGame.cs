@@ -24,6 +24,8 @@ public class SaveGame
 				_instance = new SaveGame();
 				_instance.RegisterSystem("PlayerStats", PlayerStats.Instance);
 				_instance.RegisterSystem("Tutorial", TutorialSaveGame.Instance);
+				_instance.RegisterSystem("Map", MapSaveGame.Instance);
+				_instance.RegisterSystem("Consumables", ConsumablesSaveGame.Instance);
 			}
 			return _instance;
 		}

@@ -6,4 +6,6 @@ public class SaveGameData
 	public PlayerStats.Data playerStats;
 	public TutorialSaveGame.Data tutorial;
 	public System.Collections.Generic.List<ServerReceipts.Receipt> receipts;
+	public MapSaveGame.Data map;
+	public ConsumablesSaveGame.Data consumables;
 }

@@ -24,11 +24,17 @@ public class ServerReward
 	public object _Value;
 
 	/// <summary>
-	/// The reward the JSON describes; an unknown kind gives a reward that isn't valid.
+	/// The reward the JSON describes (a consumable reward for PerfectStrike or ManaChunk); an unknown
+	/// kind gives a reward that isn't valid.
 	/// </summary>
 	public static ServerReward FromJson(Dictionary<string, object> zJson)
 	{
 		KeyValuePair<string, object> entry = zJson.FirstOrDefault();
+		if (entry.Key == "PerfectStrike" || entry.Key == "ManaChunk")
+		{
+			int count = System.Convert.ToInt32(entry.Value);
+			return new ConsumableReward { _Key = entry.Key, _Value = entry.Value, PerfectStrike = entry.Key == "PerfectStrike" ? count : 0, ManaChunk = entry.Key == "ManaChunk" ? count : 0 };
+		}
 		return new ServerReward { _Key = entry.Key, _Value = entry.Value };
 	}
 

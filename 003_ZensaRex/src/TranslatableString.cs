@@ -7,9 +7,18 @@ using System;
 public class TranslatableString
 {
 	public string _Text = string.Empty;
+	/// <summary>
+	/// The text for a count other than one.
+	/// </summary>
+	public string _PluralText = string.Empty;
 
 	public string Translate()
 	{
 		return _Text;
+	}
+
+	public string Translate(int zCount)
+	{
+		return zCount == 1 ? _Text : _PluralText;
 	}
 }

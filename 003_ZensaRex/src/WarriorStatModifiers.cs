@@ -1,20 +1,33 @@
 using System;
+using System.Collections.Generic;
 
 /// <summary>
-/// Changes to an opponent warrior's stats: each stat by a fraction of its own value, and armour
-/// by a number of levels.
+/// Changes to a warrior's stats: each modification adds a fraction of a stat's own value, and
+/// armour changes by a number of levels.
 /// </summary>
 [Serializable]
 public class WarriorStatModifiers
 {
-	public float _AttackFraction;
-	public float _HealthFraction;
-	public float _ElementalAttackFraction;
+	[Serializable]
+	public class StatModification
+	{
+		public WarriorStat _Stat;
+		public float _Fraction;
+	}
+
+	public List<StatModification> _StatModifications = new List<StatModification>();
 	public int _ArmourLevels;
 
 	public float GetStatModifier(WarriorStat zStat, OpponentWarrior zWarrior)
 	{
-		float fraction = zStat == WarriorStat.ATTACK ? _AttackFraction : zStat == WarriorStat.HEALTH ? _HealthFraction : _ElementalAttackFraction;
+		float fraction = 0f;
+		foreach (StatModification modification in _StatModifications)
+		{
+			if (modification._Stat == zStat)
+			{
+				fraction += modification._Fraction;
+			}
+		}
 		return zWarrior.GetUnmodifiedStat(zStat) * fraction;
 	}
 

@@ -26,10 +26,23 @@ public class World : SingletonAsset<World>
 	public class Map
 	{
 		public GrindMatchData _GrindMatchData = new GrindMatchData();
+		/// <summary>
+		/// The map's opponents at the easiest and at the hardest.
+		/// </summary>
+		public MapStats.OpponentStats _EasiestOpponent = new MapStats.OpponentStats();
+		public MapStats.OpponentStats _HardestOpponent = new MapStats.OpponentStats();
 	}
 
 	public Map[] _Maps = new Map[0];
 	public int _FacebookLoginReward;
+	/// <summary>
+	/// The fight environments a random location picks from.
+	/// </summary>
+	public string[] _Environments = new string[0];
+	/// <summary>
+	/// How many minutes the device's clock may differ from the server's.
+	/// </summary>
+	public float _AcceptableServerTimeDifference = 10f;
 	/// <summary>
 	/// Elemental damage's multiplier when the attacker or the receiver has no element.
 	/// </summary>
@@ -58,5 +71,27 @@ public class World : SingletonAsset<World>
 			return new MapStats.HeartCollectionSetup();
 		}
 		return _HeartCollectionSetups[System.Math.Min(System.Math.Max(zMapIndex, 0), _HeartCollectionSetups.Length - 1)];
+	}
+
+	/// <summary>
+	/// An opponent of the map at zDifficulty, from 0 (its easiest) to 1 (its hardest).
+	/// </summary>
+	public MapStats.OpponentStats SampleOpponentStats(int zMapIndex, float zDifficulty)
+	{
+		Map map = _Maps[zMapIndex];
+		return new MapStats.OpponentStats
+		{
+			_Health = UnityEngine.Mathf.Lerp(map._EasiestOpponent._Health, map._HardestOpponent._Health, zDifficulty),
+			_PhysicalAttack = UnityEngine.Mathf.Lerp(map._EasiestOpponent._PhysicalAttack, map._HardestOpponent._PhysicalAttack, zDifficulty),
+			_ElementalAttack = UnityEngine.Mathf.Lerp(map._EasiestOpponent._ElementalAttack, map._HardestOpponent._ElementalAttack, zDifficulty)
+		};
+	}
+
+	/// <summary>
+	/// One of the environments at random; zDefault when none is listed.
+	/// </summary>
+	public string RandomEnvironment(string zDefault)
+	{
+		return _Environments.Length > 0 ? _Environments[UnityEngine.Random.Range(0, _Environments.Length)] : zDefault;
 	}
 }

@@ -136,7 +136,7 @@ public sealed class GameServerStandIn : IDisposable
             }
             else if (method == "GET" && path == "/battle-braves/check/")
             {
-                answer = DateTime.UtcNow.ToString("o");
+                answer = "OK " + DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
                 return 200;
             }
             else if (method == "DELETE" && path == "/warriors/user-activity")

@@ -257,6 +257,10 @@ namespace UnityEngine
         public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
     }
 
+    /// <summary>Shows a text field as several lines in the inspector.</summary>
+    [AttributeUsage(AttributeTargets.Field)]
+    public class MultilineAttribute : PropertyAttribute { }
+
     /// <summary>Lets a behaviour's messages run in the editor as well.</summary>
     [AttributeUsage(AttributeTargets.Class)]
     public class ExecuteInEditMode : Attribute { }

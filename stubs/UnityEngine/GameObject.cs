@@ -262,6 +262,8 @@ namespace UnityEngine
         public int childCount { get { return mChildren.Count; } }
 
         public Transform GetChild(int index) { return mChildren[index]; }
+        /// <summary>The child of that name (Unity also takes a path).</summary>
+        public Transform Find(string name) { return mChildren.FirstOrDefault(child => child.name == name); }
 
         public Quaternion rotation
         {

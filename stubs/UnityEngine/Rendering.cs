@@ -7,6 +7,7 @@ namespace UnityEngine
         public bool enabled = true;
         public bool castShadows = true;
         public bool receiveShadows = true;
+        public Material material;
     }
 
     public class MeshRenderer : Renderer { }

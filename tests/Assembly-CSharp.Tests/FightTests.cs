@@ -129,7 +129,7 @@ namespace Tests
             Assert.InRange(grind._XP, 0, 99);
 
             OpponentWarrior warrior = new OpponentWarrior { _OpponentFightSettings = settings };
-            warrior._WarriorStatModifiers._AttackFraction = 0.5f;
+            warrior._WarriorStatModifiers._StatModifications.Add(new WarriorStatModifiers.StatModification { _Stat = WarriorStat.ATTACK, _Fraction = 0.5f });
             Assert.Equal(10.5f, warrior.GetStat(WarriorStat.ATTACK));
             Assert.Throws<UnityException>(() => warrior.GetUnmodifiedStat((WarriorStat)99));
 
