@@ -65,6 +65,8 @@ public static class HostExample
         BuildLadderScreens();
         BuildWarriorCollection((WarriorSets)Resources.Load("WarriorSets", typeof(WarriorSets))).SetActive(true);
         BuildFight();
+        BuildMapScreen();
+        BuildTreasureBox();
 
         // the leaderboard screen, as the front end shows it
         UnityEngine.Object.Instantiate(Resources.Load("Prefabs/LeaderboardScreen", typeof(GameObject)));
@@ -113,7 +115,8 @@ public static class HostExample
 
     /// <summary>
     /// A fight, as the fight scene holds it: the player's default warrior against two opponents,
-    /// the second with the poison special, the battle with its opponent turn and announcements.
+    /// the second with the poison special, the battle with its opponent turn and announcements, and
+    /// the arena's dressing for the fight's location type.
     /// </summary>
     public static BattleController BuildFight()
     {
@@ -135,6 +138,8 @@ public static class HostExample
         SpecialAnnouncement announcer = Child(battle, "Special Announcement").AddComponent<SpecialAnnouncement>();
         announcer._Text = announcer.gameObject.AddComponent<UILabel>();
         announcer._ShowAnnouncementTimeline = announcer.gameObject.AddComponent<Timeline>();
+        // boss fights dress the arena with their own prefab
+        Child(battle, "Location Dressing").AddComponent<LoadPrefabBasedOnLocationType>()._PrefabPath = new[] { "", "Prefabs/BossFightDressing" };
         battle.SetActive(true);
         return controller;
     }
@@ -188,6 +193,122 @@ public static class HostExample
         WarriorDetailCard detail = Child(screen, "Warrior Detail").AddComponent<WarriorDetailCard>();
         detail._Name = detail.gameObject.AddComponent<UILabel>();
         return screen;
+    }
+
+    /// <summary>
+    /// The world map screen, as the front end holds it: the first map's locations (two story
+    /// matches, a boss, a gate, the daily reward, events, gacha and gifting), each with the side
+    /// bar it opens, the navbar button that starts fights, the story book, and the receivers that
+    /// centre the map and close it.
+    /// </summary>
+    public static MapScreen BuildMapScreen()
+    {
+        GameObject screen = new GameObject("Map Screen");
+        screen.SetActive(false);
+        MapScreen mapScreen = screen.AddComponent<MapScreen>();
+        Child(screen, "Navbar Button").AddComponent<NGUIButton>().gameObject.AddComponent<MapNavbarButton>();
+        Timeline chapter = Child(Child(screen, "Story Book").AddComponent<StoryBookController>().gameObject, "Gate").AddComponent<Timeline>();
+        chapter.gameObject.SetActive(false);
+
+        GameObject worldMap = Child(screen, "World Map");
+        GameObject map = Child(worldMap, "Map 0");
+        map.AddComponent<Map>();
+        worldMap.AddComponent<WorldMapScreen>()._Map = map.transform;
+
+        StoryMapLocationSideBar storyBar = SideBar<StoryMapLocationSideBar>(screen, "Story Side Bar");
+        Location<StoryMapLocation>(map, "Story 0", storyBar)._MatchIndex = 0;
+        Location<StoryMapLocation>(map, "Story 1", storyBar)._MatchIndex = 1;
+        BossMapLocation boss = Location<BossMapLocation>(map, "Boss", SideBar<BossMapLocationSideBar>(screen, "Boss Side Bar"));
+        boss._MatchIndex = 2;
+        boss.gameObject.AddComponent<ChangeCollectibleBasedOnBucket>()._Bucket = 1;
+
+        GateMapLocationSideBar gateBar = SideBar<GateMapLocationSideBar>(screen, "Gate Side Bar");
+        gateBar._Title = Child(gateBar.gameObject, "Title").AddComponent<UILabel>();
+        gateBar._Description = Child(gateBar.gameObject, "Description").AddComponent<UILabel>();
+        gateBar._UnlockButton = Child(gateBar.gameObject, "Unlock").AddComponent<NGUIButton>();
+        gateBar._Reward = Child(gateBar.gameObject, "Reward").AddComponent<GateReward>();
+        gateBar._Reward._Amount = gateBar._Reward.gameObject.AddComponent<UILabel>();
+        gateBar._Reward._ResetTimeline = gateBar._Reward.gameObject.AddComponent<Timeline>();
+        gateBar._Reward._IconTimeline = Child(gateBar._Reward.gameObject, "Icon").AddComponent<Timeline>();
+        Location<GateMapLocation>(map, "Gate", gateBar)._GateNodeData = (GateQuestNodeData)Resources.Load("Gates/Gate1", typeof(GateQuestNodeData));
+
+        DailyRewardMapLocationSideBar dailyBar = SideBar<DailyRewardMapLocationSideBar>(screen, "Daily Reward Side Bar");
+        dailyBar._DailyRewardData = (DailyRewardMapLocationData)Resources.Load("DailyRewardMapLocationData", typeof(DailyRewardMapLocationData));
+        dailyBar._RandomLocation = true;
+        Location<DailyRewardMapLocation>(map, "Daily Reward", dailyBar);
+        EventsMapLocationSideBar eventsBar = SideBar<EventsMapLocationSideBar>(screen, "Events Side Bar");
+        eventsBar._CloseButton = Child(eventsBar.gameObject, "Close").AddComponent<NGUIButton>();
+        Location<EventsMapLocation>(map, "Events", eventsBar);
+        Location<GachaMapLocation>(map, "Gacha", null);
+        GiftingMapLocationSideBar giftingBar = SideBar<GiftingMapLocationSideBar>(screen, "Gifting Side Bar");
+        giftingBar._CloseButton = Child(giftingBar.gameObject, "Close").AddComponent<NGUIButton>();
+        Location<GiftingMapLocation>(map, "Gifting", giftingBar);
+        for (int i = 0; i < map.transform.childCount; i++)
+            map.transform.GetChild(i).localPosition = new Vector3(100 * i, 50 * (i % 2), 0);
+
+        CenterWorldMap centre = Child(screen, "Centre On Gate").AddComponent<CenterWorldMap>();
+        centre._Target = map.transform.Find("Gate");
+        centre._AnimationCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+        Child(screen, "Close").AddComponent<CloseMapScreen>();
+        screen.SetActive(true);
+        return mapScreen;
+    }
+
+    /// <summary>
+    /// The treasure box: its daily rewards tab (the rewards widget, a scrolling row of the daily
+    /// rewards with the next one highlighted, and the claim button) and its messages tab.
+    /// </summary>
+    public static TreasureBox BuildTreasureBox()
+    {
+        GameObject box = new GameObject("Treasure Box");
+        box.SetActive(false);
+        TreasureBox treasure = box.AddComponent<TreasureBox>();
+        treasure._DailyRewardButton = Child(box, "Daily Tab").AddComponent<NGUIButton>();
+        treasure._MessagesButton = Child(box, "Messages Tab").AddComponent<NGUIButton>();
+        treasure._DailyFolder = Child(box, "Daily").AddComponent<UIFolder>();
+        treasure._MessagesFolder = Child(box, "Messages").AddComponent<UIFolder>();
+        treasure._ClaimRewardButton = Child(treasure._DailyFolder.gameObject, "Claim").AddComponent<NGUIButton>();
+        GameObject panel = Child(treasure._DailyFolder.gameObject, "Rewards");
+        panel.AddComponent<UIPanel>().InternalClipRange = new Vector4(150, 0, 300, 100);
+        GameObject grid = Child(panel, "Grid");
+        grid.SetActive(false);
+        RewardsWidget rewards = grid.AddComponent<RewardsWidget>();
+        rewards._DraggablePanel = panel.AddComponent<UIDraggablePanel>();
+        rewards._HighlightFolder = Child(panel, "Highlight").AddComponent<UIFolder>();
+        rewards._GridItemTemplate = Child(grid, "Reward");
+        rewards._GridItemTemplate.transform.localScale = new Vector3(90, 90, 1);
+        RewardsEntry entry = rewards._GridItemTemplate.AddComponent<RewardsEntry>();
+        entry._Day = Child(entry.gameObject, "Day").AddComponent<UILabel>();
+        entry._Reward = Child(entry.gameObject, "Prize").AddComponent<UILabel>();
+        entry._Claimed = Child(entry.gameObject, "Claimed");
+        entry._ClaimRewardTimeline = entry.gameObject.AddComponent<Timeline>();
+        rewards._ItemPadding = 10;
+        grid.SetActive(true);
+        treasure._RewardsWidget = rewards;
+        box.SetActive(true);
+        return treasure;
+    }
+
+    /// <summary>A map location with its button, the side bar it opens and a timeline for each state.</summary>
+    static T Location<T>(GameObject map, string name, MapLocationSideBar sideBar) where T : MapLocation
+    {
+        GameObject location = Child(map, name);
+        Child(location, "Button").AddComponent<NGUIButton>();
+        T mapLocation = location.AddComponent<T>();
+        mapLocation._EnvironmentName = "Coastal_Skullbase";
+        mapLocation._SideBar = sideBar;
+        mapLocation._StateTimelines = new Timeline[5];
+        for (int i = 0; i < 5; i++)
+            mapLocation._StateTimelines[i] = Child(location, ((MapLocation.State)i).ToString()).AddComponent<Timeline>();
+        return mapLocation;
+    }
+
+    /// <summary>A side bar, hidden until a location opens it.</summary>
+    static T SideBar<T>(GameObject screen, string name) where T : MapLocationSideBar
+    {
+        GameObject bar = Child(screen, name);
+        bar.SetActive(false);
+        return bar.AddComponent<T>();
     }
 
     static GameObject Child(GameObject parent, string name)

@@ -54,7 +54,16 @@ public class MapLocation : MonoBehaviour
 	[EnumArray(typeof(State))]
 	public Timeline[] _StateTimelines = new Timeline[0];
 
-	public State CurrentState { get; set; }
+	State _currentState = State.UNLOCKED;
+
+	/// <summary>
+	/// Unlocked unless the location's kind decides its state.
+	/// </summary>
+	public State CurrentState
+	{
+		get { return _currentState; }
+		set { _currentState = value; }
+	}
 
 	public bool Locked
 	{
