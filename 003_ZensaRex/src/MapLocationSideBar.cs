@@ -2,6 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The panel that a selected map location opens, showing the location and what can be done there.
+/// It has no show animation of its own, so it is at once fully visible whether or not
+/// skipToVisibleState asks for it.
 /// </summary>
 public class MapLocationSideBar : MonoBehaviour
 {
@@ -10,21 +12,8 @@ public class MapLocationSideBar : MonoBehaviour
 	/// </summary>
 	public bool _RandomLocation;
 
-	/// <summary>
-	/// Its show timeline plays, or with skipToVisibleState jumps to its end.
-	/// </summary>
-	public Timeline _ShowTimeline;
-
 	public virtual void Initialise(MapLocation location, bool skipToVisibleState = false)
 	{
 		gameObject.SetActive(true);
-		if (_ShowTimeline != null)
-		{
-			_ShowTimeline.Play();
-			if (skipToVisibleState)
-			{
-				_ShowTimeline.GoToEnd();
-			}
-		}
 	}
 }
