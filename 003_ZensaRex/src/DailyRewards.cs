@@ -44,6 +44,7 @@ public class DailyRewards : SingletonAsset<DailyRewards>
 /// <summary>
 /// One daily reward in the rewards widget: its day, what it gives and whether it was claimed.
 /// </summary>
+[RequireComponent(typeof(UIFolder))]
 public class RewardsEntry : MonoBehaviour
 {
 	public UILabel _Day;
@@ -53,10 +54,7 @@ public class RewardsEntry : MonoBehaviour
 
 	public void SetAlpha(float zAlpha)
 	{
-		foreach (UIWidget widget in GetComponentsInChildren<UIWidget>(true))
-		{
-			widget.alpha = zAlpha;
-		}
+		GetComponent<UIFolder>().Alpha = zAlpha;
 	}
 
 	public void ShowReward(int zIndex, bool zClaimed)

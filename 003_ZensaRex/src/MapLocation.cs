@@ -82,12 +82,15 @@ public class MapLocation : MonoBehaviour
 	{
 		get
 		{
-			Transform parent = transform;
-			while (parent != null && parent.GetComponent<Map>() == null)
+			for (Transform parent = transform; parent != null; parent = parent.parent)
 			{
-				parent = parent.parent;
+				Map map = parent.GetComponent<Map>();
+				if (map != null)
+				{
+					return map;
+				}
 			}
-			return parent != null ? parent.GetComponent<Map>() : null;
+			return null;
 		}
 	}
 

@@ -142,7 +142,7 @@ namespace UnityEngine
                     return null;
                 Transform target = mRoot;
                 foreach (string name in ((string)reference["ref"]).Split('/', StringSplitOptions.RemoveEmptyEntries))
-                    target = Enumerable.Range(0, target.childCount).Select(target.GetChild).First(child => child.name == name);
+                    target = target.Find(name) ?? throw new InvalidOperationException("Prefab reference " + reference["ref"] + ": no child " + name);
                 return objectType == typeof(GameObject) ? target.gameObject : (object)target.GetComponent(objectType);
             }
 
