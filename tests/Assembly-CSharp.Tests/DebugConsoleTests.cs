@@ -87,18 +87,15 @@ namespace Tests
         public void ClickingALogItemInTheListOpensItsWindow()
         {
             _ = Scene.Server;
-            // a console of its own, following the newest logs as when first opened: the scene's may
-            // have been left scrolled up by an earlier test's frames
-            DebugConsole console = new GameObject("Own Console").AddComponent<DebugConsole>();
-            console.Show();
+            Console.Show();
             Debug.Log("clickable");
             PlayerLoop.RunFrame();
             int index = DebugLogHistory.Instance.Items.FindLastIndex(i => i._LogMessage == "clickable");
             int row = DebugConsoleGUIStyles.ConsoleRowHeight;
             PlayerLoop.QueueEvent(new UnityEngine.Event { type = UnityEngine.EventType.MouseUp, mousePosition = new Vector2(10, index * row + row / 2) });
             PlayerLoop.RunFrame();
-            Assert.True(console.IsShowingLogHistoryItem);
-            Object.Destroy(console.gameObject);
+            Assert.True(Console.IsShowingLogHistoryItem);
+            Console.Hide();
         }
     }
 }
