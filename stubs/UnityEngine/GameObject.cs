@@ -163,7 +163,8 @@ namespace UnityEngine
         {
             foreach (Transform child in transform.Children.ToArray())
                 child.gameObject.DestroyNow();
-            foreach (Component component in mComponents.ToArray())
+            // the transform stays with its object: only a transform destroyed on its own is refused
+            foreach (Component component in mComponents.Skip(1).ToArray())
                 component.DestroyNow();
             transform.parent = null;
             base.DestroyNow();
