@@ -70,7 +70,7 @@ public class ConfigDiffStartupFlowStep : StartupFlowStep
 	{
 		Debug.Log("Success::Received ConfigDiff data:: " + zTweakJSON);
 
-		ParseConfig(zTweakJSON, false);
+		if (!ParseConfig(zTweakJSON, false)) return;
 		SaveConfig(zTweakJSON);
 
 		OnSuccess();
@@ -90,12 +90,11 @@ public class ConfigDiffStartupFlowStep : StartupFlowStep
 			OnFailure();
 			return;
 		}
-		ParseConfig(oldConfiguration, true);
-
-		OnSuccess();
+		if (ParseConfig(oldConfiguration, true))
+			OnSuccess();
 	}
 
-	private void ParseConfig(string zTweakJSON, bool parsingBackup)
+	private bool ParseConfig(string zTweakJSON, bool parsingBackup)
 	{
 		Dictionary<string, object>differencesDictionary = new Dictionary<string, object>();
 
@@ -109,12 +108,12 @@ public class ConfigDiffStartupFlowStep : StartupFlowStep
 			if(parsingBackup)
 			{
 				OnFailure();
-				return;
+				return false;
 			}
 			else
 			{
 				FallbackToPreviousConfig();
-				return;
+				return false;
 			}
 		}
 
@@ -141,6 +140,7 @@ public class ConfigDiffStartupFlowStep : StartupFlowStep
 		}
 
 		ConfigDiffSystem.Instance.SetDifferencesDictionary(differencesDictionary);
+		return true;
 	}
 
 	void SaveConfig(string jsonString)

@@ -7,8 +7,13 @@ using UnityEngine;
 /// </summary>
 public class LeaderboardWidget : MonoBehaviour
 {
-	public List<LeaderboardService.RankedLeaderboardEntry> TopLeaderboardEntries { get; set; }
-	public List<LeaderboardService.RankedLeaderboardEntry> LeaderboardEntries { get; set; }
+	List<LeaderboardService.RankedLeaderboardEntry> _topEntries, _entries;
+
+	/// <summary>
+	/// The board's entries; the rows show them as they arrive.
+	/// </summary>
+	public List<LeaderboardService.RankedLeaderboardEntry> TopLeaderboardEntries { get { return _topEntries; } set { _topEntries = value; ShowBoard(); } }
+	public List<LeaderboardService.RankedLeaderboardEntry> LeaderboardEntries { get { return _entries; } set { _entries = value; ShowBoard(); } }
 
 	/// <summary>
 	/// The player's rank on the board around them; 0 when they aren't on it.

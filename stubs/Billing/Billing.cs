@@ -1,6 +1,6 @@
 // Stand-in for the store plug-ins (Prime31's IAP and GoogleIAB; not their code). Billing is not
-// rebuilt: the store answers unpaid. Products that are asked for are listed with the prices of
-// store-catalogue.json (beside the program), or none; a purchase is paid only when PaymentTaken
+// rebuilt: the store answers unpaid. Of the products asked for, those in store-catalogue.json
+// (beside the program) are listed with its prices; a purchase is paid only when PaymentTaken
 // says so, which it never does unless a test sets it, so every purchase fails as a store fails a
 // purchase that was not paid. A paid purchase is owned until it is consumed. The Google plug-in's
 // answers arrive as events on the next frame.
@@ -44,6 +44,8 @@ public class GoogleSkuInfo
     public string description { get; private set; }
     public string price { get; private set; }
     public string priceCurrencyCode { get; private set; }
+    /// <summary>Whether the catalogue holds the product: the store lists only those.</summary>
+    internal bool Listed { get; private set; }
 
     public GoogleSkuInfo(string productId)
     {
@@ -55,6 +57,7 @@ public class GoogleSkuInfo
         string file = System.IO.Path.Combine(AppContext.BaseDirectory, "store-catalogue.json");
         if (System.IO.File.Exists(file) && JObject.Parse(System.IO.File.ReadAllText(file))[productId] is JObject listed)
         {
+            Listed = true;
             title = (string)listed["title"] ?? productId;
             price = (string)listed["price"] ?? "";
             priceCurrencyCode = (string)listed["currency"] ?? "";
@@ -143,7 +146,7 @@ public static class GoogleIAB
 
     public static void queryInventory(string[] skus)
     {
-        GoogleIABManager.InventorySucceeded(sOwned.Values.ToList(), skus.Select(sku => new GoogleSkuInfo(sku)).ToList());
+        GoogleIABManager.InventorySucceeded(sOwned.Values.ToList(), skus.Select(sku => new GoogleSkuInfo(sku)).Where(sku => sku.Listed).ToList());
     }
 
     /// <summary>The error text says the response code after a colon, as the plug-in's does: -1005 is a cancelled payment.</summary>
@@ -205,7 +208,7 @@ public static class IAP
 
     public static void requestProductData(string[] productIds, Action<List<IAPProduct>> completionHandler)
     {
-        completionHandler(productIds.Select(id => new IAPProduct(new GoogleSkuInfo(id))).ToList());
+        completionHandler(productIds.Select(id => new GoogleSkuInfo(id)).Where(sku => sku.Listed).Select(sku => new IAPProduct(sku)).ToList());
     }
 
     public static void purchaseNonconsumableProduct(string productId, Action<Result, IAPTransaction> completionHandler)

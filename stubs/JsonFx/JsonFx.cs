@@ -1,8 +1,8 @@
 // Stand-in for JsonFx.Json, a JSON package not served here (not JsonFx's code): the game's readers
 // and writers hand on to Newtonsoft.Json. Public fields and properties are written under their
-// JsonName, JsonIgnore leaves a member out, enums are written by name, and a value read into
-// object becomes Dictionary<string, object>, an array (typed where all its items share a type),
-// string, bool, int, long or double.
+// JsonName (and read back whatever their setter's access), JsonIgnore leaves a member out, enums
+// are written by name, and a value read into object becomes Dictionary<string, object>, an array
+// (typed where all its items share a type), string, bool, int, long or double.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -150,6 +150,9 @@ namespace JsonFx.Json
                 property.PropertyName = name.Name;
             if (member.GetCustomAttribute<JsonIgnoreAttribute>() != null)
                 property.Ignored = true;
+            // a property with a setter of any access is read back, as JsonFx reads it
+            if (member is PropertyInfo info && info.GetSetMethod(true) != null)
+                property.Writable = true;
             return property;
         }
     }

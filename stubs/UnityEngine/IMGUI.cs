@@ -152,20 +152,45 @@ namespace UnityEngine
     {
         static readonly GUILayoutOption sOption = new GUILayoutOption();
 
-        static float sContentHeight, sLastContentHeight;
+        // Each scroll view is told apart by its order in the pass, as Unity's control ids tell
+        // controls apart, and keeps the height of its own content; the innermost open one takes
+        // what is laid out.
+        static readonly List<float> sContentHeights = new List<float>();
+        static readonly Stack<KeyValuePair<int, float>> sOpenViews = new Stack<KeyValuePair<int, float>>();
+        static Event sPass;
+        static int sNextView;
 
         /// <summary>In the layout pass the position is handed back as it is; in the others it stays within the content laid out.</summary>
         public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options)
         {
-            sContentHeight = 0;
+            if (sPass != Event.current)
+            {
+                sPass = Event.current;
+                sNextView = 0;
+            }
+            int view = sNextView++;
+            if (view == sContentHeights.Count)
+                sContentHeights.Add(0);
+            sOpenViews.Push(new KeyValuePair<int, float>(view, 0));
             if (Event.current.type == EventType.Layout)
                 return scrollPosition;
-            return new Vector2(scrollPosition.x, Mathf.Clamp(scrollPosition.y, 0, Math.Max(0, sLastContentHeight - Screen.height)));
+            return new Vector2(scrollPosition.x, Mathf.Clamp(scrollPosition.y, 0, Math.Max(0, sContentHeights[view] - Screen.height)));
         }
 
-        public static void EndScrollView() { sLastContentHeight = sContentHeight; }
+        public static void EndScrollView()
+        {
+            KeyValuePair<int, float> view = sOpenViews.Pop();
+            sContentHeights[view.Key] = view.Value;
+        }
 
-        internal static void AddContent(float height) { sContentHeight += height; }
+        internal static void AddContent(float height)
+        {
+            if (sOpenViews.Count > 0)
+            {
+                KeyValuePair<int, float> view = sOpenViews.Pop();
+                sOpenViews.Push(new KeyValuePair<int, float>(view.Key, view.Value + height));
+            }
+        }
         public static void BeginHorizontal(params GUILayoutOption[] options) { }
         public static void EndHorizontal() { }
         public static string TextArea(string text, params GUILayoutOption[] options) { return text; }

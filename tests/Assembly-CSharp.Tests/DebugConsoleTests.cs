@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -83,18 +84,31 @@ namespace Tests
             Assert.Equal(new[] { "Error", "Exception" }, new ParamInfo { _type = typeof(LogType) }.GetParameterPossibleValues("e").Take(2));
         }
 
+        /// <summary>The log item that the console's item window shows.</summary>
+        static LogHistoryItem ShownItem()
+        {
+            const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+            object window = typeof(DebugConsole).GetField("_itemWindow", Private).GetValue(Console);
+            return (LogHistoryItem)typeof(DebugConsoleLogHistoryItemWindow).GetField("_logHistoryItem", Private).GetValue(window);
+        }
+
         [Fact]
-        public void ClickingALogItemInTheListOpensItsWindow()
+        public void ClickingOneLogRowThenAnotherInALongListOpensEachOnesItem()
         {
             _ = Scene.Server;
             Console.Show();
-            Debug.Log("clickable");
-            PlayerLoop.RunFrame();
-            int index = DebugLogHistory.Instance.Items.FindLastIndex(i => i._LogMessage == "clickable");
             int row = DebugConsoleGUIStyles.ConsoleRowHeight;
-            PlayerLoop.QueueEvent(new UnityEngine.Event { type = UnityEngine.EventType.MouseUp, mousePosition = new Vector2(10, index * row + row / 2) });
+            for (int i = 0; i < 2 * Screen.height / row; i++)
+                Debug.Log("clickable " + i);
             PlayerLoop.RunFrame();
-            Assert.True(Console.IsShowingLogHistoryItem);
+            foreach (int back in new[] { 1, 3 })
+            {
+                int index = DebugLogHistory.Instance.Items.Count - back;
+                PlayerLoop.QueueEvent(new UnityEngine.Event { type = UnityEngine.EventType.MouseUp, mousePosition = new Vector2(10, index * row + row / 2) });
+                PlayerLoop.RunFrame();
+                Assert.True(Console.IsShowingLogHistoryItem);
+                Assert.Same(DebugLogHistory.Instance.Items[index], ShownItem());
+            }
             Console.Hide();
         }
     }

@@ -19,14 +19,22 @@ namespace Tests
             return flow;
         }
 
+        static int Logged(string text)
+        {
+            lock (Scene.Logs) return Scene.Logs.Count(l => l.Contains(text));
+        }
+
         [Fact]
-        public void StartupAppliesTheServersConfigDiffKeepsItAndFallsBackToItWhenTheServerFails()
+        public void StartupAppliesTheServersConfigDiffKeepsItAndFallsBackToItOnceWhenTheServerFails()
         {
             _ = Scene.Server;
             string original = Scene.Server.ConfigDiffs[Version];
             const string diff = "{\"stateKey\":\"exp-7\",\"experiments\":[{\"experimentUUID\":\"e1\",\"stateID\":\"b\",\"gameData\":{\"BattleData\":{\"_SecondChanceHardCurrencyCost\":5}}}]}";
             try
             {
+                Scene.Server.ConfigDiffs[Version] = diff.Replace(":5", ":7");
+                Assert.True(RunStartup().Complete);
+                Assert.Equal(7, BattleData.Instance._SecondChanceHardCurrencyCost);
                 Scene.Server.ConfigDiffs[Version] = diff;
                 Assert.True(RunStartup().Complete);
                 Assert.Equal(5, BattleData.Instance._SecondChanceHardCurrencyCost);
@@ -39,13 +47,22 @@ namespace Tests
                 Assert.True(RunStartup().Complete);
                 Assert.Equal(5, BattleData.Instance._SecondChanceHardCurrencyCost);
 
-                // an answer that isn't JSON falls back too
+                // an answer that isn't JSON falls back too, once, and isn't kept
                 Scene.Server.ConfigDiffs[Version] = "not json";
                 BattleData.Instance._SecondChanceHardCurrencyCost = 1;
+                int completions = Logged("Startup: complete");
                 Assert.True(RunStartup().Complete);
                 Assert.Equal(5, BattleData.Instance._SecondChanceHardCurrencyCost);
+                Assert.Equal(completions + 1, Logged("Startup: complete"));
+                Assert.Equal(diff, File.ReadAllText(Kept));
 
-                // with nothing kept either, the step fails
+                // with the server down and only a broken config kept, or nothing kept, the step fails once
+                Scene.Server.ConfigDiffs.Remove(Version);
+                File.WriteAllText(Kept, "not json");
+                int failures = Logged("step ConfigDiff failed");
+                StartupFlow flow = RunStartup();
+                Assert.True(flow.Failed && !flow.Complete);
+                Assert.Equal((completions + 1, failures + 1), (Logged("Startup: complete"), Logged("step ConfigDiff failed")));
                 File.Delete(Kept);
                 Assert.True(RunStartup().Failed);
             }

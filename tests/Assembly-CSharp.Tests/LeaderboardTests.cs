@@ -96,11 +96,12 @@ namespace Tests
             Assert.Equal("6 days", screen._TimeRemaining.text);
             Assert.Equal(0f, screen._PositionTimeline.time);
 
-            screen.TriggerGenericEvent((int)LeaderboardController.LeaderboardControllerEvents.ShowLeague);
+            // the rows show as soon as the entries arrive, each in its look (the player's own, or its rank's)
             LeaderboardEntry[] rows = screen._LeagueBoard._GridWidget.GetComponentsInChildren<LeaderboardEntry>(true);
-            Assert.Equal(("guest", "800", "Champion"), (rows[0]._NameLabel.text, rows[0]._ScoreLabel.text, rows[0]._PrizeLabel.text));
-            Assert.Equal(("zed", "2"), (rows[1]._NameLabel.text, rows[1]._RankLabel.text));
+            Assert.Equal(("guest", "800", "Champion", 4f), (rows[0]._NameLabel.text, rows[0]._ScoreLabel.text, rows[0]._PrizeLabel.text, rows[0]._AppearanceTimeline.time));
+            Assert.Equal(("zed", "2", 2f), (rows[1]._NameLabel.text, rows[1]._RankLabel.text, rows[1]._AppearanceTimeline.time));
             Assert.False(rows[2].gameObject.activeSelf);
+            screen.TriggerGenericEvent((int)LeaderboardController.LeaderboardControllerEvents.Brag);
 
             UnityEngine.GameObject frontEnd = new UnityEngine.GameObject("Front End");
             frontEnd.AddComponent<FrontendScreenController>();
