@@ -11,7 +11,8 @@ public static class HostExample
     /// The scene: the game's start, its camera, labels, intro and attribution, a small world (a
     /// camera, a mesh, a player holding an inactive sword) mirrored by RemoteBrain, the debug
     /// console, the Facebook login button, the multiplayer ladder's screens, the leaderboard screen,
-    /// a fight, and the shop, opened on its special offers.
+    /// a fight, the front end's screen controller, the map screen (hidden), and the shop, opened on
+    /// its special offers.
     /// </summary>
     public static void BuildScene()
     {
@@ -65,7 +66,9 @@ public static class HostExample
         BuildLadderScreens();
         BuildWarriorCollection((WarriorSets)Resources.Load("WarriorSets", typeof(WarriorSets))).SetActive(true);
         BuildFight();
-        BuildMapScreen();
+        BuildFrontEnd();
+        // the map is shown once the game's start has loaded the save game (Main)
+        BuildMapScreen().gameObject.SetActive(false);
         BuildTreasureBox();
 
         // the leaderboard screen, as the front end shows it
@@ -111,6 +114,24 @@ public static class HostExample
         OpponentStat(template.gameObject, "Strength", SetLabelForMultiplayerOpponentStat.Stat.FIGHT_STRENGTH);
         for (int i = 0; i < 3; i++)
             Child(screen, "Slot " + i).AddComponent<MultiplayerLadderOpponentPlaceholder>();
+    }
+
+    /// <summary>
+    /// The front end's screen controller, as the front end holds it: the screens it moves between
+    /// (gacha, Facebook login, the ladder's versus screen) below it, and the opponent warrior that
+    /// the versus screen shows.
+    /// </summary>
+    static void BuildFrontEnd()
+    {
+        GameObject frontEnd = new GameObject("Front End");
+        FrontendScreenController controller = frontEnd.AddComponent<FrontendScreenController>();
+        controller._OpponentWarrior = new GameObject("Opponent Warrior");
+        controller._OpponentWarrior.SetActive(false);
+        Child(frontEnd, "Gacha").SetActive(false);
+        Child(frontEnd, "FacebookLogin").SetActive(false);
+        GameObject versus = Child(frontEnd, "VS");
+        versus.SetActive(false);
+        versus.AddComponent<MultiplayerLadderVSScreen>();
     }
 
     /// <summary>
@@ -170,8 +191,10 @@ public static class HostExample
         entry._Description = Child(entry.gameObject, "Description").AddComponent<UILabel>();
         entry._Grid = Child(entry.gameObject, "Cards").AddComponent<UIGrid>();
         entry._WarriorRevealTimeline = entry.gameObject.AddComponent<Timeline>();
-        entry._ReferenceKeyFrameEffect = entry.gameObject.AddComponent<TL_KeyframeEffect>();
-        entry._WarriorRevealTexture = entry.gameObject.AddComponent<UITexture>();
+        // the revealed warrior's picture, which the reveal's effect moves onto the card
+        GameObject reveal = Child(entry.gameObject, "Warrior Reveal");
+        entry._ReferenceKeyFrameEffect = reveal.AddComponent<TL_KeyframeEffect>();
+        entry._WarriorRevealTexture = reveal.AddComponent<UITexture>();
         entry._EmptyTemplate = Child(entry.gameObject, "Empty").AddComponent<WarriorBookEmptyTemplate>();
         WarriorCard card = Child(entry.gameObject, "Card").AddComponent<WarriorCard>();
         card._WarriorButton = Child(card.gameObject, "Button").AddComponent<NGUIButton>();
@@ -339,6 +362,13 @@ public static class HostExample
     {
         using GameServerStandIn server = new GameServerStandIn(GameConfig.GameServerURL);
         BuildScene();
+        StartupFlow startup = (StartupFlow)UnityEngine.Object.FindObjectOfType(typeof(StartupFlow));
+        while (!startup.Complete && !startup.Failed)
+        {
+            PlayerLoop.RunFrame();
+            Thread.Sleep(16);
+        }
+        MapScreen.Instance.gameObject.SetActive(true);
         bool stopped = false;
         Console.CancelKeyPress += (sender, e) => { e.Cancel = true; stopped = true; };
         while (!stopped)

@@ -53,7 +53,7 @@ public class GateData : ScriptableObject
 
         private bool GoldConditionMet()
         {
-            return true;
+            return PlayerStats.Instance.Coins >= _GoldNeeded;
         }
 
         private bool XPLevelConditionMet()

@@ -13,7 +13,7 @@ public class MapScreen : SceneSingleton<MapScreen>
 
 	MapLocationSideBar _openSideBar;
 
-	void Start()
+	void OnEnable()
 	{
 		RefreshMap();
 	}

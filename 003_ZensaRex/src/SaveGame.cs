@@ -26,6 +26,7 @@ public class SaveGame
 				_instance.RegisterSystem("Tutorial", TutorialSaveGame.Instance);
 				_instance.RegisterSystem("Map", MapSaveGame.Instance);
 				_instance.RegisterSystem("Consumables", ConsumablesSaveGame.Instance);
+				_instance.RegisterSystem("WarriorCollection", WarriorCollectionSaveGame.Instance);
 			}
 			return _instance;
 		}

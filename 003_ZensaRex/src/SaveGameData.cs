@@ -8,4 +8,5 @@ public class SaveGameData
 	public System.Collections.Generic.List<ServerReceipts.Receipt> receipts;
 	public MapSaveGame.Data map;
 	public ConsumablesSaveGame.Data consumables;
+	public System.Collections.Generic.List<CollectibleWarrior> warriors;
 }

@@ -17,8 +17,8 @@ public class StoryMapLocation : MapLocation
 
 	public override void InitialiseVisuals()
 	{
-		int highestCompleted = MapSaveGame.Instance.HighestCompletedStoryMatchIndex(Map._MapIndex);
-		CurrentState = _MatchIndex <= highestCompleted ? State.COMPLETE : _MatchIndex == highestCompleted + 1 ? State.UNLOCKED : State.LOCKED;
+		bool previousComplete = _MatchIndex == 0 || MapSaveGame.Instance.IsStoryMatchComplete(Map._MapIndex, _MatchIndex - 1);
+		CurrentState = MapSaveGame.Instance.IsStoryMatchComplete(Map._MapIndex, _MatchIndex) ? State.COMPLETE : previousComplete ? State.UNLOCKED : State.LOCKED;
 		base.InitialiseVisuals();
 	}
 

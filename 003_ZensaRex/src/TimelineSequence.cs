@@ -36,9 +36,10 @@ public class TimelineSequence : MonoBehaviour
 	public void Play()
 	{
 		_current = 0;
-		if (IsPlaying && !_paused)
+		if (IsPlaying)
 		{
-			Current.Play();
+			// while paused the first timeline waits at its start
+			if (_paused) Current.GotoAndStop(0f); else Current.Play();
 		}
 	}
 

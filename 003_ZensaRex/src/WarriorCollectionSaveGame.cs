@@ -1,9 +1,10 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The warriors the player owns.
+/// The warriors the player owns, saved with the save game. A new player owns the army's first
+/// kind of warrior.
 /// </summary>
-public class WarriorCollectionSaveGame
+public class WarriorCollectionSaveGame : ISaveable
 {
 	static WarriorCollectionSaveGame _instance;
 	public static WarriorCollectionSaveGame Instance
@@ -12,6 +13,8 @@ public class WarriorCollectionSaveGame
 	}
 
 	readonly List<CollectibleWarrior> _warriors = new List<CollectibleWarrior>();
+
+	public bool GameDataChanged { get; set; }
 
 	/// <summary>
 	/// The owned warriors by their stats asset's Id, the first one owned of each kind.
@@ -52,5 +55,37 @@ public class WarriorCollectionSaveGame
 	public CollectibleWarrior GetWarrior(string zId)
 	{
 		return _warriors.Find(warrior => warrior._UniqueId == zId) ?? _warriors.Find(warrior => warrior._StatsId == zId);
+	}
+
+	public bool LoadGameData(SaveGameData zLoadedData)
+	{
+		if (zLoadedData.warriors == null)
+		{
+			return false;
+		}
+		_warriors.Clear();
+		_warriors.AddRange(zLoadedData.warriors);
+		return true;
+	}
+
+	public void SaveGameData(SaveGameData zDataToSave)
+	{
+		zDataToSave.warriors = _warriors;
+	}
+
+	public void ResetGameData()
+	{
+		CollectibleWarriorStats first = ArmyReference.Army._AllCollectibleWarriors[0];
+		_warriors.Clear();
+		_warriors.Add(new CollectibleWarrior(first) { _UniqueId = first.Id + System.DateTime.UtcNow.ToFileTime() });
+		GameDataChanged = true;
+	}
+
+	public void MigrateSaveGame()
+	{
+	}
+
+	public void InitialiseSaveable()
+	{
 	}
 }

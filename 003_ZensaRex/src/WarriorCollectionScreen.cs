@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The screen of the player's warrior collection: on start its display items show what it
-/// tells them.
+/// The screen of the player's warrior collection: each time it is shown its display items show
+/// what it tells them.
 /// </summary>
 public class WarriorCollectionScreen : MonoBehaviour
 {
@@ -18,7 +18,7 @@ public class WarriorCollectionScreen : MonoBehaviour
 		}
 	}
 
-	void Start()
+	void OnEnable()
 	{
 		foreach (WarriorBookDisplayItem item in GetComponentsInChildren<WarriorBookDisplayItem>(true))
 		{

@@ -147,7 +147,7 @@ public class UIDraggablePanel : MonoBehaviour
         Vector4 clip = panel.InternalClipRange;
         float hidden = content.size.x - clip.z;
         if (hidden > 0)
-            MoveContent(clip.x - clip.z * 0.5f + Mathf.Clamp01(x) * hidden - content.min.x);
+            MoveContent(content.min.x + Mathf.Clamp01(x) * hidden - (clip.x - clip.z * 0.5f));
     }
 
     /// <summary>Moves the panel by -offset and its clip range by +offset, so the clip stays where it was.</summary>

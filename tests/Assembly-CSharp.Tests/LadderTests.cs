@@ -119,13 +119,11 @@ namespace Tests
         [Fact]
         public void TheVersusScreenShowsTheOpponentWarrior()
         {
-            GameObject frontEnd = new GameObject("Front End");
-            FrontendScreenController controller = frontEnd.AddComponent<FrontendScreenController>();
-            controller._OpponentWarrior = new GameObject("Opponent Warrior");
+            _ = Scene.Server;
+            FrontendScreenController controller = SceneSingleton<FrontendScreenController>.Instance;
             controller._OpponentWarrior.SetActive(false);
-            new GameObject("VS").AddComponent<MultiplayerLadderVSScreen>();
+            controller.DoTransition("VS");
             Assert.True(controller._OpponentWarrior.activeSelf);
-            Object.Destroy(frontEnd);
         }
     }
 }

@@ -103,11 +103,8 @@ namespace Tests
             Assert.False(rows[2].gameObject.activeSelf);
             screen.TriggerGenericEvent((int)LeaderboardController.LeaderboardControllerEvents.Brag);
 
-            UnityEngine.GameObject frontEnd = new UnityEngine.GameObject("Front End");
-            frontEnd.AddComponent<FrontendScreenController>();
             screen.TriggerGenericEvent((int)LeaderboardController.LeaderboardControllerEvents.SignUp);
-            Assert.Equal("FacebookLogin", frontEnd.GetComponent<FrontendScreenController>().CurrentScreen);
-            UnityEngine.Object.Destroy(frontEnd);
+            Assert.Equal("FacebookLogin", SceneSingleton<FrontendScreenController>.Instance.CurrentScreen);
         }
 
         [Fact]

@@ -63,12 +63,9 @@ namespace Tests
             Assert.False(Navbar.Trigger.triggerEnabled);
 
             // gacha moves to the gacha screen; events and gifting are always unlocked, and their close button closes the map
-            GameObject frontEnd = new GameObject("Front End");
-            frontEnd.AddComponent<FrontendScreenController>();
-            new GameObject("Gacha").transform.parent = frontEnd.transform;
             Press(At<GachaMapLocation>("Gacha"));
             Assert.Equal("Gacha", SceneSingleton<FrontendScreenController>.Instance.CurrentScreen);
-            Object.Destroy(frontEnd);
+            Assert.True(Scene.Find("Front End").transform.Find("Gacha").gameObject.activeSelf);
             foreach (MapLocation location in new MapLocation[] { At<EventsMapLocation>("Events"), At<GiftingMapLocation>("Gifting") })
             {
                 Assert.Equal(State.UNLOCKED, location.CurrentState);
@@ -146,9 +143,31 @@ namespace Tests
             Assert.False(toll.AnyConditionMet());
             toll._Conditions = new[] { 2, 0 };
             Assert.True(toll.AnyConditionMet());
-            int coins = PlayerStats.Instance.Coins;
+            // the toll is 100: with 40 coins the gold condition isn't met and nothing is taken
+            toll._Conditions = new[] { 0 };
+            PlayerStats.Instance.AddCoins(40 - PlayerStats.Instance.Coins, "test", "");
+            Assert.False(toll.AnyConditionMet());
             toll.CompleteCriteria();
-            Assert.Equal(coins - 100, PlayerStats.Instance.Coins);
+            Assert.Equal(40, PlayerStats.Instance.Coins);
+            PlayerStats.Instance.AddCoins(100, "test", "");
+            Assert.True(toll.AnyConditionMet());
+            toll.CompleteCriteria();
+            Assert.Equal(40, PlayerStats.Instance.Coins);
+        }
+
+        [Fact]
+        public void TheMapShowsTheSavedProgressWhenShownAndAnOpenedGateCompletesNoStoryMatch()
+        {
+            MapScreen screen = OpenMap();
+            foreach (int id in new[] { 0, 1, 10 })
+                MapSaveGame.Instance.CompleteStoryMatch(0, id);
+            SaveGame.Instance.SaveAllGameData(true, false, false);
+            MapSaveGame.Instance.ResetGameData();
+            SaveGame.Instance.LoadAllGameData();
+            screen.gameObject.SetActive(false);
+            screen.gameObject.SetActive(true);
+            Assert.Equal((State.COMPLETE, State.COMPLETE, State.UNLOCKED, State.JUST_COMPLETE),
+                (At<StoryMapLocation>("Story 0").CurrentState, At<StoryMapLocation>("Story 1").CurrentState, At<BossMapLocation>("Boss").CurrentState, At<GateMapLocation>("Gate").CurrentState));
         }
 
         [Fact]

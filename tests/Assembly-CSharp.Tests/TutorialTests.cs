@@ -56,18 +56,23 @@ namespace Tests
             GameObject go = new GameObject("Sequence");
             TimelineSequence sequence = go.AddComponent<TimelineSequence>();
             Timeline first = go.AddComponent<Timeline>(), second = go.AddComponent<Timeline>();
-            first.length = second.length = 0.05f;
+            first.length = 0.3f;
+            second.length = 0.05f;
             sequence._Timelines = new[] { first, second };
             PlayTimelineSequence play = go.AddComponent<PlayTimelineSequence>();
             play._sequence = sequence;
             play.Trigger();
             Assert.True(first.isPlaying);
+            Assert.True(Scene.RunUntil(() => first.time > 0f));
 
             PauseTimelineSequence pause = go.AddComponent<PauseTimelineSequence>();
             pause._Sequence = sequence;
             pause.Trigger();
             Assert.False(first.isPlaying);
             Assert.False(Scene.RunUntil(() => second.isPlaying, 20));
+            // played again while paused: the first timeline waits at its start
+            play.Trigger();
+            Assert.Equal((false, 0f), (first.isPlaying, first.time));
             pause._Pause = false;
             pause.Trigger();
             Assert.True(Scene.RunUntil(() => second.isPlaying, 2000));

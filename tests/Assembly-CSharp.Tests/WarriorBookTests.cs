@@ -14,8 +14,6 @@ namespace Tests
         public void TheBookShowsASetAnEntryRevealsOwnedWarriorsMarksThePipsAndScrollsOnToLaterSets()
         {
             _ = Scene.Server;
-            if (!WarriorCollectionSaveGame.Instance.CollectionData.ContainsKey("DefaultCollectibleWarrior"))
-                WarriorCollectionSaveGame.Instance.GetWarriors().Add(new CollectibleWarrior { _StatsId = "DefaultCollectibleWarrior" });
             CollectibleWarriorStats owned = WarriorCollection.GetWarriorStats("DefaultCollectibleWarrior");
             CollectibleWarriorStats comingSoon = ScriptableObject.CreateInstance<CollectibleWarriorStats>();
             comingSoon._Availability = CollectibleWarriorStats.eAvailability.ComingSoon;
@@ -48,10 +46,57 @@ namespace Tests
             Assert.Equal("Second", second._Title.text);
             Assert.Empty(second.GetComponentsInChildren<WarriorCard>());
 
-            scrollbar._ScrollBar.scrollValue = 1f;
+            // the scroll bar takes the book to the last set and back to the first, and follows the panel
+            foreach ((float value, string set) in new[] { (1f, "Third"), (0f, "First") })
+            {
+                scrollbar._ScrollBar.scrollValue = value;
+                PlayerLoop.RunFrame();
+                PlayerLoop.RunFrame();
+                UIPanel panel = grid.transform.parent.GetComponent<UIPanel>();
+                WarriorBookEntry shown = System.Array.Find(grid.GetComponentsInChildren<WarriorBookEntry>(), each => Mathf.Abs(each.transform.position.x - panel.transform.position.x - panel.InternalClipRange.x) < 1f);
+                Assert.Equal((set, value), (shown._Title.text, scrollbar._ScrollBar.scrollValue));
+            }
+
+            // a newly won warrior's reveal stays on its card
+            grid.GetComponent<WarriorBookWidget>().SetCollectedWarrior(0, 0);
             PlayerLoop.RunFrame();
-            Assert.Contains("Third", System.Array.ConvertAll(grid.GetComponentsInChildren<WarriorBookEntry>(), each => each._Title.text));
+            Vector3 revealAt = entry._WarriorRevealTexture.transform.position;
+            PlayerLoop.RunFrame();
+            Assert.Equal(revealAt, entry._WarriorRevealTexture.transform.position);
+            Assert.Equal(entry.GetComponentInChildren<WarriorCard>()._WarriorButton.GetComponentsInChildren<UITexture>(true)[0].transform.position, revealAt);
             Object.Destroy(screen);
+        }
+
+        [Fact]
+        public void AWarriorThePlayerWinsIsStillOwnedAfterARestartAndTheCollectionCountsIt()
+        {
+            _ = Scene.Server;
+            CollectibleWarriorStats second = Object.Instantiate(WarriorCollection.GetWarriorStats("DefaultCollectibleWarrior"));
+            second.name = "SecondWarrior";
+            ArmyReference.Army._AllCollectibleWarriors.Add(second);
+            GameObject screen = HostExample.BuildWarriorCollection((WarriorSets)Resources.Load("WarriorSets", typeof(WarriorSets)));
+            UILabel size = screen.GetComponentsInChildren<WarriorBookDisplayItem>(true)[0].GetComponent<UILabel>();
+            try
+            {
+                screen.SetActive(true);
+                Assert.Equal("1/2", size.text);
+                WarriorCollectionSaveGame.Instance.GetWarriors().Add(new CollectibleWarrior(second) { _UniqueId = "won-1" });
+                SaveGame.Instance.SaveAllGameData(true, false, false);
+
+                // the game starts again: the save game is read back
+                WarriorCollectionSaveGame.Instance.GetWarriors().Clear();
+                SaveGame.Instance.LoadAllGameData();
+                Assert.Equal("SecondWarrior", WarriorCollectionSaveGame.Instance.GetWarrior("won-1")._StatsId);
+                screen.SetActive(false);
+                screen.SetActive(true);
+                Assert.Equal("2/2", size.text);
+            }
+            finally
+            {
+                ArmyReference.Army._AllCollectibleWarriors.Remove(second);
+                WarriorCollectionSaveGame.Instance.GetWarriors().RemoveAll(warrior => warrior._UniqueId == "won-1");
+                Object.Destroy(screen);
+            }
         }
     }
 }

@@ -80,8 +80,6 @@ namespace Tests
         public void DressUpCyclesEachPieceThroughTheOwnedWarriorsUnlessAllOutfitsAreUnlocked()
         {
             _ = Scene.Server;
-            if (!WarriorCollectionSaveGame.Instance.CollectionData.ContainsKey("DefaultCollectibleWarrior"))
-                WarriorCollectionSaveGame.Instance.GetWarriors().Add(new CollectibleWarrior { _StatsId = "DefaultCollectibleWarrior" });
             GameObject screen = new GameObject("Dress Up");
             screen.SetActive(false);
             DressUpController dressUp = screen.AddComponent<DressUpController>();
