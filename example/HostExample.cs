@@ -137,17 +137,16 @@ public static class HostExample
     /// <summary>
     /// A fight, as the fight scene holds it: the player's default warrior against two opponents,
     /// the second with the poison special, the battle with its opponent turn and announcements, and
-    /// the arena's dressing for the fight's location type.
+    /// the arena's dressing for the fight's location type; its battle events start it.
     /// </summary>
     public static BattleController BuildFight()
     {
         FightInfo.Default();
         FightInfo.YourWarriors.Add(new CollectibleWarrior { _StatsId = "DefaultCollectibleWarrior" });
         SpecialSettings poison = (SpecialSettings)Resources.Load("Specials/PoisonSpecial", typeof(SpecialSettings));
-        poison._EnemySpecial.LoadMechanic();
-        FightInfo.OpponentWarriors.Add(new OpponentWarrior { _OpponentFightSettings = new OpponentFightSettings { _NumHearts = 5, _StrikeStrength = 4, _Special = ScriptableObject.CreateInstance<NoSpecialSettings>() } });
-        FightInfo.OpponentWarriors.Add(new OpponentWarrior { _OpponentFightSettings = new OpponentFightSettings { _NumHearts = 6, _StrikeStrength = 2, _Special = poison } });
-        RuntimeWarriorStats.Instance.SetUpFight();
+        WarriorVisuals visuals = (WarriorVisuals)Resources.Load("Warriors/DefaultWarriorVisuals", typeof(WarriorVisuals));
+        FightInfo.OpponentWarriors.Add(new OpponentWarrior { _Visuals = visuals, _OpponentFightSettings = new OpponentFightSettings { _NumHearts = 5, _StrikeStrength = 4, _Special = ScriptableObject.CreateInstance<NoSpecialSettings>() } });
+        FightInfo.OpponentWarriors.Add(new OpponentWarrior { _Visuals = visuals, _OpponentFightSettings = new OpponentFightSettings { _NumHearts = 6, _StrikeStrength = 2, _Special = poison } });
 
         GameObject battle = new GameObject("Battle");
         battle.SetActive(false);
@@ -155,13 +154,17 @@ public static class HostExample
         OpponentAttackMechanic turn = Child(battle, "OpponentAttack").AddComponent<OpponentAttackMechanic>();
         turn._Settings = new OpponentAttackMechanic.Settings();
         turn._Timelines = new OpponentAttackMechanic.Timelines { _StartTimeline = turn.gameObject.AddComponent<Timeline>() };
-        turn._OpponentMana = new OpponentAttackMechanic.OpponentMana { _ManaChunkSpawnRate = 1.5f, _PowerSegements = turn.gameObject.AddComponent<PowerSegments>() };
+        turn._OpponentMana = new OpponentAttackMechanic.OpponentMana { _ManaChunkSpawnRate = 1.5f, _PowerSegements = Child(turn.gameObject, "Power Segments").AddComponent<PowerSegments>() };
         SpecialAnnouncement announcer = Child(battle, "Special Announcement").AddComponent<SpecialAnnouncement>();
         announcer._Text = announcer.gameObject.AddComponent<UILabel>();
         announcer._ShowAnnouncementTimeline = announcer.gameObject.AddComponent<Timeline>();
         // boss fights dress the arena with their own prefab
         Child(battle, "Location Dressing").AddComponent<LoadPrefabBasedOnLocationType>()._PrefabPath = new[] { "", "Prefabs/BossFightDressing" };
         battle.SetActive(true);
+        // the fight scene's battle events start the fight
+        BattleEvents start = Child(battle, "Start Battle").AddComponent<BattleEvents>();
+        start._StartBattle = true;
+        start.Trigger();
         return controller;
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -15,6 +16,14 @@ public class BattleController : SceneSingleton<BattleController>
 	}
 
 	readonly List<Mechanic> _queue = new List<Mechanic>();
+	/// <summary>
+	/// The mechanics whose lasting effects (poisons, heals, buffs) run on at each opponent turn.
+	/// </summary>
+	readonly List<Mechanic> _effects = new List<Mechanic>();
+	/// <summary>
+	/// The tactics of the player's warriors in this fight.
+	/// </summary>
+	List<TacticType> _tactics = new List<TacticType>();
 
 	public Mechanic ActiveMechanic { get; private set; }
 
@@ -49,17 +58,30 @@ public class BattleController : SceneSingleton<BattleController>
 	}
 
 	/// <summary>
-	/// Begins the fight that FightInfo describes.
+	/// Begins the fight that FightInfo describes: loads its mechanics (the player's warriors' tactics
+	/// and the opponents' specials) and queues the opponent's turn, which starts with the special of
+	/// the opponent in front.
 	/// </summary>
 	public void StartBattle()
 	{
 		FightStats.Reset();
 		RuntimeWarriorStats.Instance.SetUpFight();
 		_queue.Clear();
+		_effects.Clear();
 		ActiveMechanic = null;
 		FightWon = false;
 		AboutToLose = false;
 		NotFighting = false;
+
+		_tactics = FightInfo.YourWarriors.Where(warrior => warrior.GetTactic() != Tactic.None).Select(warrior => TacticsData.Instance.GetTacticData(warrior.GetTactic())._TacticType).Distinct().ToList();
+		_tactics.ForEach(tactic => tactic.LoadTactic());
+		foreach (SpecialSettings special in FightInfo.OpponentWarriors.Select(opponent => opponent._OpponentFightSettings._Special).Where(special => special != null && special._EnemySpecial != null))
+		{
+			special._EnemySpecial.LoadMechanic();
+		}
+		OpponentAttackMechanic.Instance._Settings._EnemySpecial = FightInfo.OpponentWarriors[0]._OpponentFightSettings._Special;
+		QueueMechanic(OpponentAttackMechanic.Instance);
+		_tactics.ForEach(tactic => tactic.Reset());
 	}
 
 	/// <summary>
@@ -120,6 +142,19 @@ public class BattleController : SceneSingleton<BattleController>
 		_queue.Add(zMechanic);
 	}
 
+	public void AddEffect(Mechanic zMechanic)
+	{
+		if (!_effects.Contains(zMechanic))
+		{
+			_effects.Add(zMechanic);
+		}
+	}
+
+	public void RemoveEffect(Mechanic zMechanic)
+	{
+		_effects.Remove(zMechanic);
+	}
+
 	/// <summary>
 	/// The active mechanic calls this when its turn is over; the next queued one becomes active.
 	/// </summary>
@@ -137,6 +172,14 @@ public class BattleController : SceneSingleton<BattleController>
 		{
 			ActiveMechanic = _queue[0];
 			_queue.RemoveAt(0);
+			foreach (TacticType tactic in _tactics.Where(tactic => tactic.Active))
+			{
+				tactic.MechanicAboutToStart(ActiveMechanic.MechanicName);
+			}
+			if (ActiveMechanic is OpponentAttackMechanic)
+			{
+				_effects.ToList().ForEach(effect => effect.TurnPassed());
+			}
 			ActiveMechanic.StartMechanic();
 		}
 	}

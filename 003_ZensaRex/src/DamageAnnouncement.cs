@@ -64,13 +64,13 @@ public class DamageAnnouncement : SceneSingleton<DamageAnnouncement>
 		WarriorClan.eClan attackingClan;
 		if (warriorType == WarriorType.Local)
 		{
-			receiverClan = LazilyCreatedSceneSingleton<RuntimeWarriorStats>.Instance.GetElemental(WarriorType.Opponent);
-			attackingClan = LazilyCreatedSceneSingleton<RuntimeWarriorStats>.Instance.GetElemental(WarriorType.Local, warriorIndex);
+			attackingClan = LazilyCreatedSceneSingleton<RuntimeWarriorStats>.Instance.GetElemental(WarriorType.Opponent);
+			receiverClan = LazilyCreatedSceneSingleton<RuntimeWarriorStats>.Instance.GetElemental(WarriorType.Local, warriorIndex);
 		}
 		else
 		{
-			receiverClan = LazilyCreatedSceneSingleton<RuntimeWarriorStats>.Instance.GetElemental(WarriorType.Local);
-			attackingClan = LazilyCreatedSceneSingleton<RuntimeWarriorStats>.Instance.GetElemental(WarriorType.Opponent, warriorIndex);
+			attackingClan = LazilyCreatedSceneSingleton<RuntimeWarriorStats>.Instance.GetElemental(WarriorType.Local);
+			receiverClan = LazilyCreatedSceneSingleton<RuntimeWarriorStats>.Instance.GetElemental(WarriorType.Opponent, warriorIndex);
 		}
 
 		float alignmentMod = ElementalRelationships.Instance.GetAlignmentModifier(receiverClan, attackingClan);

@@ -1,18 +1,103 @@
 // The mechanics of the player's specials. A tactic sets a mechanic's values when it is first
-// activated and queues it; the fight runs it from the queue.
+// activated and queues it; the fight runs it from the queue, and it applies them to the warriors.
+
+using System.Linq;
+
+/// <summary>
+/// An elemental attack buff (or a defence buff) on a side's front warrior for _NumberOfTurns turns.
+/// </summary>
+public abstract class ElementalBuffMechanic : Mechanic
+{
+	public float _BuffPercentage;
+	public int _NumberOfTurns;
+
+	RuntimeWarriorStats.WarriorState _buffed;
+	float _added;
+
+	protected virtual WarriorType Side { get { return WarriorType.Local; } }
+	protected virtual bool Defence { get { return false; } }
+
+	protected override void Apply()
+	{
+		_buffed = Stats.GetActive(Side);
+		float added = Defence ? _BuffPercentage : _buffed.ElementalAttack * _BuffPercentage;
+		Change(added);
+		_added += added;
+		LastFor(_NumberOfTurns);
+	}
+
+	void Change(float zAmount)
+	{
+		if (Defence) _buffed.ElementalDefence += zAmount; else _buffed.ElementalAttack += zAmount;
+	}
+
+	protected override void EffectEnded()
+	{
+		Change(-_added);
+		_added = 0f;
+	}
+}
+
+/// <summary>
+/// A poison that Side puts on the other side's front warrior (or all its warriors), hurting it
+/// each turn until its turns run out.
+/// </summary>
+public abstract class PoisonMechanic : Mechanic
+{
+	protected virtual WarriorType Side { get { return WarriorType.Local; } }
+	protected virtual bool AllWarriors { get { return false; } }
+
+	public float DamagePerTurn { get; private set; }
+
+	/// <summary>
+	/// Each turn a fraction zFraction of the attack of Side's front warrior.
+	/// </summary>
+	protected void Poison(float zFraction, int zTurns)
+	{
+		DamagePerTurn = zFraction * Stats.GetAttack(Side);
+		LastFor(zTurns);
+	}
+
+	protected override void Tick()
+	{
+		WarriorType poisoned = Other(Side);
+		if (!AllWarriors)
+		{
+			Stats.ApplyDamage(poisoned, DamagePerTurn, 0f, string.Empty, true);
+			return;
+		}
+		foreach (RuntimeWarriorStats.WarriorState warrior in Stats.GetWarriors(poisoned).FindAll(w => w.Health > 0f))
+		{
+			Hurt(warrior, DamagePerTurn);
+		}
+	}
+}
 
 public class LocalAirStrike : Mechanic
 {
 	public float _PercentageDamageDone;
 	public float _AirStrikeDelay;
+
+	protected override void Apply()
+	{
+		Strike(WarriorType.Local, _PercentageDamageDone);
+	}
 }
 
 public class LocalBerserker : Mechanic
 {
 	public float _Strength;
 	public float _PercentageOfDamageDoneGivenToSelf;
+
+	protected override void Apply()
+	{
+		Hurt(Stats.GetActive(WarriorType.Local), Strike(WarriorType.Local, _Strength) * _PercentageOfDamageDoneGivenToSelf);
+	}
 }
 
+/// <summary>
+/// Waits for the opponent's next attack: a standard attack is cut and struck back.
+/// </summary>
 public class LocalCounterBlow : Mechanic
 {
 	public float _Strength;
@@ -32,6 +117,12 @@ public class LocalCounterBlow : Mechanic
 	public bool UsedOnSpecial { get; private set; }
 	public bool UsedOnStandardAttack { get; private set; }
 
+	protected override void Apply()
+	{
+		UsedOnSpecial = UsedOnStandardAttack = false;
+		OpponentAttackMechanic.Instance._LocalCounterBlowActive = true;
+	}
+
 	public void EnemyDoingSpecialAttack()
 	{
 		UsedOnSpecial = true;
@@ -40,6 +131,7 @@ public class LocalCounterBlow : Mechanic
 	public void EnemyDoingStandardAttack()
 	{
 		UsedOnStandardAttack = true;
+		Strike(WarriorType.Local, _Strength);
 	}
 }
 
@@ -60,6 +152,12 @@ public class LocalDisrupt : Mechanic
 {
 	public float _FirstHitDamagePercenrage;
 	public float _SecondHitDamagePercentage;
+
+	protected override void Apply()
+	{
+		Strike(WarriorType.Local, _FirstHitDamagePercenrage);
+		Strike(WarriorType.Local, _SecondHitDamagePercentage);
+	}
 }
 
 public class LocalElementalAOE : Mechanic
@@ -67,110 +165,174 @@ public class LocalElementalAOE : Mechanic
 	public float _PercentageDamageDoneToCurrentOpponent;
 	public float _PercentDamageDoneToOffscreenOpponent1;
 	public float _PercentDamageDoneToOffscreenOpponent2;
+
+	protected override void Apply()
+	{
+		AreaStrike(WarriorType.Local, _PercentageDamageDoneToCurrentOpponent, _PercentDamageDoneToOffscreenOpponent1, _PercentDamageDoneToOffscreenOpponent2);
+	}
 }
 
 public class LocalElementalAttack : Mechanic
 {
 	public float _Strength;
+
+	protected override void Apply()
+	{
+		Strike(WarriorType.Local, _Strength);
+	}
 }
 
-public class LocalElementalAttackBuffEarth : Mechanic
+public class LocalElementalAttackBuffEarth : ElementalBuffMechanic
 {
-	public float _BuffPercentage;
-	public int _NumberOfTurns;
 }
 
-public class LocalElementalAttackBuffFire : Mechanic
+public class LocalElementalAttackBuffFire : ElementalBuffMechanic
 {
-	public float _BuffPercentage;
-	public int _NumberOfTurns;
 }
 
-public class LocalElementalAttackBuffIce : Mechanic
+public class LocalElementalAttackBuffIce : ElementalBuffMechanic
 {
-	public float _BuffPercentage;
-	public int _NumberOfTurns;
 }
 
-public class LocalElementalAttackBuffWind : Mechanic
+public class LocalElementalAttackBuffWind : ElementalBuffMechanic
 {
-	public float _BuffPercentage;
-	public int _NumberOfTurns;
 }
 
-public class LocalElementalDefenseBuffEarth : Mechanic
+public abstract class LocalElementalDefenseBuff : ElementalBuffMechanic
 {
-	public float _BuffPercentage;
-	public int _NumberOfTurns;
+	protected override bool Defence { get { return true; } }
 }
 
-public class LocalElementalDefenseBuffFire : Mechanic
+public class LocalElementalDefenseBuffEarth : LocalElementalDefenseBuff
 {
-	public float _BuffPercentage;
-	public int _NumberOfTurns;
 }
 
-public class LocalElementalDefenseBuffIce : Mechanic
+public class LocalElementalDefenseBuffFire : LocalElementalDefenseBuff
 {
-	public float _BuffPercentage;
-	public int _NumberOfTurns;
 }
 
-public class LocalElementalDefenseBuffWind : Mechanic
+public class LocalElementalDefenseBuffIce : LocalElementalDefenseBuff
 {
-	public float _BuffPercentage;
-	public int _NumberOfTurns;
 }
 
+public class LocalElementalDefenseBuffWind : LocalElementalDefenseBuff
+{
+}
+
+/// <summary>
+/// Heals the player's front warrior each turn by a fraction of its attack.
+/// </summary>
 public class LocalHeal : Mechanic
 {
 	public float _HealPerTurn;
 	public int _Turns;
+
+	protected override void Apply()
+	{
+		LastFor(_Turns);
+	}
+
+	protected override void Tick()
+	{
+		Heal(Stats.GetActive(WarriorType.Local), _HealPerTurn * Stats.GetAttack(WarriorType.Local));
+	}
 }
 
 public class LocalHealWeakest : Mechanic
 {
 	public float _MainHealMultiplier;
 	public float _WeakestHealMultiplier;
+
+	protected override void Apply()
+	{
+		float attack = Stats.GetAttack(WarriorType.Local);
+		RuntimeWarriorStats.WarriorState weakest = Stats.GetWarriors(WarriorType.Local).Where(w => w.Health > 0f).OrderBy(w => w.Health / w.MaxHealth).First();
+		Heal(Stats.GetActive(WarriorType.Local), _MainHealMultiplier * attack);
+		Heal(weakest, _WeakestHealMultiplier * attack);
+	}
 }
 
 public class LocalHeartAttack : Mechanic
 {
 	public float _Strength;
 	public float _PercentageOfDamageDoneAsHeal;
+
+	protected override void Apply()
+	{
+		Heal(Stats.GetActive(WarriorType.Local), Strike(WarriorType.Local, _Strength) * _PercentageOfDamageDoneAsHeal);
+	}
 }
 
-public class LocalPhantomShield : Mechanic
+/// <summary>
+/// Raises the side's front warrior's physical armour for its turns.
+/// </summary>
+public abstract class PhantomShieldMechanic : Mechanic
 {
 	public int _Turns;
 	public float _PhysicalArmourBoostAmount;
+
+	RuntimeWarriorStats.WarriorState _shielded;
+
+	protected virtual WarriorType Side { get { return WarriorType.Local; } }
+
+	protected override void Apply()
+	{
+		_shielded = Stats.GetActive(Side);
+		_shielded.ArmourReduction += _PhysicalArmourBoostAmount;
+		LastFor(_Turns);
+	}
+
+	protected override void EffectEnded()
+	{
+		_shielded.ArmourReduction -= _PhysicalArmourBoostAmount;
+	}
 }
 
-public class LocalPoison : Mechanic
+public class LocalPhantomShield : PhantomShieldMechanic
+{
+}
+
+public class LocalPoison : PoisonMechanic
 {
 	public float _DamagePerTurn;
 	public int _Turns;
+
+	protected override void Apply()
+	{
+		Poison(_DamagePerTurn, _Turns);
+	}
 }
 
-public class LocalPoisonAOE : Mechanic
+public class LocalPoisonAOE : LocalPoison
 {
-	public float _DamagePerTurn;
-	public int _Turns;
+	protected override bool AllWarriors { get { return true; } }
 }
 
-public class LocalPoisonDart : Mechanic
+public class LocalPoisonDart : LocalPoison
 {
-	public float _DamagePerTurn;
-	public int _Turns;
 }
 
 public class LocalStealthStrike : Mechanic
 {
 	public float _Strength;
+
+	protected override void Apply()
+	{
+		Strike(WarriorType.Local, _Strength);
+	}
 }
 
+/// <summary>
+/// Strikes with a strength for each living team mate; the striker takes a share of the damage.
+/// </summary>
 public class LocalTeamBerserker : Mechanic
 {
 	public float[] _Strength;
 	public float _PercentageOfDamageDoneGivenToSelf;
+
+	protected override void Apply()
+	{
+		float strength = Stats.GetWarriors(WarriorType.Local).Take(_Strength.Length).Select((warrior, i) => warrior.Health > 0f ? _Strength[i] : 0f).Sum();
+		Hurt(Stats.GetActive(WarriorType.Local), Strike(WarriorType.Local, strength) * _PercentageOfDamageDoneGivenToSelf);
+	}
 }

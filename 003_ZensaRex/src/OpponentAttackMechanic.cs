@@ -263,7 +263,7 @@ public class OpponentAttackMechanic : Mechanic
         foreach (int i in OpponentTagMechanic.Instance.LivingOpponentIndices)
         {
             //only calculate the apropriate value if the power settings are a real power not null
-            if ((FightInfo.OpponentWarriors[i]._OpponentFightSettings._Special as NoSpecialSettings) != null) continue;
+            if (FightInfo.OpponentWarriors[i]._OpponentFightSettings._Special == null || (FightInfo.OpponentWarriors[i]._OpponentFightSettings._Special as NoSpecialSettings) != null) continue;
 
             SpecialSettings specialSettings = FightInfo.OpponentWarriors[i]._OpponentFightSettings._Special;
             Debug.Log("Special Settings for " + i + " " + specialSettings);

@@ -148,11 +148,15 @@ public class RuntimeWarriorStats : LazilyCreatedSceneSingleton<RuntimeWarriorSta
 
 	/// <summary>
 	/// Takes the whole hit, zDamage with its elemental part zElementalDamage, off the side's front
-	/// warrior; what goes past its health is kept as overflow.
+	/// warrior; what goes past its health is kept as overflow. zShow announces it over the warrior.
 	/// </summary>
 	public void ApplyDamage(WarriorType zType, float zDamage, float zElementalDamage, string zElementalDamageString, bool zShow)
 	{
 		WarriorState warrior = GetActive(zType);
+		if (zShow && DamageAnnouncement.Instance != null)
+		{
+			DamageAnnouncement.Instance.Show(Side(zType), GetWarriors(zType).IndexOf(warrior), zDamage - zElementalDamage, zElementalDamage);
+		}
 		warrior.OverflowDamage = Mathf.Max(0f, zDamage - warrior.Health);
 		warrior.Health = Mathf.Max(0f, warrior.Health - zDamage);
 	}

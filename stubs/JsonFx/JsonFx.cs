@@ -1,6 +1,6 @@
 // Stand-in for JsonFx.Json, a JSON package not served here (not JsonFx's code): the game's readers
-// and writers hand on to Newtonsoft.Json. Public fields and properties are written under their
-// JsonName (and read back whatever their setter's access), JsonIgnore leaves a member out, enums
+// and writers hand on to Newtonsoft.Json. Public fields, and public properties with a setter of
+// any access, are written under their JsonName and read back; JsonIgnore leaves a member out, enums
 // are written by name, and a value read into object becomes Dictionary<string, object>, an array
 // (typed where all its items share a type), string, bool, int, long or double.
 using System;
@@ -150,9 +150,13 @@ namespace JsonFx.Json
                 property.PropertyName = name.Name;
             if (member.GetCustomAttribute<JsonIgnoreAttribute>() != null)
                 property.Ignored = true;
-            // a property with a setter of any access is read back, as JsonFx reads it
-            if (member is PropertyInfo info && info.GetSetMethod(true) != null)
-                property.Writable = true;
+            // as JsonFx: a property with a setter of any access is written and read back, one with
+            // none (worked out from other values) is left out
+            if (member is PropertyInfo info)
+            {
+                property.Writable = info.GetSetMethod(true) != null;
+                property.Ignored |= !property.Writable;
+            }
             return property;
         }
     }

@@ -10,7 +10,8 @@ namespace UnityEngine
         public static int Abs(int i) { return Math.Abs(i); }
         public static float Min(float a, float b) { return a < b ? a : b; }
         public static int Min(int a, int b) { return a < b ? a : b; }
-        public static float Min(params float[] values) { return values.Length == 0 ? 0 : values.Min(); }
+        /// <summary>As Unity's: a NaN after the first value is passed over.</summary>
+        public static float Min(params float[] values) { return values.Length == 0 ? 0 : values.Aggregate((min, value) => value < min ? value : min); }
         public static float Max(float a, float b) { return a > b ? a : b; }
         public static int Max(int a, int b) { return a > b ? a : b; }
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }

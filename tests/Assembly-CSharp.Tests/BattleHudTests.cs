@@ -30,8 +30,12 @@ namespace Tests
             coins._Type = FightStatsDisplay.FightStatType.Coins;
             FightStatsDisplay best = Labelled<FightStatsDisplay>("#%");
             best._Type = FightStatsDisplay.FightStatType.BestStrike;
+            FightStatsDisplay grade = Labelled<FightStatsDisplay>("#");
+            grade._Type = FightStatsDisplay.FightStatType.Grade;
             PlayerLoop.RunFrame();
             Assert.Equal(("Coins: 12", "80.0%"), (coins.GetComponent<UILabel>().text, best.GetComponent<UILabel>().text));
+            Assert.Contains(grade.GetComponent<UILabel>().text, BattleRankSettings.Instance._GradeSymbols);
+            Object.Destroy(grade.gameObject);
 
             // the gold counter counts the collected gold up on the label
             CountUpGold counter = Labelled<CountUpGold>("0");
@@ -58,7 +62,7 @@ namespace Tests
 
             // a hit on the local warrior in the opponent's turn; in its own turn it would be damage over time
             BattleController.Instance.TurnWarriorType = WarriorType.Opponent;
-            announcement.Show(WarriorType.Local, 0, 3f, 0f);
+            RuntimeWarriorStats.Instance.ApplyDamage(WarriorType.Local, 3f, 0f, string.Empty, true);
             TagMechanic.DamageEvent hit = TagOutMechanic.Instance.LastDamageEvent;
             Assert.Equal((0, 3f, ElementalRelationships.eRelativeStrength.NEUTRAL), (hit.WarriorIndex, hit.Damage, hit.Strength));
             announcement.Show(WarriorType.Local, 0, 2f, 0f);
@@ -71,6 +75,11 @@ namespace Tests
             clear._ClearGhostingFromHealthBar = true;
             clear.Trigger();
             Assert.Equal(0f, TagOutMechanic.Instance.Ghosting(0));
+            // a FIRE opponent's hit on a WIND warrior is announced as stronger, as its damage is reckoned
+            RuntimeWarriorStats.Instance.GetActive(WarriorType.Opponent).Clan = WarriorClan.eClan.FIRE;
+            RuntimeWarriorStats.Instance.GetActive(WarriorType.Local).Clan = WarriorClan.eClan.WIND;
+            announcement.Show(WarriorType.Local, 0, 1f, 1f);
+            Assert.Equal((ElementalRelationships.eRelativeStrength.STRONGER, 1.5f), (TagOutMechanic.Instance.LastDamageEvent.Strength, TagOutMechanic.Instance.LastDamageEvent.AlignmentModifier));
             Assert.Equal(ElementalRelationships.eRelativeStrength.STRONGER, ElementalRelationships.Instance.GetRelativeStrength(WarriorClan.eClan.WIND, WarriorClan.eClan.FIRE));
             Assert.Equal(0.5f, ElementalRelationships.Instance.GetAlignmentModifier(WarriorClan.eClan.FIRE, WarriorClan.eClan.WIND));
             Object.Destroy(go);
