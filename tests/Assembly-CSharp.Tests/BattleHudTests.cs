@@ -108,6 +108,18 @@ namespace Tests
             Assert.True(battle.NotFighting);
             Assert.False(battle.FightWon);
 
+            // quitting hides the opponent's mana, not its turn: once the fight goes on, its turn strikes again
+            OpponentAttackMechanic turn = battle.GetComponentInChildren<OpponentAttackMechanic>();
+            PlayerLoop.RunFrame();
+            Assert.False(turn._OpponentMana._PowerSegements.gameObject.activeSelf);
+            Assert.True(turn.gameObject.activeSelf);
+            battle.ContinueBattle();
+            turn._OpponentMana.SetManaChunks(0);
+            turn.PriorityQueue();
+            PlayerLoop.RunFrame();
+            Assert.True(turn._OpponentMana._PowerSegements.gameObject.activeSelf);
+            Assert.Same(turn, battle.ActiveMechanic);
+
             FightInfo.LocationType = MapLocation.LocationType.Tower;
             GameObject menu = new GameObject("Pause Menu");
             menu.SetActive(false);

@@ -191,6 +191,14 @@ namespace Tests
                 StrikeLands();
             }
             Assert.Equal(armour, Front(WarriorType.Opponent).ArmourReduction);
+
+            // the opponent in front at the start has its special from the start: with the mana, its first turn uses it
+            FightInfo.OpponentWarriors.Reverse();
+            battle.StartBattle();
+            Assert.Same(FightInfo.OpponentWarriors[0]._OpponentFightSettings._Special, turn._Settings._EnemySpecial);
+            mana.SetManaToFull();
+            Assert.True(Scene.RunUntil(() => poison.TurnsLeft == 3, 3));
+            Assert.Equal(0, RuntimeWarriorStats.Instance.OpponentWarriorIndex);
             Object.DestroyImmediate(battle.gameObject);
         }
 
