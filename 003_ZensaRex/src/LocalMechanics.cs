@@ -60,7 +60,7 @@ public abstract class PoisonMechanic : Mechanic
 
 	protected override void Tick()
 	{
-		WarriorType poisoned = Other(Side);
+		WarriorType poisoned = RuntimeWarriorStats.Other(Side);
 		if (!AllWarriors)
 		{
 			Stats.ApplyDamage(poisoned, DamagePerTurn, 0f, string.Empty, true);

@@ -106,18 +106,13 @@ public class Mechanic : MonoBehaviour
 		get { return RuntimeWarriorStats.Instance; }
 	}
 
-	protected static WarriorType Other(WarriorType zSide)
-	{
-		return zSide == WarriorType.Local ? WarriorType.Opponent : WarriorType.Local;
-	}
-
 	/// <summary>
 	/// The side's front warrior strikes the other side's front warrior with zMultiplier of a perfect
 	/// strike, announced; the damage done.
 	/// </summary>
 	protected static float Strike(WarriorType zSide, float zMultiplier)
 	{
-		WarriorType other = Other(zSide);
+		WarriorType other = RuntimeWarriorStats.Other(zSide);
 		float armour = Stats.GetPhysicalDamageProportionAfterArmour(other);
 		float elemental = WarriorDamage.GetElementalDamage(zMultiplier, Stats.GetElementalAttack(zSide), armour, Stats.GetElemental(zSide), Stats.GetElemental(other), Stats.GetElementalDefence(other));
 		float damage = WarriorDamage.GetTotalDamage(zMultiplier, Stats.GetAttack(zSide), Stats.GetElementalAttack(zSide), armour, Stats.GetElemental(zSide), Stats.GetElemental(other), Stats.GetElementalDefence(other));
@@ -131,7 +126,7 @@ public class Mechanic : MonoBehaviour
 	/// </summary>
 	protected static void AreaStrike(WarriorType zSide, float zCurrent, params float[] zOffscreen)
 	{
-		List<RuntimeWarriorStats.WarriorState> offscreen = Offscreen(Other(zSide));
+		List<RuntimeWarriorStats.WarriorState> offscreen = Offscreen(RuntimeWarriorStats.Other(zSide));
 		for (int i = 0; i < Math.Min(offscreen.Count, zOffscreen.Length); i++)
 		{
 			Hurt(offscreen[i], Stats.GetElementalAttack(zSide) * zOffscreen[i]);

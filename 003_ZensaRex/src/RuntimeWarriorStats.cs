@@ -83,7 +83,7 @@ public class RuntimeWarriorStats : LazilyCreatedSceneSingleton<RuntimeWarriorSta
 		return zType == WarriorType.Local ? WarriorType.Local : WarriorType.Opponent;
 	}
 
-	static WarriorType Other(WarriorType zType)
+	public static WarriorType Other(WarriorType zType)
 	{
 		return Side(zType) == WarriorType.Local ? WarriorType.Opponent : WarriorType.Local;
 	}
