@@ -2,8 +2,6 @@
 // mechanic at the special's level; the fight runs it from the queue, and it applies them to the
 // warriors.
 
-using System.Linq;
-
 public class EnemyAirStrike : Mechanic
 {
 	public float _PercentageDamageDone;
@@ -116,10 +114,7 @@ public class EnemyHealWeakest : Mechanic
 
 	protected override void Apply()
 	{
-		float attack = Stats.GetAttack(WarriorType.Opponent);
-		RuntimeWarriorStats.WarriorState weakest = Stats.GetWarriors(WarriorType.Opponent).Where(w => w.Health > 0f).OrderBy(w => w.Health / w.MaxHealth).First();
-		Heal(Stats.GetActive(WarriorType.Opponent), _MainHeartGainedAsPecentageOfAttack * attack);
-		Heal(weakest, _WeakestHeartGainedAsPecentageOfAttack * attack);
+		HealFrontAndWeakest(WarriorType.Opponent, _MainHeartGainedAsPecentageOfAttack, _WeakestHeartGainedAsPecentageOfAttack);
 	}
 }
 
@@ -194,7 +189,7 @@ public class EnemyResurrection : Mechanic
 
 	protected override void Apply()
 	{
-		RuntimeWarriorStats.WarriorState fallen = Stats.GetWarriors(WarriorType.Opponent).FirstOrDefault(w => w.Health <= 0f);
+		RuntimeWarriorStats.WarriorState fallen = Stats.GetWarriors(WarriorType.Opponent).Find(w => w.Health <= 0f);
 		if (fallen != null)
 		{
 			fallen.Health = fallen.MaxHealth * _AmountOfHealthToRestore;
@@ -222,7 +217,6 @@ public class EnemyTeamBerserker : Mechanic
 
 	protected override void Apply()
 	{
-		float strength = Stats.GetWarriors(WarriorType.Opponent).Take(_Strength.Length).Select((warrior, i) => warrior.Health > 0f ? _Strength[i] : 0f).Sum();
-		Hurt(Stats.GetActive(WarriorType.Opponent), Strike(WarriorType.Opponent, strength) * _PercentageOfDamageDoneGivenToSelf);
+		TeamStrike(WarriorType.Opponent, _Strength, _PercentageOfDamageDoneGivenToSelf);
 	}
 }

@@ -1,8 +1,6 @@
 // The mechanics of the player's specials. A tactic sets a mechanic's values when it is first
 // activated and queues it; the fight runs it from the queue, and it applies them to the warriors.
 
-using System.Linq;
-
 /// <summary>
 /// An elemental attack buff (or a defence buff) on a side's front warrior for _NumberOfTurns turns.
 /// </summary>
@@ -245,10 +243,7 @@ public class LocalHealWeakest : Mechanic
 
 	protected override void Apply()
 	{
-		float attack = Stats.GetAttack(WarriorType.Local);
-		RuntimeWarriorStats.WarriorState weakest = Stats.GetWarriors(WarriorType.Local).Where(w => w.Health > 0f).OrderBy(w => w.Health / w.MaxHealth).First();
-		Heal(Stats.GetActive(WarriorType.Local), _MainHealMultiplier * attack);
-		Heal(weakest, _WeakestHealMultiplier * attack);
+		HealFrontAndWeakest(WarriorType.Local, _MainHealMultiplier, _WeakestHealMultiplier);
 	}
 }
 
@@ -332,7 +327,6 @@ public class LocalTeamBerserker : Mechanic
 
 	protected override void Apply()
 	{
-		float strength = Stats.GetWarriors(WarriorType.Local).Take(_Strength.Length).Select((warrior, i) => warrior.Health > 0f ? _Strength[i] : 0f).Sum();
-		Hurt(Stats.GetActive(WarriorType.Local), Strike(WarriorType.Local, strength) * _PercentageOfDamageDoneGivenToSelf);
+		TeamStrike(WarriorType.Local, _Strength, _PercentageOfDamageDoneGivenToSelf);
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -132,6 +133,27 @@ public class Mechanic : MonoBehaviour
 			Hurt(offscreen[i], Stats.GetElementalAttack(zSide) * zOffscreen[i]);
 		}
 		Strike(zSide, zCurrent);
+	}
+
+	/// <summary>
+	/// A strike with a strength for each living team mate of the side; the striker takes
+	/// zShareToSelf of the damage.
+	/// </summary>
+	protected static void TeamStrike(WarriorType zSide, float[] zStrengths, float zShareToSelf)
+	{
+		float strength = Stats.GetWarriors(zSide).Take(zStrengths.Length).Select((warrior, i) => warrior.Health > 0f ? zStrengths[i] : 0f).Sum();
+		Hurt(Stats.GetActive(zSide), Strike(zSide, strength) * zShareToSelf);
+	}
+
+	/// <summary>
+	/// Heals the side's front warrior, and its weakest living one, by fractions of the front one's attack.
+	/// </summary>
+	protected static void HealFrontAndWeakest(WarriorType zSide, float zFront, float zWeakest)
+	{
+		float attack = Stats.GetAttack(zSide);
+		RuntimeWarriorStats.WarriorState weakest = Stats.GetWarriors(zSide).Where(w => w.Health > 0f).OrderBy(w => w.Health / w.MaxHealth).First();
+		Heal(Stats.GetActive(zSide), zFront * attack);
+		Heal(weakest, zWeakest * attack);
 	}
 
 	protected static void Hurt(RuntimeWarriorStats.WarriorState zWarrior, float zDamage)
