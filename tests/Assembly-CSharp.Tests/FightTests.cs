@@ -144,7 +144,7 @@ namespace Tests
             // its first turn, with no special affordable, is a strike, whose damage lands when its event says
             float health = Front(WarriorType.Local).Health;
             PlayerLoop.RunFrame();
-            Assert.True(turn._Timelines._StartTimeline.isPlaying);
+            Assert.True(turn._Timelines._StartTimeline.isPlaying || turn._Timelines._StartTimeline.time > 0);
             StrikeLands();
             Assert.True(Front(WarriorType.Local).Health < health);
             Assert.Null(battle.ActiveMechanic);
@@ -230,7 +230,7 @@ namespace Tests
             battle.StartBattle();
             turn._OpponentMana.SetManaToFull();
             PlayerLoop.RunFrame();
-            Assert.True(turn._Timelines._StartTimeline.isPlaying);
+            Assert.True(turn._Timelines._StartTimeline.isPlaying || turn._Timelines._StartTimeline.time > 0);
             Object.DestroyImmediate(battle.gameObject);
 
             // an opponent made from a collectible warrior takes its skills from the skill tree, and a mimic loads the player's specials

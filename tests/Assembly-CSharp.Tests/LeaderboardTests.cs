@@ -118,11 +118,13 @@ namespace Tests
             controller._PVPResponse.YourPointCalc.PreFightReward.TeamCompositionBonus = 10;
 
             UnityEngine.GameObject stat = new UnityEngine.GameObject("Power Bonus");
-            stat.AddComponent<TimelineEffect>().duration = 0.05f;
+            // a second's count: a frame would have to take half of it to jump from below the rank's 100 points to the end
+            stat.AddComponent<TimelineEffect>().duration = 1f;
             CountPVPStat power = stat.AddComponent<CountPVPStat>();
             power._Label = stat.AddComponent<UILabel>();
             power._RankChangeTimeline = stat.AddComponent<Timeline>();
             power._StatToCount = CountPVPStat.Type.POWER_BONUS;
+            UnityEngine.PlayerLoop.RunFrame();
             power.Trigger();
             Assert.True(Scene.RunUntil(() => PVPSessionData.PlayerProfile.Stars == 105, 2000));
             Assert.Equal(("0", 2), (power._Label.text, PVPSessionData.PlayerProfile.Rank));

@@ -15,6 +15,8 @@ namespace Tests
             Scene.RunUntil(() => !UICamera.disableAllInput, 100);
             MapSaveGame.Instance.ResetGameData();
             MapScreen screen = MapScreen.Instance;
+            // a frame first, so that the one after the map is drawn carries none of the time before it
+            PlayerLoop.RunFrame();
             screen.gameObject.SetActive(true);
             screen.RefreshMap();
             PlayerLoop.RunFrame();

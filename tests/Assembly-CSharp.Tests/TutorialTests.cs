@@ -56,8 +56,8 @@ namespace Tests
             GameObject go = new GameObject("Sequence");
             TimelineSequence sequence = go.AddComponent<TimelineSequence>();
             Timeline first = go.AddComponent<Timeline>(), second = go.AddComponent<Timeline>();
+            // the second keeps the default length, a second: a short one could play through within the frame that starts it
             first.length = 0.3f;
-            second.length = 0.05f;
             sequence._Timelines = new[] { first, second };
             PlayTimelineSequence play = go.AddComponent<PlayTimelineSequence>();
             play._sequence = sequence;
@@ -149,6 +149,8 @@ namespace Tests
             notification._Condition = ButtonNotificationManager.Condition.EnoughCurrencyForGacha;
             notification._Debug = true;
             notification._DebugShouldTrigger = true;
+            // a frame first, so that the next one carries none of the time taken to set up
+            PlayerLoop.RunFrame();
             button.SetActive(true);
             PlayerLoop.RunFrame();
             Assert.True(notification.ShowNotificationTimeline.isPlaying);

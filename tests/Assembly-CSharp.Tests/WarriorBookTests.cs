@@ -39,7 +39,7 @@ namespace Tests
             Assert.Equal(cards[0].Warrior, detail.Warrior);
 
             WarriorBookScrollPip[] pips = scrollbar.GetComponentsInChildren<WarriorBookScrollPip>();
-            Assert.Equal(new[] { true, false, false, true }, System.Array.ConvertAll(pips, each => each._Collected.isPlaying));
+            Assert.Equal(new[] { true, false, false, true }, System.Array.ConvertAll(pips, each => each._Collected.isPlaying || each._Collected.time > 0));
 
             // the coming-soon warrior isn't owned, so its set shows the empty place
             WarriorBookEntry second = grid.GetComponentsInChildren<WarriorBookEntry>()[1];
