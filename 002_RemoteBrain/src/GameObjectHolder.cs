@@ -76,7 +76,7 @@ namespace RemoteBrain {
         private bool mCameraDirty = false; public bool cameraDirty { get { return mCameraDirty; } }
         private ECamera mCamera = ECamera.None; public ECamera camera { get { return mCamera; } set { mCamera = value; mCameraDirty = true; } }
 
-        private bool mCameraEnabledDirty = false;
+        private bool mCameraEnabledDirty = false; public bool cameraEnabledDirty { get { return mCameraEnabledDirty; } }
         private bool mCameraEnabled = false; public bool cameraEnabled { get { return mCameraEnabled; } set { mCameraEnabled = value; mCameraEnabledDirty = true; } }
 
         private bool mFieldOfViewDirty = false; public bool fieldOfFieldDirty { get { return mFieldOfViewDirty; } }
@@ -237,7 +237,7 @@ namespace RemoteBrain {
             mCameraEnabled = (mCamera == ECamera.None) ? false : go.camera.enabled;
 
             mFieldOfViewDirty = true;
-            mFieldOfView = (mCamera == ECamera.None) ? 0f : go.camera.fieldOfView;
+            mFieldOfView = (mCamera == ECamera.None) ? 0f : (mCamera == ECamera.Orthograpic) ? go.camera.orthographicSize : go.camera.fieldOfView;
 
             mNearDirty = true;
             mNear = (mCamera == ECamera.None) ? 0f : go.camera.nearClipPlane;

@@ -245,6 +245,9 @@ namespace RemoteBrain
 						NetMessage updateCameraType		= new NetUpdateGameObjectMessage(updatedGO.InstanceID, NetMessage.ENetGameObjectUpdateType.CameraType, updatedGO.camera);
 						mNetworkManagerServer.SendMessage(updateCameraType);
 
+						updateCameraType				= new NetUpdateGameObjectMessage(updatedGO.InstanceID, NetMessage.ENetGameObjectUpdateType.CameraEnbaled, updatedGO.cameraEnabled);
+						mNetworkManagerServer.SendMessage(updateCameraType);
+
 						updateCameraType				= new NetUpdateGameObjectMessage(updatedGO.InstanceID, NetMessage.ENetGameObjectUpdateType.FieldOfView, updatedGO.fieldOfView);
 						mNetworkManagerServer.SendMessage(updateCameraType);
 
@@ -256,6 +259,11 @@ namespace RemoteBrain
 					}
 					else
 					{
+						if(updatedGO.cameraEnabledDirty)
+						{
+							NetMessage updateCameraParams	= new NetUpdateGameObjectMessage(updatedGO.InstanceID, NetMessage.ENetGameObjectUpdateType.CameraEnbaled, updatedGO.cameraEnabled);
+							mNetworkManagerServer.SendMessage(updateCameraParams);
+						}
 						if(updatedGO.fieldOfFieldDirty)
 						{
 							NetMessage updateCameraParams	= new NetUpdateGameObjectMessage(updatedGO.InstanceID, NetMessage.ENetGameObjectUpdateType.FieldOfView, updatedGO.fieldOfView);

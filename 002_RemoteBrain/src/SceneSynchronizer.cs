@@ -168,7 +168,7 @@ namespace RemoteBrain
 
         private bool AddNewGO(GameObject go)
         {
-            GameObjectHolder holder = mPedningHolders.Find(x => x.InstanceID == go.GetInstanceID());
+            GameObjectHolder holder = FindGameObjectHolder(go.GetInstanceID());
             if (holder == null)
             {
                 holder = new GameObjectHolder(go);

@@ -75,13 +75,15 @@ namespace Tests
         }
 
         [Fact]
-        public void AMessageDoesNotEncodeIntoABufferTooSmall()
+        public void AMessageDoesNotEncodeIntoABufferTooSmallButFillsOneOfItsSize()
         {
             NetMessage message = new NetAddTriggerMessage("Trigger", 3);
-            byte[] bytes = new byte[message.Size];
+            byte[] bytes = new byte[message.Size - 1];
             int pos = 0;
             Assert.False(message.Encode(bytes, ref pos));
             Assert.Equal(0, pos);
+            Assert.True(message.Encode(new byte[message.Size], ref pos));
+            Assert.Equal(message.Size, pos);
         }
     }
 }

@@ -30,6 +30,9 @@ namespace Tests
             Assert.False(sword.Active);
             Assert.Equal((int)GameObjectHolder.ECamera.Perspective, camera.Camera);
             Assert.Equal(60f, camera.FieldOfView);
+            Received uiCamera = client.Added("UI Camera");
+            Assert.Equal((int)GameObjectHolder.ECamera.Orthograpic, uiCamera.Camera);
+            Assert.Equal((5f, 5f), (uiCamera.FieldOfView, Scene.Find("UI Camera").camera.orthographicSize));
             Assert.Equal(0, world.Renderer + world.Camera);
         }
 
@@ -53,6 +56,29 @@ namespace Tests
             Object.Destroy(crate);
             Received removed = client.WaitFor(m => m.Action == Action.Remove);
             Assert.Equal(added.Id, removed.Int(0));
+
+            Camera lens = Scene.Find("Main Camera").camera;
+            lens.enabled = false;
+            Received disabled = client.WaitFor(m => m.Update?.InstanceID == client.Added("Main Camera").Id && m.Update.UpdateType == Update.CameraEnbaled);
+            lens.enabled = true;
+            Assert.False((bool)disabled.Update.NewValue);
+        }
+
+        [Fact]
+        public void AChildMadeInactiveAfterItWasSentIsNotAddedAgain()
+        {
+            using RemoteClient client = RemoteClient.Synced();
+            GameObject blade = new GameObject("Blade"), hilt = new GameObject("Hilt");
+            Assert.NotNull(client.WaitFor(m => m.Action == Action.AddGameObject && m.Name == "Hilt"));
+            int bladeId = client.Added("Blade").Id;
+
+            blade.transform.parent = hilt.transform;
+            blade.SetActive(false);
+            Assert.NotNull(client.WaitFor(m => m.Update?.InstanceID == bladeId && m.Update.UpdateType == Update.Active));
+            for (int frame = 0; frame < 20; frame++)
+                client.Pump();
+            Assert.Single(client.Messages, m => m.Action == Action.AddGameObject && m.Name == "Blade");
+            Object.Destroy(hilt);
         }
 
         [Fact]

@@ -147,7 +147,7 @@ namespace RemoteBrain.Network.NetMessages
         }
         public virtual bool Encode ( byte[] bytes, ref int pos ) 
         {
-            if ( bytes.Length - pos <= mSize )
+            if ( bytes.Length - pos < mSize )
             {
                 return false;
             }

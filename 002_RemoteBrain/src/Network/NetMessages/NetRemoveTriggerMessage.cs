@@ -11,7 +11,7 @@ namespace RemoteBrain.Network.NetMessages
         public NetRemoveTriggerMessage() : base()
         {
             mSize		+= 0;
-            mNetAction	= ENetAction.AddTrigger;
+            mNetAction	= ENetAction.RemoveTrigger;
         }
         public NetRemoveTriggerMessage( int id ) : base()
         {
