@@ -57,6 +57,8 @@ public class BlendShapes : MonoBehaviour {
                 // draws the blended copy and the shared asset is left untouched.
                 workingMesh = workingMeshFilter.mesh;
                 (skin as SkinnedMeshRenderer).sharedMesh = workingMesh;
+            } else {
+                workingMesh = (gameObject.GetComponent(typeof(MeshFilter)) as MeshFilter).mesh;
             }
 
             // Each getter call returns a new array, so the base and working arrays never alias.

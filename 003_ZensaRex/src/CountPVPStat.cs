@@ -153,9 +153,9 @@ public class CountPVPStat : EventReceiver
 
     void OnDisable()
     {
-        // Initialise-only instances never count, so they must not write the ending points into the
-        // profile on disable.
-        if(_InitialiseOnly) {
+        // Only a count still running jumps to its end: initialise-only instances never count, and
+        // one not triggered or already finished must not write its ending points into the profile.
+        if(_InitialiseOnly || !_isCounting) {
 			return;
 		}
         FinaliseCountup();

@@ -94,6 +94,8 @@ public class DamageAnnouncement : SceneSingleton<DamageAnnouncement>
 
 		if (_Mode == Mode.Normal)
 		{
+			_lastNormalMessageWarriorType = warriorType;
+			_lastNormalMessageWarriorIndex = warriorIndex;
 			switch (relativeStreng)
 			{
 			default:

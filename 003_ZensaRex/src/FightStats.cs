@@ -229,9 +229,8 @@ public class FightStats
 
     public static ObscuredInt BattleGradeIndex
     {
-        // Scales by the full length, unlike BattleGrade, so with 5 symbols 0.6 gives 3 here
-        // against 2 there.
-        get { return (int)(GradingCurveSample * BattleRankSettings.Instance._GradeSymbols.Length); }
+        // Scales by Length - 1, as BattleGrade does, so it is the index of the symbol shown.
+        get { return (int)(GradingCurveSample * (BattleRankSettings.Instance._GradeSymbols.Length - 1)); }
     }   
 
 }

@@ -24,9 +24,9 @@ public class GateMapLocation : MapLocation {
 	public override void InitialiseVisuals()
 	{
         // Checks run in order, and the first that matches sets the state. LOCKED remains if none
-        // match.
+        // match. A gate shown as unlocked stays unlocked until it is complete.
         CurrentState = State.LOCKED;
-        if (MapSaveGame.Instance.IsStoryMatchShownAsUnlocked(Map._MapIndex, _GateNodeData._Id))
+        if (MapSaveGame.Instance.IsStoryMatchShownAsUnlocked(Map._MapIndex, _GateNodeData._Id) && !MapSaveGame.Instance.IsStoryMatchComplete(Map._MapIndex, _GateNodeData._Id))
         {
             CurrentState = State.UNLOCKED;
         }
@@ -51,7 +51,7 @@ public class GateMapLocation : MapLocation {
         else if (MapSaveGame.Instance.IsStoryMatchComplete(Map._MapIndex, _GateNodeData._ParentId))
         {
             CurrentState = State.JUST_UNLOCKED;
-            MapSaveGame.Instance.IsStoryMatchShownAsUnlocked(Map._MapIndex, _GateNodeData._Id);
+            MapSaveGame.Instance.StoryMatchShowAsUnlocked(Map._MapIndex, _GateNodeData._Id);
         }
             
         base.InitialiseVisuals();

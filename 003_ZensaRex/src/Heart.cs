@@ -65,7 +65,8 @@ public class Heart : MonoBehaviour
     {
         if (_flash)
         {
-            _timer += Time.deltaTime/Time.timeScale;
+            // Real time: the heart flashes at its rate whatever the time scale, and holds while paused.
+            _timer += Time.timeScale > 0f ? Time.deltaTime/Time.timeScale : 0f;
             _Filling.alpha = (Mathf.Sin(_timer*_FlashFrequency)+1)/2;
         }
     }

@@ -60,6 +60,7 @@ public class LeaderboardController : GenericEventHandler
 		{
 			int myRank = 0;
 			
+			if (_AroundMeLeaderboard != null)
 			foreach(LeaderboardService.RankedLeaderboardEntry entry in _AroundMeLeaderboard)
 				if (entry.IsLocalUser)
 					myRank = entry.rank;
@@ -348,6 +349,7 @@ public class LeaderboardController : GenericEventHandler
 							break;
 						case eLeaderboardMetaState.Started:
 							showMessageLabel = false;
+							showPosition = true;
 						
 							timeRemaining = currentMeta.TimeRemaining;
 							break;

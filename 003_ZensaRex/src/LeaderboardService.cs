@@ -195,6 +195,8 @@ public class LeaderboardService
                 onSuccess(metaData);
             },
 			FailureCallback = ( ServiceReturnError error ) => {
+				// Fake metadata stands in for a failed request only where fake data was asked for.
+				if( !useFakeData ) { onFailure( error ); return; }
 	            Debug.Log("Error occurred, using fake meta data...");
 	            onSuccess(fakeMetaData);
 			},

@@ -87,6 +87,11 @@ public class MapSaveGame : ISaveable
 		GameDataChanged |= Progress(zMapIndex)._ShownAsComplete.Add(zId);
 	}
 
+	public void StoryMatchShowAsUnlocked(int zMapIndex, int zId)
+	{
+		GameDataChanged |= Progress(zMapIndex)._ShownAsUnlocked.Add(zId);
+	}
+
 	public bool HasGateBeenPressed(int zMapIndex, int zId)
 	{
 		return Progress(zMapIndex)._GatesPressed.Contains(zId);

@@ -279,10 +279,10 @@ public class OpponentWarrior
 		}
 		if( trinkets.Count > 0 )
 		{
-			for( int i = 0; i < num_trinkets; ++i )
+			for( int i = 0; i < num_trinkets && trinkets.Count > 0; ++i )
 			{
-				// Removing each pick from the pool stops it being drawn again; names are appended
-				// to the existing list.
+				// Removing each pick from the pool stops it being drawn again, so at most the pool's
+				// size is drawn; names are appended to the existing list.
 				_TrinketAssetNames.Add( trinkets.RandomOneAndRemove().GetAssetName() );
 			}
 		}

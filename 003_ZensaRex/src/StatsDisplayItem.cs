@@ -47,8 +47,8 @@ public class StatsDisplayItem : LootStatDisplayItem
 	{
 		if( _StatTypeText != null )
 		{
-			// More than one modification shows "Stat Boost"; a single one shows that stat's name.
-			_StatTypeText.Text = lootItem._StatModifiers._StatModifications.Count > 1 ? "Stat Boost" : lootItem._StatModifiers._StatModifications[ 0 ]._Stat.ToDisplayString();
+			// Any count but one shows "Stat Boost"; a single one shows that stat's name.
+			_StatTypeText.Text = lootItem._StatModifiers._StatModifications.Count != 1 ? "Stat Boost" : lootItem._StatModifiers._StatModifications[ 0 ]._Stat.ToDisplayString();
 		}
 
 		int numModifiers = lootItem._StatModifiers._StatModifications.Count;

@@ -74,7 +74,7 @@ public class WarriorBookScrollbar : MonoBehaviour {
             var groupWidth = drawWidth / _WarriorSets._SetList.Length;
             var pixelsPerWarrior = groupWidth / _maxWarriorsPerGroup;
 
-            pixelsPerWarrior = Mathf.Min(pixelsPerWarrior, _MinPixelsPerWarrior);
+            pixelsPerWarrior = Mathf.Max(pixelsPerWarrior, _MinPixelsPerWarrior);
 
             Debug.Log("Pixels Per Warrior Group = " + groupWidth + " : total width = " + drawWidth);
 

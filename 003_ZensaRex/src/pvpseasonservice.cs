@@ -157,13 +157,13 @@ public class PVPSeasonService
     public static void MetaData(
         Action<PVPSeasonMetaData[]> onSuccess, Action<ServiceReturnError> onFailure, bool useFakeData = false )
     {
-        // Sorted by startTimeObject, which is only set once Initialise has run. Failures go
-        // straight to onFailure, with no fallback data.
+        // Sorted by the start time the server sends (startTimeObject is only set once Initialise
+        // has run). Failures go straight to onFailure, with no fallback data.
         new HttpServiceRequest<PVPSeasonMetaData[]>( "/warriors/pvp/season/metadata", HttpMethod.GET )
         {
             Headers = Identity.AuthHeaders,
             SuccessCallback = (PVPSeasonMetaData[] metaData) => {
-                metaData = metaData.OrderBy(x => x.startTimeObject).ToArray();
+                metaData = metaData.OrderBy(x => x.startTime).ToArray();
                 onSuccess(metaData);
             },
             FailureCallback = onFailure,

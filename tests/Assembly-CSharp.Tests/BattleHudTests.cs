@@ -37,6 +37,16 @@ namespace Tests
             Assert.Contains(grade.GetComponent<UILabel>().text, BattleRankSettings.Instance._GradeSymbols);
             Object.Destroy(grade.gameObject);
 
+            // the best fight gets the last symbol, and its index names that symbol
+            FightStats.Reset();
+            FightStats.StrikePerformed(1f);
+            FightStats.DecisionTaken(1f);
+            FightStats.GoodLootSpawned();
+            FightStats.GoodLootCollected();
+            string[] symbols = BattleRankSettings.Instance._GradeSymbols;
+            Assert.Equal((symbols[symbols.Length - 1], symbols[symbols.Length - 1]), (FightStats.BattleGrade, symbols[FightStats.BattleGradeIndex]));
+            FightStats.FloatCoins = 12.4f;
+
             // the gold counter counts the collected gold up on the label
             CountUpGold counter = Labelled<CountUpGold>("0");
             counter._Label = counter.GetComponent<UILabel>();
@@ -75,6 +85,12 @@ namespace Tests
             clear._ClearGhostingFromHealthBar = true;
             clear.Trigger();
             Assert.Equal(0f, TagOutMechanic.Instance.Ghosting(0));
+            // the ghosting cleared is on the bar of the warrior last hit
+            int front = RuntimeWarriorStats.Instance.OpponentWarriorIndex;
+            announcement.Show(WarriorType.Opponent, front, 2f, 0f);
+            Assert.NotEqual(0f, OpponentTagMechanic.Instance.Ghosting(front));
+            clear.Trigger();
+            Assert.Equal(0f, OpponentTagMechanic.Instance.Ghosting(front));
             // a FIRE opponent's hit on a WIND warrior is announced as stronger, as its damage is reckoned
             RuntimeWarriorStats.Instance.GetActive(WarriorType.Opponent).Clan = WarriorClan.eClan.FIRE;
             RuntimeWarriorStats.Instance.GetActive(WarriorType.Local).Clan = WarriorClan.eClan.WIND;
@@ -180,6 +196,14 @@ namespace Tests
             Assert.Equal(PlayerStats.Instance.MaxHealth, shown.Length);
             Assert.Equal(2, System.Array.FindAll(shown, heart => heart._Filling.fillAmount == 1f).Length);
             Assert.Equal(PlayerStats.Instance.MaxHealth - 2, System.Array.FindAll(shown, heart => heart._Filling.fillAmount == 0f).Length);
+
+            // a flashing heart keeps a real alpha while the game is paused
+            shown[0].Flash = true;
+            Time.timeScale = 0f;
+            PlayerLoop.RunFrame();
+            Time.timeScale = 1f;
+            PlayerLoop.RunFrame();
+            Assert.False(float.IsNaN(shown[0]._Filling.alpha));
             foreach (Heart heart in shown) Object.Destroy(heart.gameObject);
             Object.Destroy(row);
             Object.Destroy(hud);

@@ -240,6 +240,25 @@ namespace Tests
             ((EnemySpecialSetting)Resources.Load("EnemySpecials/EnemyMimicSettings", typeof(EnemySpecialSetting))).LoadMechanic();
             Assert.NotNull(Mechanic.GetMechanic("EnemyBerserker"));
 
+            // three talisman slots with a single trinket of the allowed rarity get that trinket
+            WarriorRank[] ranks = ArmyReference.Army._WarriorRanks;
+            ArmyReference.Army._WarriorRanks = new[] { ranks[0], new WarriorRank { _MinLevel = 2, _Reward = WarriorRank.EvolutionReward.TalismanSlot },
+                new WarriorRank { _MinLevel = 3, _Reward = WarriorRank.EvolutionReward.TalismanSlot }, new WarriorRank { _MinLevel = 4, _Reward = WarriorRank.EvolutionReward.TalismanSlot } };
+            Trinket ring = (Trinket)Resources.Load("TrinketData/AngelRing2Trinket", typeof(Trinket));
+            TrinketReference.Instance.WarriorTrinkets.Add(ring);
+            try
+            {
+                OpponentWarrior equipped = new OpponentWarrior();
+                equipped.InitialiseFromWarriorStats(WarriorCollection.GetWarriorStats("DefaultCollectibleWarrior"), 4, 0f, new GlobalGrindMatchSettings.MinMaxSettings { _MinHealth = 10, _MaxHealth = 20, _MinAttack = 5, _MaxAttack = 10 }, new[] { GachaData.eRarity.Epic });
+                Assert.Equal(3, equipped._NumberOfTalismanSlots);
+                Assert.Equal(new[] { ring.GetAssetName() }, equipped._TrinketAssetNames);
+            }
+            finally
+            {
+                ArmyReference.Army._WarriorRanks = ranks;
+                TrinketReference.Instance.WarriorTrinkets.Remove(ring);
+            }
+
             FightInfo.Default();
             Assert.Equal((MapLocation.LocationType.Story, 3, 0), (FightInfo.LocationType, FightInfo.NumberOfWarriorsInFight, FightInfo.YourWarriors.Count));
             FightInfo.CompleteLevel("1-1");

@@ -53,6 +53,13 @@ namespace Tests
             ServerReward prize = season.rewardSchema[0].Prizes.Single();
             Assert.Equal((RewardType.Gems, "50 gems"), (prize.Type, prize.ShortRewardMessage));
 
+            // a board the server doesn't serve reports the error, not made-up seasons
+            LeaderboardMetaData[] none = null;
+            ServiceReturnError? failed = null;
+            LeaderboardService.MetaData("retired/tower", meta => none = meta, error => failed = error);
+            Assert.True(Scene.RunUntil(() => failed != null || none != null));
+            Assert.Null(none);
+
             Leaderboards.Instance.RefreshMetaData();
             Assert.Equal(eLeaderboardMetaState.Started, Leaderboards.Instance.GetCurrentMetaData().State);
         }
@@ -95,6 +102,8 @@ namespace Tests
             Assert.Equal("1", screen._YourPosition.text);
             Assert.Equal("6 days", screen._TimeRemaining.text);
             Assert.Equal(0f, screen._PositionTimeline.time);
+            Assert.True(screen._BragButton.gameObject.activeSelf);
+            Assert.Equal(0, new LeaderboardController.BoardWidget().GetMyRank());
 
             // the rows show as soon as the entries arrive, each in its look (the player's own, or its rank's)
             LeaderboardEntry[] rows = screen._LeagueBoard._GridWidget.GetComponentsInChildren<LeaderboardEntry>(true);
@@ -129,6 +138,14 @@ namespace Tests
             Assert.True(Scene.RunUntil(() => PVPSessionData.PlayerProfile.Stars == 105, 2000));
             Assert.Equal(("0", 2), (power._Label.text, PVPSessionData.PlayerProfile.Rank));
             Assert.True(power._RankChangeTimeline.isPlaying || power._RankChangeTimeline.time > 0);
+
+            // a counter put away before it was triggered leaves the profile as it is
+            UnityEngine.GameObject other = new UnityEngine.GameObject("KO Bonus");
+            other.AddComponent<TimelineEffect>();
+            other.AddComponent<CountPVPStat>()._Label = other.AddComponent<UILabel>();
+            other.SetActive(false);
+            Assert.Equal(105, PVPSessionData.PlayerProfile.Stars);
+            UnityEngine.Object.Destroy(other);
 
             power._StatToCount = CountPVPStat.Type.POINTS_LOST;
             power._InitialiseOnly = true;

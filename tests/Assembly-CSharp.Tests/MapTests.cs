@@ -92,6 +92,8 @@ namespace Tests
             MapSaveGame.Instance.CompleteStoryMatch(0, 1);
             screen.RefreshMap();
             Assert.Equal(State.JUST_UNLOCKED, gate.CurrentState);
+            screen.RefreshMap();
+            Assert.Equal(State.UNLOCKED, gate.CurrentState);
             // as on a newly loaded map, whose button the locked gate has not yet disabled
             gate.GetComponentInChildren<NGUIButton>().Trigger.triggerEnabled = true;
 
@@ -292,6 +294,8 @@ namespace Tests
             boost._StatModifiers._StatModifications.Add(new WarriorStatModifiers.StatModification { _Stat = WarriorStat.HEALTH });
             display.InitialiseForLootItem(boost);
             Assert.Equal("Stat Boost", texts[1].Text);
+            display.InitialiseForLootItem(new GameObject("Empty Boost").AddComponent<WarriorStatBoostLootItem>());
+            Assert.Equal(("+10 Elemental Attack", "Stat Boost"), (texts[0].Text, texts[1].Text));
 
             TrinketLootItem trinket = new GameObject("Trinket").AddComponent<TrinketLootItem>();
             trinket._TrinketAssetName = "PoisonDartTrinket";

@@ -41,6 +41,11 @@ namespace Tests
             WarriorBookScrollPip[] pips = scrollbar.GetComponentsInChildren<WarriorBookScrollPip>();
             Assert.Equal(new[] { true, false, false, true }, System.Array.ConvertAll(pips, each => each._Collected.isPlaying || each._Collected.time > 0));
 
+            // a wider bar spreads each set's pips across the set's share
+            scrollbar._ScrollBar.background.transform.localScale = new Vector3(300, 1, 1);
+            PlayerLoop.RunFrame();
+            Assert.Equal(50f, pips[1].transform.localPosition.x - pips[0].transform.localPosition.x);
+
             // the coming-soon warrior isn't owned, so its set shows the empty place
             WarriorBookEntry second = grid.GetComponentsInChildren<WarriorBookEntry>()[1];
             Assert.Equal("Second", second._Title.text);

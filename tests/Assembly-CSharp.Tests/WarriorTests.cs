@@ -36,6 +36,19 @@ namespace Tests
             node.transform.localPosition = new Vector3(0, -0.005f, 0);
             PlayerLoop.RunFrame();
             Assert.Equal(Vector3.one, blended.vertices[1]);
+
+            // a plain mesh filter blends its own copy
+            GameObject plain = new GameObject("Plain Head");
+            plain.SetActive(false);
+            plain.AddComponent<MeshFilter>().sharedMesh = face;
+            plain.AddComponent<BlendShapes>().blendShapeData = data;
+            plain.GetComponent<BlendShapes>().BlendShapeAnimNodes = shapes.BlendShapeAnimNodes;
+            node.transform.localPosition = new Vector3(0, 0.005f, 0);
+            plain.SetActive(true);
+            PlayerLoop.RunFrame();
+            Assert.Equal(new Vector3(1, 2, 1), plain.GetComponent<MeshFilter>().mesh.vertices[1]);
+            Assert.Equal(Vector3.one, face.vertices[1]);
+            Object.Destroy(plain);
             Object.Destroy(head);
             Object.Destroy(shapes.BlendShapeAnimNodes.gameObject);
         }

@@ -358,10 +358,10 @@ namespace ZensaRex.Simulation
 
         private List<DataPoint> _valueChanges;
         /// <summary>
-        /// Starts at the first upgrade's time with value 0. First() throws
-        /// InvalidOperationException when this warrior has no chosen upgrades.
+        /// Starts at the first upgrade's time with value 0, or at time 0 when this warrior has no
+        /// chosen upgrades.
         /// </summary>
-        public DataPoint StartValue { get { return new DataPoint(this.GetValueChanges().First().Time, 0f); } }
+        public DataPoint StartValue { get { return new DataPoint(this.GetValueChanges().Select(change => change.Time).FirstOrDefault(), 0f); } }
         public Color PreferredColor { get { return Color.cyan; } }
 
         public bool ShowValuesOnGraph { get { return false; } }
