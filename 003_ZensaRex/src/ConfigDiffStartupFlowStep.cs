@@ -169,11 +169,14 @@ public class ConfigDiffStartupFlowStep : StartupFlowStep
 			try
 			{
 				loadedString = tr.ReadToEnd();
-				tr.Close();
 			}
 			catch(Exception)
 			{
 				Debug.Log("Failed to load config:" + filepath);
+			}
+			finally
+			{
+				tr.Close();
 			}
 		}
 

@@ -88,11 +88,12 @@ public class CountUpGold : EventReceiver
 	}
 	
 	/// <summary>
-	/// Disabling the object mid-count shows the final amount.
+	/// Disabling the object mid-count shows the final amount; an untriggered label keeps its text.
 	/// </summary>
 	void OnDisable()
 	{
-		FinaliseCountup();
+		if(_isCounting)
+			FinaliseCountup();
 	}
 	
 	void FinaliseCountup()

@@ -71,7 +71,7 @@ internal class DebugLogHistoryGUIView
         {
             Rect itemRect = new Rect(0f, (float)(i * DebugConsoleGUIStyles.ConsoleRowHeight), rect.width, (float)DebugConsoleGUIStyles.ConsoleRowHeight);
             LogHistoryItem logHistoryItem = this._viewModel.LogHistoryItems[i];
-            result = this.DrawConsoleItem(itemRect, logHistoryItem, i);
+            result |= this.DrawConsoleItem(itemRect, logHistoryItem, i);
         }
         // Resets the tint so GUI drawn afterwards isn't coloured like the last row.
         GUI.color = Color.white;

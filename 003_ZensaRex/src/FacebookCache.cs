@@ -436,6 +436,12 @@ public class FacebookCache : LazilyCreatedSceneSingleton<FacebookCache>
 			yield break;
 		}
 
+		// The same holds for a picture that arrived.
+		if (!_infoDict.ContainsKey(zUserId))
+		{
+			yield break;
+		}
+
 		Texture2D texture = imageRequest.textureNonReadable;
 		texture.wrapMode = TextureWrapMode.Clamp;
 		// Rejected only when both sides are smaller than requested.

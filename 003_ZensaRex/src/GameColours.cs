@@ -47,8 +47,8 @@ class GameColours : ConfigDiffObject<GameColours>
 	public Color _WorseStatColor	= Color.red;
 	
 	public Color _HealthRelatedColor		= Color.red;
-	public Color _ManaRelatedColor			= new Color( 140f, 255f, 253f );
-	public Color _PoisonRelatedColor		= new Color( 242f, 0f, 255f );
+	public Color _ManaRelatedColor			= new Color( 140f / 255f, 255f / 255f, 253f / 255f );
+	public Color _PoisonRelatedColor		= new Color( 242f / 255f, 0f, 255f / 255f );
 	public Color _SleepRelatedColor			= Color.white;
 	
 	public Color _LowStatColour  = Color.red;

@@ -71,6 +71,11 @@ public class HUDEffectMessageSystem : MonoBehaviour
                     {
                         talisman.SetUpTexture(message._Icon);
                     }
+                    else if (message._Icon != null)
+                    {
+                        // a slot reused after a talisman message shows no stale icon
+                        message._Icon.mainTexture = null;
+                    }
 
 					_queuedMessages.RemoveAt(0);
 

@@ -22,7 +22,7 @@ public class Hearts : MonoBehaviour
 
     private void Start()
     {
-        _currentHealth = PlayerStats.Instance.Health;
+        _currentHealth = TargetHealth();
         _hearts.Add(_Template);
         UpdateNumberOfHearts(MaxHealth());
     }
@@ -78,7 +78,7 @@ public class Hearts : MonoBehaviour
             {
                 _hearts[heartNumber].SetHeartFillAmount(1);
             }
-            else if (_currentHealth < heartNumber)
+            else if (TargetHealth() < heartNumber)
             {
                 _hearts[heartNumber].SetHeartFillAmount(0);
             }

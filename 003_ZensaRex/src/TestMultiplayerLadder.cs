@@ -22,6 +22,11 @@ public class TestMultiplayerLadder : EventReceiver
         _testers.Add(this);
         Refresh();
     }
+
+    void OnDestroy()
+    {
+        _testers.Remove(this);
+    }
 	
 	public override void Trigger()
 	{
@@ -31,7 +36,7 @@ public class TestMultiplayerLadder : EventReceiver
                 break;
 
 			case What.CHOOSE_A_FREE_OPPONENT:
-                _ChosenOpponent = MultiplayerLadderSaveGame.Instance.CurrentLadder._Opponents.First(opponentChoice => !opponentChoice._Used);
+                _ChosenOpponent = MultiplayerLadderSaveGame.Instance.CurrentLadder._Opponents.FirstOrDefault(opponentChoice => !opponentChoice._Used);
 				break;
 
 			case What.COMPLETE_OPPONENT:
