@@ -79,7 +79,7 @@ namespace RemoteBrain {
         private bool mCameraEnabledDirty = false; public bool cameraEnabledDirty { get { return mCameraEnabledDirty; } }
         private bool mCameraEnabled = false; public bool cameraEnabled { get { return mCameraEnabled; } set { mCameraEnabled = value; mCameraEnabledDirty = true; } }
 
-        private bool mFieldOfViewDirty = false; public bool fieldOfFieldDirty { get { return mFieldOfViewDirty; } }
+        private bool mFieldOfViewDirty = false; public bool fieldOfViewDirty { get { return mFieldOfViewDirty; } }
         private float mFieldOfView = 0f; public float fieldOfView { get { return mFieldOfView; } set { mFieldOfView = value; mFieldOfViewDirty = true; } }
 
         private bool mNearDirty = false; public bool nearDirty { get { return mNearDirty; } }

@@ -264,7 +264,7 @@ namespace RemoteBrain
 							NetMessage updateCameraParams	= new NetUpdateGameObjectMessage(updatedGO.InstanceID, NetMessage.ENetGameObjectUpdateType.CameraEnbaled, updatedGO.cameraEnabled);
 							mNetworkManagerServer.SendMessage(updateCameraParams);
 						}
-						if(updatedGO.fieldOfFieldDirty)
+						if(updatedGO.fieldOfViewDirty)
 						{
 							NetMessage updateCameraParams	= new NetUpdateGameObjectMessage(updatedGO.InstanceID, NetMessage.ENetGameObjectUpdateType.FieldOfView, updatedGO.fieldOfView);
 							mNetworkManagerServer.SendMessage(updateCameraParams);

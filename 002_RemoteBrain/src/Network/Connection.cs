@@ -182,8 +182,6 @@ namespace RemoteBrain.Network
                 return;
             }
 
-            NetHandshakeMessage handshakeMessage = (NetHandshakeMessage)message;
-
             mHandshakeComplete = true;
 
             if ( mIncomingBufferPos > bufferPos )
