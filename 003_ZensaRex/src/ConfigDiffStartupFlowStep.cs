@@ -102,7 +102,7 @@ public class ConfigDiffStartupFlowStep : StartupFlowStep
 		JsonReader reader = new JsonReader(zTweakJSON, settings);
 
 		Dictionary<string, object> zLiveTweaks = reader.Deserialize(typeof(Dictionary<string, object>)) as Dictionary<string, object>;
-		if((object)zLiveTweaks == null)
+		if(zLiveTweaks == null)
 		{
 			Debug.LogError("Couldn't deserialise tweak data into Dictionary!");
 			if(parsingBackup)
@@ -186,7 +186,7 @@ public class ConfigDiffStartupFlowStep : StartupFlowStep
 	// Merges changes of zNewDictionary into zOriginalDict
 	private void MergeDictionaries(ref Dictionary<string, object> zOriginalDict, Dictionary<string, object> zNewDictionary)
 	{
-		if((object)zNewDictionary == null)
+		if(zNewDictionary == null)
 		{
 			return;
 		}
@@ -202,7 +202,7 @@ public class ConfigDiffStartupFlowStep : StartupFlowStep
 			{
 				Dictionary<string, object> originalDictInnerDict = zOriginalDict[zEntry.Key] as Dictionary<string, object>;
 
-				if((object)originalDictInnerDict == null) // Original entry isn't a dictionary
+				if(originalDictInnerDict == null) // Original entry isn't a dictionary
 				{
 					zOriginalDict[zEntry.Key] = zEntry.Value; // ... add the new value to the original dictionary
 				}
@@ -210,7 +210,7 @@ public class ConfigDiffStartupFlowStep : StartupFlowStep
 				{
 					Dictionary<string,object> zInnerDictionary = zEntry.Value as Dictionary<string,object>;
 					
-					if((object)zInnerDictionary != null)
+					if(zInnerDictionary != null)
 					{
 						MergeDictionaries(ref originalDictInnerDict, zInnerDictionary);
 					}

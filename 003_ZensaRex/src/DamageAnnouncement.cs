@@ -74,7 +74,7 @@ public class DamageAnnouncement : SceneSingleton<DamageAnnouncement>
 		}
 
 		float alignmentMod = ElementalRelationships.Instance.GetAlignmentModifier(receiverClan, attackingClan);
-		ElementalRelationships.eRelativeStrength relativeStreng = ElementalRelationships.Instance.GetRelativeStrength(receiverClan, attackingClan);
+		ElementalRelationships.eRelativeStrength relativeStrength = ElementalRelationships.Instance.GetRelativeStrength(receiverClan, attackingClan);
 		bool isDOT = false;
 
 		// Handle the message
@@ -82,7 +82,7 @@ public class DamageAnnouncement : SceneSingleton<DamageAnnouncement>
 		    BattleController.Instance.CurrentMechanic == "EnemyPoison" ||
 		    BattleController.Instance.CurrentMechanic == "LocalPoison")
 		{
-			relativeStreng = ElementalRelationships.eRelativeStrength.NEUTRAL;
+			relativeStrength = ElementalRelationships.eRelativeStrength.NEUTRAL;
 			alignmentMod = World.Instance._NeutralElementalAlignmentMultiplier;
 			isDOT = true;
 		}
@@ -96,7 +96,7 @@ public class DamageAnnouncement : SceneSingleton<DamageAnnouncement>
 		{
 			_lastNormalMessageWarriorType = warriorType;
 			_lastNormalMessageWarriorIndex = warriorIndex;
-			switch (relativeStreng)
+			switch (relativeStrength)
 			{
 			default:
 			case ElementalRelationships.eRelativeStrength.WEAKER:
@@ -125,11 +125,11 @@ public class DamageAnnouncement : SceneSingleton<DamageAnnouncement>
 		// Now we have the alignment, let's show the event
 		if (warriorType == WarriorType.Local)
 		{
-			TagOutMechanic.Instance.ShowDamageEvent(warriorIndex, damage, elementalDamage, alignmentMod, relativeStreng, receiverClan, isDOT, isElementalBroken);
+			TagOutMechanic.Instance.ShowDamageEvent(warriorIndex, damage, elementalDamage, alignmentMod, relativeStrength, receiverClan, isDOT, isElementalBroken);
 		}
 		else
 		{
-			OpponentTagMechanic.Instance.ShowDamageEvent(warriorIndex, damage, elementalDamage, alignmentMod, relativeStreng, receiverClan, isDOT, isElementalBroken);
+			OpponentTagMechanic.Instance.ShowDamageEvent(warriorIndex, damage, elementalDamage, alignmentMod, relativeStrength, receiverClan, isDOT, isElementalBroken);
 		}
 	}
 

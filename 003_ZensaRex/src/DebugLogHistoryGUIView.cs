@@ -36,11 +36,11 @@ internal class DebugLogHistoryGUIView
         this._scrollPosition = GUILayout.BeginScrollView(this._scrollPosition, new GUILayoutOption[]
         {
             GUILayout.ExpandHeight(true),
-            GUILayout.Width((float)Screen.width)
+            GUILayout.Width(Screen.width)
         });
-        bool flag = this.DrawConsoleItemList();
+        bool anyItemHovered = this.DrawConsoleItemList();
         // The highlight is only set while repainting, so it is only cleared then.
-        if (Event.current.type == EventType.Repaint && !flag)
+        if (Event.current.type == EventType.Repaint && !anyItemHovered)
         {
             this._historyItemHighlighted = null;
         }
@@ -57,19 +57,19 @@ internal class DebugLogHistoryGUIView
         // Turns the bottom marker into a finite offset before row indices are computed from it.
         if (float.IsInfinity(this._scrollPosition.y))
         {
-            this._scrollPosition = new Vector2(0f, (float)(count * DebugConsoleGUIStyles.ConsoleRowHeight));
+            this._scrollPosition = new Vector2(0f, count * DebugConsoleGUIStyles.ConsoleRowHeight);
         }
         // Reserves the full list height so the scrollbar covers every row, though only visible
         // rows are drawn.
-        Rect rect = GUILayoutUtility.GetRect(0f, 1000f, (float)(count * DebugConsoleGUIStyles.ConsoleRowHeight), (float)(count * DebugConsoleGUIStyles.ConsoleRowHeight));
+        Rect rect = GUILayoutUtility.GetRect(0f, 1000f, count * DebugConsoleGUIStyles.ConsoleRowHeight, count * DebugConsoleGUIStyles.ConsoleRowHeight);
         bool result = false;
         // Only rows from the first visible one through one screen height further are drawn. An
         // empty list gives an end of -1, so nothing is drawn.
-        int num = (int)(this._scrollPosition.y / DebugConsoleGUIStyles.ConsoleRowHeight);
-        int num2 = Mathf.Clamp(num + Screen.height / DebugConsoleGUIStyles.ConsoleRowHeight, 0, count - 1);
-        for (int i = num; i <= num2; i++)
+        int firstRow = (int)(this._scrollPosition.y / DebugConsoleGUIStyles.ConsoleRowHeight);
+        int lastRow = Mathf.Clamp(firstRow + Screen.height / DebugConsoleGUIStyles.ConsoleRowHeight, 0, count - 1);
+        for (int i = firstRow; i <= lastRow; i++)
         {
-            Rect itemRect = new Rect(0f, (float)(i * DebugConsoleGUIStyles.ConsoleRowHeight), rect.width, (float)DebugConsoleGUIStyles.ConsoleRowHeight);
+            Rect itemRect = new Rect(0f, i * DebugConsoleGUIStyles.ConsoleRowHeight, rect.width, DebugConsoleGUIStyles.ConsoleRowHeight);
             LogHistoryItem logHistoryItem = this._viewModel.LogHistoryItems[i];
             result |= this.DrawConsoleItem(itemRect, logHistoryItem, i);
         }

@@ -75,7 +75,7 @@ public class GateData : ScriptableObject
         {
             Debug.Log(PlayerStats.Instance.PlayerLevel);
             // Same offset as the XP check: with the default of 2 needed, player level 1 passes.
-            return (int)PlayerStats.Instance.PlayerLevel >= _PlayerLevelNeeded - 1;
+            return PlayerStats.Instance.PlayerLevel >= _PlayerLevelNeeded - 1;
         }
 
         private bool NumberOfWarriorsCondtionMet()

@@ -22,34 +22,34 @@ public class ParamInfo
     /// </summary>
     public List<string> GetParameterPossibleValues(string parameterValue)
     {
-        IEnumerable<string> enumerable;
+        IEnumerable<string> possibleValues;
         if (this._autoCompleteMethod != null)
         {
             // Invoked with no target and no arguments, so the auto-complete method must be static
             // and parameterless.
-            object obj = this._autoCompleteMethod.Invoke(null, null);
-            if (!(obj is IEnumerable<string>))
+            object autoCompleteResult = this._autoCompleteMethod.Invoke(null, null);
+            if (!(autoCompleteResult is IEnumerable<string>))
             {
                 DebugLogHistory.Instance.LogMessage("Invalid return type from auto complete method", LogType.Error);
-                enumerable = DebugConsoleUtils.GetDefaultParameterPossibleOptions(this._type);
+                possibleValues = DebugConsoleUtils.GetDefaultParameterPossibleOptions(this._type);
             }
             else
             {
-                enumerable = (IEnumerable<string>)obj;
+                possibleValues = (IEnumerable<string>)autoCompleteResult;
             }
         }
         else
         {
-            enumerable = DebugConsoleUtils.GetDefaultParameterPossibleOptions(this._type);
+            possibleValues = DebugConsoleUtils.GetDefaultParameterPossibleOptions(this._type);
         }
-        List<string> list = enumerable.ToList<string>();
-        List<string> options = (from x in list
+        List<string> candidates = possibleValues.ToList<string>();
+        List<string> options = (from x in candidates
         where x.StartsWith(parameterValue, StringComparison.CurrentCultureIgnoreCase)
         select x).ToList<string>();
-        IEnumerable<string> second = from x in list
+        IEnumerable<string> second = from x in candidates
         where x.IndexOf(parameterValue, StringComparison.CurrentCultureIgnoreCase) >= 0
         select x;
-        options.AddRange(from x in list
+        options.AddRange(from x in candidates
         where !options.Contains(x)
         where x.IndexOf(parameterValue, StringComparison.CurrentCultureIgnoreCase) >= 0
         select x);

@@ -255,8 +255,8 @@ public class PlayConditionalTimeline : PlayTimeline
 				// Stays false when no season metadata is loaded.
 				if(PVPSeason.Instance.GetCurrentMetaData() != null)
 				{
-					int num = BattleController.Instance._PVPResponse.YourScore.Before.Points;
-					var rankData = PVPSeason.Instance.GetCurrentMetaData().GetRankFromPoints(num);
+					int pointsBefore = BattleController.Instance._PVPResponse.YourScore.Before.Points;
+					var rankData = PVPSeason.Instance.GetCurrentMetaData().GetRankFromPoints(pointsBefore);
 					// Lower rank numbers are better, so ranks below the threshold are the ones
 					// where points can be lost.
 					bResult = rankData.rankNumber < PVPSessionData.DynamicConfig.HighestRankAtWhichYouCantLosePoints;

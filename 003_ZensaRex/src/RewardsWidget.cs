@@ -61,10 +61,10 @@ public class RewardsWidget : ClippedUIGrid
 	{
 		int index = -1;
 		if(DailyRewards.Instance.CanClaimReward()){
-			index = (int)PlayerStats.Instance.DailyRewardIndex;
+			index = PlayerStats.Instance.DailyRewardIndex;
 	   
 		}else{
-			index = ((int)PlayerStats.Instance.DailyRewardIndex > 0 ) ?((int)PlayerStats.Instance.DailyRewardIndex-1): (DailyRewards.Instance._Rewards.Length-1);
+			index = (PlayerStats.Instance.DailyRewardIndex > 0 ) ?(PlayerStats.Instance.DailyRewardIndex-1): (DailyRewards.Instance._Rewards.Length-1);
 		}
 		var offsetPosition = _originalHighlightPosition;
 		offsetPosition.x += cellWidth * index;	

@@ -52,7 +52,7 @@ public class TreasureBox : MonoBehaviour
             return;
         }
 
-        var index = (int)PlayerStats.Instance.DailyRewardIndex;
+        var index = PlayerStats.Instance.DailyRewardIndex;
         WA.ui_clicked(SingletonAsset<ButtonNames>.Instance.GetName(_ClaimRewardButton._AnalyticsID) + "_" + index);
 
         //Disable the user input until it has completed
@@ -97,7 +97,7 @@ public class TreasureBox : MonoBehaviour
         DateTimeHelpers._LastVerifiedDateTime = localTime;
         DateTimeHelpers._VerifiedDayOfWeek = localTime.DayOfWeek;
 
-        var index = (int)PlayerStats.Instance.DailyRewardIndex;
+        var index = PlayerStats.Instance.DailyRewardIndex;
         DailyRewards.Instance.ClaimReward();
 
         _RewardsWidget.ClaimReward(index);

@@ -317,17 +317,17 @@ public class WarriorsIAP : SceneSingleton<WarriorsIAP>
     IAB_ErrorCode GetErrorCodeFromString(string zError)
     {
         string[] split = zError.Split( new char[] { ':' } );
-        int num = -1;
+        int errorCode = -1;
         try
         {
-            num = Convert.ToInt32( split[ 1 ] );
+            errorCode = Convert.ToInt32( split[ 1 ] );
         }
         catch
         {
-            num = -2;
+            errorCode = -2;
         }
 
-        switch( num )
+        switch( errorCode )
         {
             case -2:
             case -1:
@@ -356,7 +356,7 @@ public class WarriorsIAP : SceneSingleton<WarriorsIAP>
             case -1010:
                 return IAB_ErrorCode.InvalidConsumptionAttempt;
             default:
-                DebugLog("Unknown code " + num + " : " + zError);
+                DebugLog("Unknown code " + errorCode + " : " + zError);
                 return IAB_ErrorCode.UnknownError;
         }
     }
