@@ -50,15 +50,15 @@ public class BlendShapes : MonoBehaviour {
             _previousBlendShapesData = blendShapeData;
             
             Component skin = gameObject.GetComponent(typeof(SkinnedMeshRenderer));
+            MeshFilter workingMeshFilter = gameObject.GetComponent(typeof(MeshFilter)) as MeshFilter;
             if (skin != null) {
-                MeshFilter workingMeshFilter = gameObject.GetComponent(typeof(MeshFilter)) as MeshFilter;
                 workingMeshFilter.sharedMesh = (skin as SkinnedMeshRenderer).sharedMesh;
                 // Reading .mesh gives this object its own mesh instance, so the skinned renderer
                 // draws the blended copy and the shared asset is left untouched.
                 workingMesh = workingMeshFilter.mesh;
                 (skin as SkinnedMeshRenderer).sharedMesh = workingMesh;
             } else {
-                workingMesh = (gameObject.GetComponent(typeof(MeshFilter)) as MeshFilter).mesh;
+                workingMesh = workingMeshFilter.mesh;
             }
 
             // Each getter call returns a new array, so the base and working arrays never alias.
